@@ -1,6 +1,5 @@
 using VelbeDex;
 using Microsoft.Maui.Controls;
-using CommunityToolkit.Maui.Animations;
 using SQLite;
 using System.Data.Common;
 using System.Threading.Tasks;

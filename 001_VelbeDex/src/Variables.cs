@@ -3,30 +3,19 @@ using System.Collections.Generic;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using System.Collections.ObjectModel;
-using VelbeDex.Datos.BBDD;
 using VelbeDex.ModelViews;
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Datos.PrecargasREST;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Maui.Storage;
-using VelbeDex.Scanner;
 using VelbeDex.Interfaces;
 using Microsoft.Maui.Controls.PlatformConfiguration;
-using DevExpress.Maui.DataGrid;
 using Microsoft.Maui.Media;
-using CommunityToolkit.Maui.Layouts;
 using Directory = System.IO.Directory;
-using ZXing.Net.Maui.Readers;
-using CommunityToolkit.Maui.Views;
 using App = VelbeDex.App;
 using Microsoft.Maui;
-using Plugin.Firebase.CloudMessaging;
-using Syncfusion.Maui.Popup;
 using VelbeDex.Views.PlanillaAsistencia;
-using DevExpress.Maui.Core;
 using System.Net.NetworkInformation;
-using VelbeDex.Clases.Login;
 
 namespace VelbeDex
 {
@@ -124,6 +113,8 @@ namespace VelbeDex
         //TIPO DE USUARIO
         //TIPO TRANSACCIONES
         public const int r_transacciones = 905;
+        // Administration entries are the transactions' type (the admin branch serves DetalleCabeceraTrx).
+        public const int idtipoADMIN = r_transacciones;
         public const int r_avisos = 901;
         public const int r_objetoperdido = 902;
         public const int r_mensajes = 903;

@@ -6,7 +6,6 @@ using Microsoft.Maui.Graphics;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using static VelbeDex.ViewModel.SQLite.BD;
 
 namespace VelbeDex.ViewModel
 {

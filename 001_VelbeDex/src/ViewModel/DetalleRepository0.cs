@@ -1,4 +1,4 @@
-using static VelbeDex.ViewModel.SQLite.BD;
+using VelbeDex.ModelViews;
 using System.Collections.ObjectModel;
 using SQLite;
 using Microsoft.Maui.Controls;

@@ -1,4 +1,3 @@
-using VelbeDex.Resources.Strings;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.ApplicationModel;
 using SQLite;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
-using static VelbeDex.ViewModel.SQLite.BD;
 
 namespace VelbeDex.ViewModel
 {

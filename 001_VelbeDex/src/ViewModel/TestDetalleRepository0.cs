@@ -1,5 +1,5 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Model;
+using VelbeDex.ModelViews;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using Utilidades;
 using System.Net.Http.Headers;
 using Microsoft.Maui.ApplicationModel.Communication;
 using System.Dynamic;

@@ -5,9 +5,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Maui;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.Controls.PlatformConfiguration;
-using CommunityToolkit.Maui.Core.Primitives;
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Core.Views;
 using VelbeDex.Views;
 
 namespace VelbeDex.ViewModels;

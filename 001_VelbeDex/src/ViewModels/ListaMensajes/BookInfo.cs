@@ -1,4 +1,3 @@
-using VelbeDex.Model;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1,0 +1,6 @@
+namespace VelbeDex;
+
+public interface IDialogService
+{
+    Task ShowDialogAsync(string title, string message, string cancel);
+}
