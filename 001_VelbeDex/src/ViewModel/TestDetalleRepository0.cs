@@ -44,7 +44,7 @@ namespace VelbeDex.ViewModel
         {
 
 
-            string StringServer = "http://odata-server.example/RestApi/oData/";
+            string StringServer = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             System.Net.Http.HttpClient returnInvDocTotal = new System.Net.Http.HttpClient();
             returnInvDocTotal.BaseAddress = new Uri(StringServer);
             returnInvDocTotal.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));

@@ -42,7 +42,7 @@ namespace VelbeDex.Views.AvisosYNotificaciones
         {
             if (new Tareas().internetActive() == true)
             {
-                string baseUrl = "https://www.campus.example/RestApi/oData/";
+                string baseUrl = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
                 HttpClient cliente = new HttpClient
                 {
                     BaseAddress = new Uri(baseUrl)

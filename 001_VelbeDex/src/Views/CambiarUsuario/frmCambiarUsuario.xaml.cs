@@ -1,5 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Procesos;
 using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http.Headers;
@@ -20,7 +19,7 @@ public partial class frmCambiarUsuario : ContentPage
         UserDialogs.Instance.Loading("Recuperando información de " + txtRegistro.Text);
         await Task.Delay(1000);
         ODataAlumnos sqlcnd_IncidenciasHD = null;
-        string url = "http://www.welnerix.example/RestApi/oData/";
+        string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         HttpClient _client = new HttpClient();
         _client.BaseAddress = new Uri(url);
         _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));

@@ -9,7 +9,6 @@ using System.ComponentModel.DataAnnotations;
 using System.Text.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Maui.Controls.Shapes;
-using VelbeDex.Resources.Vistas;
 using ZXing.Net.Maui.Controls;
 using System.Net.Http.Headers;
 using System.Text.Json.Serialization;
@@ -291,7 +290,7 @@ public partial class frmCarreras : ContentPage
 	{
 		int CantidadServerHD = 0;
 		//Consumiendo
-		string url = "http://api.campus.example/RestApi/oData/";
+		string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 		var httpClient1 = new System.Net.Http.HttpClient
 		{
 			BaseAddress = new Uri(url),
@@ -372,7 +371,7 @@ public partial class frmCarreras : ContentPage
 		// This list query uses the level code "03"; the diploma and master's menus use "04" and
 		// "05". Only careers whose plan is the current one are listed.
 		subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '03' and pns_codigo eq crr_pensumactual";
-		string url = "http://api.campus.example/RestApi/oData/";
+		string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 		var httpClient1 = new System.Net.Http.HttpClient
 		{
 			BaseAddress = new Uri(url),
@@ -457,7 +456,7 @@ public partial class frmCarreras : ContentPage
 			var trx_carrera = new trx_Carreras();
 
 			subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '04' and pns_codigo eq crr_pensumactual";
-			string url = "http://api.campus.example/RestApi/oData/";
+			string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 			var httpClient1 = new System.Net.Http.HttpClient
 			{
 				BaseAddress = new Uri(url),
@@ -520,7 +519,7 @@ public partial class frmCarreras : ContentPage
 			var trx_carrera = new trx_Carreras();
 
 			subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '05' and pns_codigo eq crr_pensumactual";
-			string url = "http://api.campus.example/RestApi/oData/";
+			string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 			var httpClient1 = new System.Net.Http.HttpClient
 			{
 				BaseAddress = new Uri(url),

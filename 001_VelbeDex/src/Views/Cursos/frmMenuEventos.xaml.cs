@@ -30,7 +30,7 @@ public partial class frmMenuEventos : ContentPage
        
         // Values come from shared Variables fields set elsewhere; the page only refreshes when
         // "ActualizarDatosEventos" is sent with App as sender.
-        MessagingCenter.Subscribe<App>(Application.Current, "ActualizarDatosEventos", (sender) =>
+        WeakReferenceMessenger.Default.Register<App, string>(this, "ActualizarDatosEventos", (r, sender) =>
         {
             idEvento.Text = Variables.ev_idEventoPrincipal;
             nombreEvento.Text = Variables.ev_nombreEventoPrincipal;
@@ -44,7 +44,7 @@ public partial class frmMenuEventos : ContentPage
             horaHasta.Text = Variables.ev_fechaHasta.ToString("HH:mm:ss");
         });
 
-        MessagingCenter.Subscribe<App>(Application.Current, "ParseQR", (sender) =>
+        WeakReferenceMessenger.Default.Register<App, string>(this, "ParseQR", (r, sender) =>
         {
             ParsearQR();
         });

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Application = Microsoft.Maui.Controls.Application;
-using VelbeDex.Datos.Repositories;
 using Syncfusion.Maui.Inputs;
 using System.Net.Http.Headers;
 using Controls.UserDialogs.Maui;
@@ -54,7 +53,7 @@ namespace VelbeDex.Views.DatosPersonales
 
 
                 //BUSCAR CELULAR
-                string apiBaseUrlI = "http://www.universidad.example/RestApi/oData/";
+                string apiBaseUrlI = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 
                 HttpClient httpClientI = new HttpClient();
                 httpClientI.BaseAddress = new System.Uri(apiBaseUrlI);
@@ -78,7 +77,7 @@ namespace VelbeDex.Views.DatosPersonales
                 {
                     Server = "Viejo";
 
-                    string apiBaseUrlI2 = "http://203.0.113.10/RestApi/oData/";
+                    string apiBaseUrlI2 = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 
                     HttpClient httpClientI2 = new HttpClient();
                     httpClientI2.BaseAddress = new System.Uri(apiBaseUrlI2);

@@ -111,7 +111,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
         int CantidadServerHD = 0;
 
 
-        string url = @"https://www.university.example/RestApi/oData/";
+        string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         HttpClient client = new HttpClient();
         client.BaseAddress = new Uri(url);
         client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));

@@ -1,4 +1,3 @@
-using VelbeDex.Enum;
 
 namespace VelbeDex.Views.Encuestas;
 

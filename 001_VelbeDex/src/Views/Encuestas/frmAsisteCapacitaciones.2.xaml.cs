@@ -453,7 +453,7 @@ public partial class frmAsisteCapacitaciones : ContentPage
 
                     // Tells subscribers to "CargarPrincipalEncuestasMess" to reload the main
                     // survey list. This only happens after a successful save.
-                    MessagingCenter.Send((App)Microsoft.Maui.Controls.Application.Current, "CargarPrincipalEncuestasMess");
+                    WeakReferenceMessenger.Default.Send((App)Microsoft.Maui.Controls.Application.Current, "CargarPrincipalEncuestasMess");
                     // g_salir is set on both the success path and the error path, as well as in
                     // Retornar_Clicked, before the modal is closed.
                     Variables.g_salir = true;

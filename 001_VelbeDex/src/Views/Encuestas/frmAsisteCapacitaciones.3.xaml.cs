@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.Messaging;
 using DevExpress.Maui.Controls;
 using Newtonsoft.Json;
-using static VelbeDex.Clases;
 
 namespace VelbeDex.Views.Encuestas;
 

@@ -15,10 +15,7 @@ using Controls.UserDialogs.Maui;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Inputs;
-using VelbeDex.Funciones;
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Datos.OData;
-using Plugin.Firebase.CloudMessaging;
 using Microsoft.Maui.Controls.Compatibility;
 
 namespace VelbeDex.Views.Encuestas;
@@ -253,7 +250,7 @@ public partial class frmAsisteCapacitaciones : ContentPage
 		// The query asks the service for rows with idTipo 6 and a non-empty Pregunta, sorted by
 		// Orden, so the rows arrive in display order.
 		string oDataURI = "vtPreguntasOData?$filter=idTipo eq 6 and Pregunta ne ''" + "&$orderby=Orden";
-		string serviceUrl = "http://203.0.113.10/RestApi/oData/";
+		string serviceUrl = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 
 		HttpClient client = new HttpClient();
 		client.BaseAddress = new Uri(serviceUrl);

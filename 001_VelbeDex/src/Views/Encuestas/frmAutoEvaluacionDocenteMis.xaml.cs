@@ -1,4 +1,3 @@
-using VelbeDex.Datos.Entidades;
 using VelbeDex.Datos.Tablas;
 using Syncfusion.Maui.DataGrid;
 using Syncfusion.Maui.ListView;
@@ -24,7 +23,7 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
 		CargarMisEncuestas();		
 		// When another page sends this message, Refresh drops the first pending row and redraws
 		// the grid.
-		MessagingCenter.Subscribe<App>(App.Current, "CargarPrincipalEncuestasMess", (sender) =>{
+		WeakReferenceMessenger.Default.Register<App, string>(this, "CargarPrincipalEncuestasMess", (r, sender) =>{
 			Refresh();
 		});
 	}
@@ -60,7 +59,7 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
     }
     public async Task<int> CargarMisEncuestas()
     {
-        string apiUrl = "http://www.campus.example/RestApi/oData/";
+        string apiUrl = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         HttpClient client = new HttpClient();
         client.BaseAddress = new Uri(apiUrl);
         client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));

@@ -1,6 +1,5 @@
 using VelbeDex.Datos;
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Servicios.Clases;
 using VelbeDex.Utiles;
 using Controls.UserDialogs.Maui;
 using Newtonsoft.Json;
@@ -17,7 +16,7 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
         // The query keeps only type 11 questions with a non-empty text, sorted by Orden, so the
         // loop below only handles that survey. Type 11 is also the idTipo sent when saving.
         string query = "vtPreguntasOData?$filter=idTipo eq 11 and Pregunta ne ''&$orderby=Orden";
-        var baseAddress = new Uri("http://203.0.113.12/RestApi/oData/");
+        var baseAddress = new Uri(VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/");
         HttpClient myHttpClient = new HttpClient();
         myHttpClient.BaseAddress = baseAddress;
         // If the server does not answer within 20 seconds, GetAsync throws. Nothing here catches
@@ -595,7 +594,7 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
                     await DisplayAlert("Welnerix", "La encuesta ha sido registrada.", "Ok");
                     // This message lets the page that listens for "CargarPrincipalEncuestasMess"
                     // reload its survey list after a successful save.
-                    MessagingCenter.Send<App>((App)Application.Current, "CargarPrincipalEncuestasMess");
+                    WeakReferenceMessenger.Default.Send((App)Application.Current, "CargarPrincipalEncuestasMess");
                     // g_salir is set before the modal closes, in both branches and in
                     // Retornar_Clicked.
                     Variables.g_salir = true;

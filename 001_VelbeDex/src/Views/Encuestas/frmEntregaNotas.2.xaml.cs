@@ -1,6 +1,5 @@
 using VelbeDex.Datos;
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Datos.Unidades_de_Trabajo;
 using VelbeDex.Utiles;
 using Controls.UserDialogs.Maui;
 using Microsoft.Maui.Controls;
@@ -14,7 +13,6 @@ using System.Net.Http.Headers;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using Color = Microsoft.Maui.Graphics.Color;
-using VelbeDex.Clases;
 using Syncfusion.Maui.Buttons;
 
 namespace VelbeDex.Views.Encuestas;
@@ -468,7 +466,7 @@ public partial class frmEntregaNotas : ContentPage
                 await DisplayAlert("Welnerix", "La encuesta ha sido registrada.", "Ok");
                 // Tells the subscriber listening for "CargarPrincipalEncuestasMess" to reload the
                 // survey list. It is sent only after a successful save.
-                MessagingCenter.Send((App)Application.Current, "CargarPrincipalEncuestasMess");
+                WeakReferenceMessenger.Default.Send((App)Application.Current, "CargarPrincipalEncuestasMess");
                 // g_salir is set on both the success and failure paths before the modal page
                 // closes.
                 Variables.g_salir = true;

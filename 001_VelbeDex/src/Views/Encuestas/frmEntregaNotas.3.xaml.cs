@@ -1,6 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Modelo;
-using VelbeDex.Services;
 using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Controls;
 using DevExpress.Maui.Editors;

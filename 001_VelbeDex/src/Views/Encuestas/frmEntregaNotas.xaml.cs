@@ -5,7 +5,6 @@ using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using SQLite;
 using Syncfusion.Maui.Buttons;
-using Encuestas = VelbeDex.Datos.Encuestas;
 using System;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
@@ -135,7 +134,7 @@ public partial class frmEntregaNotas : ContentPage
         // The server filters and sorts before sending. Only rows with idTipo 5 and a non-empty
         // Pregunta come back, ordered by Orden, so rows reach the loop below in display order.
         string s = "vtPreguntasOData?$filter=idTipo eq 5 and Pregunta ne ''&$orderby=Orden";
-        string RestApi = "http://203.0.113.12/RestApi/oData/";
+        string RestApi = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         var hc = new HttpClient();
         hc.BaseAddress = new Uri(RestApi);
         // After 20 seconds without a response, GetAsync throws a TaskCanceledException instead of

@@ -1,8 +1,5 @@
 using VelbeDex.Datos;
-using VelbeDex.Datos.Repositorios;
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Modelos;
-using VelbeDex.Servicios;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Newtonsoft.Json;

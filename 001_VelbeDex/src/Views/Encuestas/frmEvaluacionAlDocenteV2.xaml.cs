@@ -19,7 +19,7 @@ public partial class frmEvaluacionAlDocenteV2 : ContentPage
     public async Task<int> CargarEncuestaCalidad()
     {
         string Link;
-        string http = "http://203.0.113.10/RestApi/oData/";
+        string http = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         // OData query for type 12 that drops blank questions server-side and sorts by Orden. The
         // spaces and quotes are sent as written, so HttpClient has to escape them when it builds
         // the URI.
@@ -453,7 +453,7 @@ public partial class frmEvaluacionAlDocenteV2 : ContentPage
                     await this.DisplayAlert("Welnerix", "La encuesta ha sido registrada.", "Ok");
                     // Tells listeners on the App to refresh the survey list, and only after a
                     // successful save.
-                    MessagingCenter.Send((App)Application.Current, "CargarPrincipalEncuestasMess0"); //paso para que refrezque 
+                    WeakReferenceMessenger.Default.Send((App)Application.Current, "CargarPrincipalEncuestasMess0"); //paso para que refrezque 
                     // g_salir is set on every exit path from this page, including Retornar, so the
                     // calling page can react once the modal is closed.
                     Variables.g_salir = true;

@@ -1,5 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.LocalSql;
 using VelbeDex.Utiles;
 using Controls.UserDialogs.Maui;
 using static Microsoft.Maui.Storage.FileSystem;
@@ -210,7 +209,7 @@ public partial class frmInvestigacion : ContentPage
                 {
                     await DisplayAlert("Welnerix", "La encuesta ha sido registrada.", "Ok");
                     // Tells the main survey list to reload, and only after a successful post.
-                    MessagingCenter.Send(Application.Current as App, "CargarPrincipalEncuestasMess");
+                    WeakReferenceMessenger.Default.Send(Application.Current as App, "CargarPrincipalEncuestasMess");
                     // The form closes on both success and failure, and g_salir is set before the
                     // pop in each case.
                     Variables.g_salir = true;

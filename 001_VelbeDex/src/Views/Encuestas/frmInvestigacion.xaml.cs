@@ -151,7 +151,7 @@ public partial class frmInvestigacion : ContentPage
         // Showing or hiding controls does not depend on that order, because each row is matched to
         // its own key.
         var puerto = "vtPreguntasOData?" + "$filter=idTipo eq 8 and Pregunta ne ''&$orderby=Orden";
-        string urlBase = "" + "http://203.0.113.10/RestApi/" + "oData/";
+        string urlBase = "" + VelbeDex.Utiles.Variables.rutaServidor + "RestApi/" + "oData/";
         HttpClient clienteHttp = new HttpClient();
         clienteHttp.BaseAddress = new Uri(urlBase);
         // A request slower than 20 seconds is cancelled with a TaskCanceledException.

@@ -1,7 +1,5 @@
-using VelbeDex.ViewModels.Preguntas;
 using Newtonsoft.Json;
 using System.Net.Http;
-using Utilidades;
 using Controls.UserDialogs.Maui;
 using System.Web;
 using VelbeDex.Datos.Tablas;
@@ -132,7 +130,7 @@ namespace VelbeDex.Views.Encuestas
             // with "7" can match rows returned by this query.
             string sURL = "vtPreguntasOData?$filter=idTipo eq 7 and Pregunta ne ''&$orderby=Orden";
 
-            var requestUri = "http://203.0.113.12/RestApi/oData/";
+            var requestUri = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             var cliente1 = new HttpClient();
             cliente1.BaseAddress = new Uri(requestUri);
             // The timeout is 20 seconds. Because the constructor waits on this call, the page can

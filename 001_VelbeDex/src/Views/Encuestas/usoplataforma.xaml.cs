@@ -339,7 +339,7 @@ public partial class frmUsoPlataforma : ContentPage
             {
                 await DisplayAlert("Welnerix", "La encuesta ha sido registrada.", "Ok");
                 // Lets the main surveys screen reload after a successful save.
-                MessagingCenter.Send((App)Application.Current, "CargarPrincipalEncuestasMess");
+                WeakReferenceMessenger.Default.Send((App)Application.Current, "CargarPrincipalEncuestasMess");
                 
                 // g_salir is set before the modal is popped, on both the success and failure
                 // paths.

@@ -277,7 +277,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     public async void getresult(Object sender, EventArgs args)
     {
         HttpClient httpClient = new HttpClient();
-        httpClient.BaseAddress = new Uri("http://10.0.2.2/RestApi/api/");
+        httpClient.BaseAddress = new Uri(VelbeDex.Utiles.Variables.rutaServidor + "RestApi/api/");
         httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         var _urlparameters = "Cnd_IncidenciasHD/";
         HttpResponseMessage response = await httpClient.GetAsync(_urlparameters);

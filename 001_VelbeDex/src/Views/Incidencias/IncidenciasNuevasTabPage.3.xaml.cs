@@ -14,8 +14,6 @@ using System.Runtime.Serialization.Json;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
-using Plugin.Firebase.CloudMessaging;
-using Plugin.Firebase.CloudMessaging.EventArgs;
 
 namespace VelbeDex.Views.Incidencias
 {

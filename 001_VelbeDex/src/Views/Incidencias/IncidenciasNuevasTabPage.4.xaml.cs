@@ -1,5 +1,3 @@
-using VelbeDex.Helper;
-using VelbeDex.Model;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Storage;
@@ -381,7 +379,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
             var contentx = new StringContent(jSonStr1);
             contentx.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
-            var responsex = clientx.PostAsync("http://10.0.2.2/RestApi/api/Cnd_IncidenciasHD", contentx).Result;
+            var responsex = clientx.PostAsync(VelbeDex.Utiles.Variables.rutaServidor + "RestApi/api/Cnd_IncidenciasHD", contentx).Result;
             var datax = responsex.Content.ReadAsStringAsync().Result;
 
             var sts = responsex.IsSuccessStatusCode;

@@ -1,11 +1,8 @@
-using VelbeDex.Model;
-using VelbeDex.Services.ExternalStorage;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Media;
 using Newtonsoft.Json;
-using Plugin.Firebase.CloudMessaging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,9 +13,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Threading;
 using Path = System.IO.Path;
-using ConfiguracionModel = VelbeDex.Model.ConfiguracionModel;
-using DataItem = VelbeDex.Model.DataItem;
-using FacturasModel = VelbeDex.Model.FacturasModel;
 
 namespace VelbeDex.Views.Incidencias;
 

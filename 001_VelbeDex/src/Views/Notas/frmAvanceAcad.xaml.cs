@@ -217,7 +217,7 @@ public partial class frmAvanceAcad : ContentPage
     public async Task<int> CargarHistorialAlfabetico()
     {
 
-        string url = "https://www.campus.example/RestApi/oData/";
+        string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 
         HttpClient client = new HttpClient();
         client.BaseAddress = new Uri(url);

@@ -113,7 +113,7 @@ public partial class frmHorarios : ContentPage
     {
 
         //consultar ODATA
-        string URI = "http://www.campus.example/RestApi/oData/";
+        string URI = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
         client.BaseAddress = new Uri(URI);
         client.DefaultRequestHeaders.Accept.Add(

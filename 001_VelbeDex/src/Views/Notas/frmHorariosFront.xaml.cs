@@ -1,5 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.Datos.utils;
 using VelbeDex.Views.AvisosYNotificaciones;
 using Controls.UserDialogs.Maui;
 using Microsoft.Maui.Controls;
@@ -128,7 +127,7 @@ public partial class frmHorariosFront : ContentPage
 
     public async Task<int> CargarMateriaAula()
     {
-        string url = "https://api.campus.example/RestApi/oData/";
+        string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 
         HttpClient client = new HttpClient();
         client.BaseAddress = new Uri(url);

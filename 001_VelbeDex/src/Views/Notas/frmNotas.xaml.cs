@@ -131,7 +131,7 @@ namespace VelbeDex.Views.Notas
         {
 
 
-            string strUrl = "https://www.campus.example/RestApi/oData/";
+            string strUrl = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             HttpClient client = new HttpClient();
             client.BaseAddress = new Uri(strUrl);
             client.DefaultRequestHeaders.Accept.Add(

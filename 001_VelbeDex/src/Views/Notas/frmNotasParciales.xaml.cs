@@ -1,4 +1,3 @@
-using VelbeDex.Datos.Administrador;
 using VelbeDex.Utiles;
 using Newtonsoft.Json;
 using Syncfusion.Maui.DataGrid;
@@ -88,7 +87,7 @@ public partial class frmNotasParciales : ContentPage
         Tareas m_task = new Tareas();
         if (m_task.internetActive())
         {
-            string url = "http://www.university.example/RestApi/oData/";
+            string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             var httpClient = new HttpClient();
             httpClient.BaseAddress = new Uri(url);
             httpClient.DefaultRequestHeaders.Accept.Add(

@@ -1,6 +1,4 @@
 using VelbeDex.Helpers;
-using VelbeDex.Model;
-using VelbeDex.Services;
 using System.Collections.ObjectModel;
 using Microsoft.Maui.Storage;
 using Newtonsoft.Json;

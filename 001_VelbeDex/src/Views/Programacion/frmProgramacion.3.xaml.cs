@@ -1,7 +1,4 @@
-using VelbeDex.Model;
-using VelbeDex.Model.CND;
 using Newtonsoft.Json;
-using Plugin.Firebase.CloudMessaging;
 using SQLite;
 using Syncfusion.Maui.DataGrid;
 using System;
@@ -46,7 +43,7 @@ public partial class frmProgramacion : ContentPage
         try
         {
             string metodo = "carteleraOData";
-            string URLOData = "http://www.universidad.example/RestApi/oData/";
+            string URLOData = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             HttpClient client = new HttpClient();
             client.BaseAddress = new Uri(URLOData);
             client.Timeout = TimeSpan.FromSeconds(20);

@@ -173,7 +173,7 @@ public partial class frmProgramacion : ContentPage
             try
             {
                 #region Lectura datos servidor
-                string _url = "https://www.campus.example/RestApi/oData/";
+                string _url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
                 HttpClient client = new HttpClient();
                 client.BaseAddress = new Uri(_url);
                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -257,7 +257,7 @@ public partial class frmProgramacion : ContentPage
                                 }
 
                                 #region Consulta Plan cta
-                                _url = "https://www.campus.example/RestApi/oData/";
+                                _url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
                                 client = new HttpClient();
                                 client.BaseAddress = new Uri(_url);
                                 client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -383,7 +383,7 @@ public partial class frmProgramacion : ContentPage
                     sol.sem_codigo = _semestre;
                     sol.trn_fecha = DateTime.Now;
                     //Genera Solicitud de Cartelera
-                    Uri RequestUri = new Uri("https://www.campus.example/RestApi/Api/" + "sol_cartelera");
+                    Uri RequestUri = new Uri(VelbeDex.Utiles.Variables.rutaServidor + "RestApi/Api/" + "sol_cartelera");
                     //Creacion de HttpClient
                     HttpClient cliente = new HttpClient();
                     //Cabeceras
@@ -432,7 +432,7 @@ public partial class frmProgramacion : ContentPage
     /// </summary>
     public async Task<string> TraerSemestre()
     {
-        string _url = "https://www.campus.example/RestApi/oData/";
+        string _url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         HttpClient client = new HttpClient();
         client.BaseAddress = new Uri(_url);
         client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));

@@ -1,7 +1,6 @@
 using System;
 using VelbeDex.Datos.Tablas;
 using Microsoft.Maui.Controls;
-using VelbeDex.Conexiones;
 using VelbeDex.Interfaces;
 using CommunityToolkit.Maui.Views;
 using Syncfusion.Maui.DataForm;

@@ -1,17 +1,7 @@
 #region Using Directivas
-using VelbeDex.Controlador.Academico;
-using VelbeDex.Controlador.Configuracion;
-using VelbeDex.Controlador.Matriculacion;
-using VelbeDex.Enumeradores;
-using VelbeDex.Enumeradores.Enums;
-using VelbeDex.Vistas.Vistas;
 using Newtonsoft.Json;
-using ShowDialogContract;
 using Syncfusion.Licensing;
 using System.Net.Http;
-using Presentation;
-using VelbeDex.Controlador.MigracionEvaluacion;
-using VelbeDex.Controlador.Evaluaciones;
 
 
 #endregion Using Directivas

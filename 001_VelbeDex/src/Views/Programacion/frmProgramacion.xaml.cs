@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VelbeDex.Datos.Entidades;
 using VelbeDex.Datos.Tablas;
 using Controls.UserDialogs.Maui;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using VelbeDex.DevCore.SQLite;
 using VelbeDex.Utiles;
 using Syncfusion.Maui.DataGrid;
 using System;
@@ -201,7 +200,7 @@ public partial class frmResumen0 : ContentPage
                     hd.alm_registro = Variables.g_alm_registro;
                     hd.sem_codigo = semestre;
 
-                    string Direccion = "https://www.campus.example/RestApi/Api/";
+                    string Direccion = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/Api/";
 
                     var theUriHD = new Uri(Direccion + "grupos_detallesHD");
 
