@@ -6,8 +6,10 @@ using CommunityToolkit.Maui;
 using ZXing.Net.Maui.Controls;
 using DevExpress.Maui;
 using DevExpress.Maui.Controls;
+#if ANDROID
 using Plugin.Firebase.Core;
 using Plugin.Firebase.Core.Platforms.Android;
+#endif
 using VelbeDex.Helpers;
 
 
@@ -57,6 +59,7 @@ public static class MauiProgram
 
             builder.ConfigureSyncfusionCore();
 
+#if ANDROID
             // This mapping applies to every Entry in the app. Clearing the native EditText
             // background removes the Android underline drawable.
             Microsoft.Maui.Handlers.EntryHandler.Mapper.AppendToMapping("NoUnderline", (handler, view) =>
@@ -70,6 +73,7 @@ public static class MauiProgram
 
             // Registrar servicio de insets para Android
             builder.Services.AddSingleton<Interfaces.IWindowInsetsService, Platforms.Android.WindowInsetsService>();
+#endif
 
             // Registrar MainPage como servicio transitorio para que MAUI pueda crearla
             builder.Services.AddTransient<MainPage>();
@@ -97,6 +101,7 @@ public static class MauiProgram
         // When disabled, no lifecycle hook is added and CrossFirebase.Initialize never runs.
         if (!AppConfig.HabilitarFirebase) return builder;
 
+#if ANDROID
         builder.ConfigureLifecycleEvents(events =>
         {
             events.AddAndroid(android => android
@@ -113,6 +118,7 @@ public static class MauiProgram
                     catch (Exception) { }
                 }));
         });
+#endif
 
         return builder;
     }

@@ -4,7 +4,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace VelbeDex.Views;
 
-[XamlFilePath("Views/DrawerDetail.xaml")]
 public partial class DrawerDetail : ContentPage
 {
     /// <summary>

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace VelbeDex.Resources.Styles
 {
-	[XamlFilePath("Resources/Styles/DarkTheme.xaml")]
 	public partial class DarkTheme : ResourceDictionary
 	{
 	}

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace VelbeDex.Resources.Styles
 {
-	[XamlFilePath("Resources/Styles/LightTheme.xaml")]
 	public partial class LightTheme : ResourceDictionary
 	{
 	}

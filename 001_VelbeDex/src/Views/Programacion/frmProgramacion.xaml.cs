@@ -192,7 +192,7 @@ public partial class frmProgramacion : ContentPage
 	        Variables.elge = elg;
 	        // int.Parse needs Materias.BadgeText to already hold a number, such as the count built
 	        // by mostrarProgramadas or programarAnteriores.
-	        await Application.Current.MainPage.Navigation.PushModalAsync(new frmResumen0(elg.ElementAt(0).sem_codigo, Cuotas, Costo, int.Parse(Materias.BadgeText), Descuento, Tccp_Codigo, 1, false  ));
+	        await Application.Current.MainPage.Navigation.PushModalAsync(new frmResumen0(elg.ElementAt(0).sem_codigo, Cuotas, Costo, int.Parse(Materias.BadgeText), Descuento, Tccp_Codigo, 1));
 
         }
         else 
@@ -297,100 +297,6 @@ public partial class frmProgramacion : ContentPage
     
     
     
-    /// <summary>
-    /// Shape of one offered subject group. Dates are kept as text here, unlike fa_alumnosCartelera.
-    /// </summary>
-    class fa_Cartelera
-	{
-		public int pns_codigo { set; get; }
-		public string crr_codigo { set; get; }
-		public int alm_registro { set; get; }
-		public string sem_codigo { set; get; }
-		public string mdu_fchinicio { set; get; }
-		public string mdu_fchfinal { set; get; }
-		public string mdl_codigo { set; get; }
-		public string mdu_codigo { set; get; }
-		public string mat_codigo { set; get; }
-		public string columna1 { set; get; }
-		public string cod_descriptivoDura { set; get; }
-		public string grp_grupo { set; get; }
-		public string grp_semestre { set; get; }
-		public int tur_codigo { set; get; }
-		public Nullable<int> grp_topeminimo { set; get; }
-		public int grp_topeinscritos { set; get; }
-		public int grp_nroinscritos { set; get; }
-		public Nullable<int> tur_horas { set; get; }
-		public string tur_horario { set; get; }
-		public string tur_descripcion { set; get; }
-		public string mat_idiomaEquivalente { set; get; }
-		public string mat_equivalente { set; get; }
-		public int? ddh_respetarsecuencia { set; get; }
-		public int niv_codigo { set; get; }
-		public string cod_equivalente { set; get; }
-		public int cic_periodirrepetible { set; get; }
-		public string description { set; get; }
-	}
-	
-	/// <summary>
-	/// Shape of one row of the student's subject list as it is deserialized. mdu_fchinicio and
-	/// mdu_fchfinal are nullable, so ToString gives an empty string when they are missing.
-	/// </summary>
-	class 	fa_alumnosCartelera{
-		public int pns_codigo { set; get; }
-		public string crr_codigo { set; get; }
-		public int alm_registro { set; get; }
-		public string sem_codigo { set; get; }
-		public Nullable<System.DateTime> mdu_fchinicio { set; get; }
-		public Nullable<System.DateTime> mdu_fchfinal { set; get; }
-		public string mdl_codigo { set; get; }
-		public string mdu_codigo { set; get; }
-		public string mat_codigo { set; get; }
-		public string tec_codigo { set; get; }
-		public int alm_semestre { set; get; }
-		public string alm_grupo { set; get; }
-		public Nullable<int> tur_codigo { set; get; }
-		public string columna1 { set; get; }
-		public string columna2 { set; get; }
-		public string columna3 { set; get; }
-		public string columna4 { set; get; }
-		public string columna5 { set; get; }
-		public string cod_descriptivoDura { set; get; }
-		public string grp_grupo { set; get; }
-		public string grp_semestre { set; get; }
-		public int? grp_topeminimo { set; get; }
-		public int grp_topeinscritos { set; get; }
-		public int grp_nroalumnosInscritos { set; get; }
-		public int grp_nroinscritos { set; get; }
-		public int? tur_horas { set; get; }
-		public string tur_horario { set; get; }
-		public string tur_descripcion { set; get; }
-		public string mat_idiomaEquivalente { set; get; }
-		public string mat_equivalente { set; get; }
-		public int? ddh_respetarsecuencia { set; get; }
-		public int niv_codigo { set; get; }
-		public string alm_materia { set; get; }
-		public string mat_CodigoPago { set; get; }
-		public string apgrupo_alumno { set; get; }
-		public int? alm_estado { set; get; }
-		public string electiva { set; get; }
-		public string estado { set; get; }
-		public string estado_sesiones { set; get; }
-		public string bimodular { set; get; }
-		public  int cic_periodirrepetible { get; set; }
-		public  string archivo { get; set; }
-		public  string ElectivaID { get; set; }
-		public  string Electiva { get; set; }
-		public  int cant_elec { get; set; }
-		public  int cic_caracter { get; set; }
-		/// <summary>
-		/// This is a field, not a property. It starts as "" when the data does not set it.
-		/// </summary>
-		public string cod_equivalente = "";
-		public int? alumplus { set; get; }
-		public string auditoria { set; get; }
-		public int programadoApp { set; get; }
-	}
-	
 	public class Pagos_Result
 	{
 		public string currentDeuda { get; set; }
@@ -400,15 +306,6 @@ public partial class frmProgramacion : ContentPage
 		public string costoCreditoTotalAlumno { get; set; }
 		public string canAsig { get; set; }
 
-	}
-	/// <summary>
-	/// Envelope for a response that carries its rows in "value" and a total in "count". value stays
-	/// null until it is filled, and mostrarProgramadas reads it.
-	/// </summary>
-	class ODataAlumnosCartelera
-	{
-		public List<fa_alumnosCartelera> value { set; get; }
-		public int count { set; get; }
 	}
 	
 }

@@ -17,7 +17,7 @@ public partial class frmResumen0 : ContentPage
     public decimal MontoTotal;
 
     ObservableCollection<planPagosDT> pagos = new ObservableCollection<planPagosDT>();
-    ODataAlumnosCartelera de = new ODataAlumnosCartelera();
+    frmProgramacion.ODataAlumnosCartelera de = new frmProgramacion.ODataAlumnosCartelera();
     string semestre = "";
 
     public bool MostrarPAgos;
