@@ -66,7 +66,7 @@ namespace Syncfusion.Maui.Toolbar
         void ITouchListener.OnTouch(PointerEventArgs e)
         {
             var selectedItem = this.GetSelectedMoreItem(e.TouchPoint);
-            this.toolbar.InvokeTouchEvent(selectedItem, e.Action);
+            this.toolbar.InvokeTouchEvent(selectedItem, (ToolbarItemPointerActions)e.Action);
         }
 
         /// <summary>

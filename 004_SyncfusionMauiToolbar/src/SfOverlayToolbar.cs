@@ -384,7 +384,7 @@ namespace Syncfusion.Maui.Toolbar
                     SelectionCornerRadius = 24
                 }; 
 
-                this.BackIcon = new ToolbarIconButton(shell, "OverlayButton", this, isOverlayToolbarBackIconView: true, isShowingViewSelection: true, isBackIconEnabled: true)
+                this.BackIcon = new ToolbarIconButton(shell, "OverlayButton", this, true, true, true)
                 {
                     WidthRequest = 40,
                     HeightRequest = 40
@@ -399,7 +399,7 @@ namespace Syncfusion.Maui.Toolbar
                 templateView.WidthRequest = templateView.WidthRequest > 56 ? 56 : templateView.WidthRequest;
                 templateView.HeightRequest = templateView.HeightRequest > 56 ? 56 : templateView.HeightRequest;
 
-                this.BackIcon = new ToolbarIconButton(templateView, "OverlayButton", this, isOverlayToolbarBackIconView: true, isShowingViewSelection: true, isBackIconEnabled: true)
+                this.BackIcon = new ToolbarIconButton(templateView, "OverlayButton", this, true, true, true)
                 {
                     WidthRequest = 56,
                     HeightRequest = 56,

@@ -630,7 +630,7 @@ namespace Syncfusion.Maui.Toolbar
                                 ToolbarHelper.ConfigureLabelAccessibility(labelView);
                             }
 
-                            if (sfItem.View is Label || sfItem.View is Image || sfItem.View is ProgressBar)
+                            if (sfItem.View is Label || sfItem.View is Image || sfItem.View is Microsoft.Maui.Controls.ProgressBar)
                             {
                                 var layoutItem = new CustomToolbarItemView(sfItem, this.toolbar!);
                                 sfItem.DefaultView = layoutItem;
