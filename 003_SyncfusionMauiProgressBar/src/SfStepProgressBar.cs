@@ -2637,11 +2637,11 @@ namespace Syncfusion.Maui.ProgressBar
                 }
             }
             var nextStepItem = stepProgressBarItems[nextIndex];
-            // Moving forward, steps reached at or past the active index become Completed, except
+            // Moving forward, steps reached up to the active index become Completed, except
             // the active step itself, which takes its progress-based status.
             if (oldActiveStepIndex == -1 && nextIndex > 0)
             {
-                if (nextIndex >= activeStep)
+                if (nextIndex <= activeStep)
                 {
                     nextStepItem.Status = nextIndex == activeStep ? GetActiveStepStatus() : StepStatus.Completed;
                     RaiseStepStatusChangedEvent(nextStepItem, StepStatus.InProgress, nextStepItem.Status);
@@ -3195,7 +3195,7 @@ namespace Syncfusion.Maui.ProgressBar
         /// <summary>
         /// Gets a value that specifies the StepProgressBarItem which has to be updated the Status.
         /// </summary>
-        public required StepProgressBarItem StepItem { get; internal set; }
+        public StepProgressBarItem StepItem { get; internal set; }
 
         /// <summary>
         /// Gets or sets a value that specifies the new StepStatus to update.

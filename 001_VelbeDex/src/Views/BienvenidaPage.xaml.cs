@@ -6,7 +6,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace VelbeDex.Views;
 
-[XamlFilePath("Views/BienvenidaPage.xaml")]
 public partial class BienvenidaPage : ContentPage
 {
     public BienvenidaPage()

@@ -145,7 +145,9 @@ namespace Syncfusion.Maui.Core
             {
                 // Children may have been cleared or added since, so the surface is put back in place.
                 view.UpdateDrawingSurface();
-                return view.MeasureContent(widthConstraint, heightConstraint);
+                var size = view.MeasureContent(widthConstraint, heightConstraint);
+                ((IView?)view.drawingSurface)?.Measure(widthConstraint, heightConstraint);
+                return size;
             }
 
             public Size ArrangeChildren(Rect bounds)

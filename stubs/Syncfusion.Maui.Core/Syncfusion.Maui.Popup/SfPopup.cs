@@ -32,6 +32,10 @@ namespace Syncfusion.Maui.Popup
 
         public bool ShowFooter { get; set; }
 
+        public bool StaysOpen { get; set; }
+
+        public bool ShowCloseButton { get; set; }
+
         public bool ShowOverlayAlways { get; set; } = true;
 
         public PopupAnimationMode AnimationMode { get; set; }

@@ -11,9 +11,8 @@ using ZXing.Net.Maui.Controls;
 
 using Microsoft.Maui.Controls.Xaml;
 
-namespace VelbeDex.View.Cursos;
+namespace VelbeDex.Views.Cursos;
 
-[XamlFilePath("Views/Cursos/QrScanPage.xaml")]
 public partial class QRScanPage : ContentPage
 {
     public QRScanPage()

@@ -9,7 +9,7 @@ public partial class frmSetHora : ContentPage
 		// choice; format is day-month-year with 24-hour clock.
 		if (Variables.ev_horaBol)
 		{
-			horaActual.Text = DateTime.Now.AddHours(4).ToString("dd-MM-yyyy HH:mm");
+			horaActual.Text = DateTime.Now.AddHours(-4).ToString("dd-MM-yyyy HH:mm");
 		}
 		else
 		{

@@ -376,7 +376,7 @@ public partial class frmAsisteCapacitaciones : ContentPage
         // Only the hour parts are compared. An end time in the same hour as the start, even with
         // fewer minutes, passes this check. For example, 10:45 to 10:15 is accepted, but 11:00 to
         // 10:59 is rejected.
-        if (R231.Time.Hours> R238.Time.Hours ) {
+        if (R231.Time?.Hours> R238.Time?.Hours ) {
             guardar = false;
         
         }

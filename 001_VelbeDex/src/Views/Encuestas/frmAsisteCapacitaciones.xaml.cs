@@ -38,6 +38,8 @@ public partial class frmAsisteCapacitaciones : ContentPage
 	string _tema = "";
 	string _cantidad = "";
 	string _modulo = "";
+	int r6_4_1, r3_1_2, r3_1_3, r3_1_4, r3_1_5, r3_1_6, r3_1_7, r3_1_8, r3_1_9, r3_1_10, r3_2_11, r3_2_12, r3_3_13, r3_3_14, r3_4_15, r3_4_16, r3_4_17, r3_4_18, r3_4_19, r3_5_20, r3_5_21, r3_5_22, r3_5_23, r3_5_24, r3_5_25;
+	bool Datos;
 
 	/// <summary>
 	/// docent is used for both the Dim211 label and the page title, so it must not be null when the

@@ -1,6 +1,5 @@
 using VelbeDex.Datos.Tablas;
 using Syncfusion.Maui.DataGrid;
-using Syncfusion.Maui.ListView;
 using Microsoft.Maui.Graphics;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
@@ -378,12 +377,6 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
     }
 
 
-    public class ODataMisEncuestas
-    {
-        [JsonProperty("odata.metadata")]
-        public string Metadata { get; set; }
-        public List<vt_calidad_encuestados> value { get; set; }
-    }
     public class ODataEncuestasCalidad
     {
         [JsonProperty("odata.metadata")]

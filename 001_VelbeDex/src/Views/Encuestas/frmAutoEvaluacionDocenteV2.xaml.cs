@@ -11,6 +11,19 @@ namespace VelbeDex.Views.Encuestas;
 
 public partial class frmAutoEvaluacionDocenteV2 : ContentPage
 {
+    string _sem_codigo = "", _agd_docente = "";
+    int r211, r212, r213, r214, r215, r216, r217, r218, r219, r2110, r2111, r2112, r2113, r2114, r2115, r2116, r2117, r2118;
+
+    public frmAutoEvaluacionDocenteV2(string sem_codigo, string agd_docente, string agd_evaluador, string docente)
+    {
+        InitializeComponent();
+        _sem_codigo = sem_codigo;
+        _agd_docente = agd_docente;
+        UserDialogs.Instance.ShowLoading("Cargando preguntas...");
+        Task.Run(() => CargarEncuestaCalidad()).Wait();
+        UserDialogs.Instance.HideHud();
+    }
+
     public async Task<int> CargarEncuestaCalidad()
     {
         // The query keeps only type 11 questions with a non-empty text, sorted by Orden, so the

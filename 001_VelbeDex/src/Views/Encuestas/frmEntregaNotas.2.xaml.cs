@@ -384,7 +384,7 @@ public partial class frmEntregaNotas : ContentPage
         // Only the hour parts are compared, so an end time earlier within the same hour still
         // passes. For example, 09:50 to 09:10 is accepted because 9 is not greater than 9. This
         // check runs even when either time picker is hidden.
-        if(R231.Time.Hours > R238.Time.Hours)
+        if(R231.Time?.Hours > R238.Time?.Hours)
         {
             bien = false;
         }

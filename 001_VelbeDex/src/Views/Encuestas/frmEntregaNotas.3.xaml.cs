@@ -1,7 +1,5 @@
 using VelbeDex.Datos.Tablas;
-using DevExpress.Maui.CollectionView;
 using DevExpress.Maui.Controls;
-using DevExpress.Maui.Editors;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

@@ -30,6 +30,8 @@ public partial class frmEntregaNotas : ContentPage
     private string _tema = "";
     private string _cantidad = "";
     private string _modulo = "";
+    private int r5_4_1, r3_1_2, r3_1_3, r3_1_4, r3_1_5, r3_1_6, r3_1_7, r3_1_8, r3_1_9, r3_1_10, r3_2_11, r3_2_12, r3_3_13, r3_3_14, r3_4_15, r3_4_16, r3_4_17, r3_4_18, r3_4_19, r3_5_20, r3_5_21, r3_5_22, r3_5_23, r3_5_24, r3_5_25;
+    private bool Datos;
 
     public frmEntregaNotas(string sem_codigo, string agd_docente, string agd_evaluador, string docente)
     {

@@ -11,6 +11,20 @@ using Controls.UserDialogs.Maui;
 namespace VelbeDex.Views.Encuestas;
 public partial class frmEvaluacionAlDocenteV2 : ContentPage
 {
+    string _sem_codigo = "", _agd_docente = "", _agd_evaluador = "";
+    int r211, r212, r213, r214, r215, r216, r217, r218, r219;
+
+    public frmEvaluacionAlDocenteV2(string sem_codigo, string agd_docente, string agd_evaluador, string docente)
+    {
+        InitializeComponent();
+        _sem_codigo = sem_codigo;
+        _agd_docente = agd_docente;
+        _agd_evaluador = agd_evaluador;
+        UserDialogs.Instance.ShowLoading("Cargando preguntas...");
+        Task.Run(() => CargarEncuestaCalidad()).Wait();
+        UserDialogs.Instance.HideHud();
+    }
+
     /// <summary>
     /// Downloads the type-12 questions and reveals only the rows the server returns. Rows the
     /// server omits stay hidden, so Guardar_Clicked skips them during validation. Always returns 1,

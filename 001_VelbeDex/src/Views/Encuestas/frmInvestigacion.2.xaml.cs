@@ -139,7 +139,7 @@ public partial class frmInvestigacion : ContentPage
         }
         // Compares only whole hours, so a start and end in the same hour always pass. This check
         // runs even when R231 or R238 is hidden, using whatever Time those controls hold.
-        if (R231.Time.Hours > R238.Time.Hours) { continuar = false; }
+        if (R231.Time?.Hours > R238.Time?.Hours) { continuar = false; }
         if (continuar==true)
         {
             // Not awaited, so this handler returns before the confirmation dialog closes.

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Views;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using VelbeDex.Datos.Tablas;

@@ -262,7 +262,7 @@ public partial class frmUsoPlataforma : ContentPage
 
         // Only the hour parts are compared, so 08:10 to 08:50 passes and 09:00 to 08:59 fails.
         // This check runs even when either picker is hidden.
-        if (R231.Time.Hours > R238.Time.Hours)
+        if (R231.Time?.Hours > R238.Time?.Hours)
         {
             valida = false;
         }

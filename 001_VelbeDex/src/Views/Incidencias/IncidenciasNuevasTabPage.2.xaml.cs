@@ -1,6 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
 using Syncfusion.Maui.Buttons;
 using System.IO;
@@ -8,7 +6,6 @@ using System.Net.Http.Headers;
 using System.Net.Mime;
 using System.Runtime;
 using Newtonsoft.Json;
-using CommunityToolkit.Maui.Storage;
 using System.Collections.Generic;
 
 namespace VelbeDex.Views.Incidencias;
@@ -158,7 +155,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         // Copies the description and the end date before Content is replaced below. After that the
         // form controls are no longer shown.
         Variables.g_comentarios = txtDescripcion.Text;
-        Variables.g_fechaFinalizacion = dtFinalizacion.Date;
+        Variables.g_fechaFinalizacion = dtFinalizacion.Date.Value;
 
         var cell = new DataTemplate(typeof(TextCell));
         cell.SetBinding(TextCell.TextProperty, "Descrip_Tipo");
@@ -272,7 +269,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     {
         // GetRandomFileName returns an 8.3 name such as 12 characters including the dot. Removing
         // the dot leaves 11 characters.
-        return Path.GetRandomFileName().Replace(".", ""); // Remove period.
+        return System.IO.Path.GetRandomFileName().Replace(".", ""); // Remove period.
     }
     public async void getresult(Object sender, EventArgs args)
     {

@@ -336,7 +336,7 @@ namespace VelbeDex.Views.Incidencias
                 Inc.Imagen4 = Variables.g_test3;
                 Inc.Imagen5 = Variables.g_test4;
                 Inc.Imagen6 = Variables.g_test5;
-                Inc.FechaFin = dtFinalizacion.Date;
+                Inc.FechaFin = dtFinalizacion.Date.Value;
                 // The payload sent to the server is marked "UP". The local copy starts as "STAND"
                 // and becomes "UP" only after a successful POST.
                 Inc.Token = "UP";
@@ -645,7 +645,7 @@ namespace VelbeDex.Views.Incidencias
                 // The format "ss.sss" repeats the seconds, for example "12:30:45.45". It does not
                 // add milliseconds.
                 Cabeza.Fecha = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.sss");
-                Cabeza.FechaFin = dtFinalizacion.Date.ToString("yyyy-MM-dd HH:mm:ss.sss");
+                Cabeza.FechaFin = dtFinalizacion.Date?.ToString("yyyy-MM-dd HH:mm:ss.sss");
                 Cabeza.Publico = Variables.g_publico;
                 Cabeza.Imagen1 = Variables.r_imagen1;
                 Cabeza.Imagen2 = Variables.g_test;
@@ -672,7 +672,7 @@ namespace VelbeDex.Views.Incidencias
 
                 UpdInc.Titulo = titulo.Text;
                 UpdInc.Fecha = System.DateTime.Now;
-                UpdInc.FechaFin = dtFinalizacion.Date;
+                UpdInc.FechaFin = dtFinalizacion.Date.Value;
                 UpdInc.Publico = Variables.g_publico;
                 UpdInc.Estado = Cabeza.Estado;
                 UpdInc.Imagen1 = Variables.r_imagen1;

@@ -10,6 +10,18 @@ namespace VelbeDex.Views.Incidencias;
 
 public partial class IncidenciasNuevasTabPage : ContentPage
 {
+    Grid cuadrilla1;
+    Picker PckTiposDeIncidencia, PckSubTiposDeIncidencia, PckCarreras, Privacidad, Encargados, Estados;
+    Label lblTitulo, lblPublico, lblFinalizacion, lblencargado, lblestado, Remitente;
+    Switch swiPublico;
+    Button btnTitulo;
+    SfTextInputLayout ttitulo, tdescripcion, trespuesta;
+    Editor titulo, txtDescripcion, txtRespuesta;
+    DatePicker dtFinalizacion, dtRegistro;
+    ImageButton btnGaleria, btnFoto;
+    Image FileImage01;
+    SfButton btnBack, Grabar;
+
     /// <summary>
     /// Builds the whole form in code; every control listed in MemberNotNull must be assigned here,
     /// or nullable analysis will fail. Several controls share grid cells (row 0 holds four pickers

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Popup;
-using Syncfusion.Maui.ListView;
 using Microsoft.Maui.Graphics.Platform;
 using VelbeDex.Datos.Tablas;
 using VelbeDex.Views.Carreras;
@@ -14,7 +13,6 @@ public partial class IncidenciasNuevasTabPage : ContentPage
 {
     public List<Cnd_SubTipoIncidenciasCls> value { get; set; }
     SfPopup popupLayout;
-    SfListView listView;
 
     Model? model;
 

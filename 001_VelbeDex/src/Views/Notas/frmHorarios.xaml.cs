@@ -1,5 +1,4 @@
 using VelbeDex.Datos.Tablas;
-using CommunityToolkit.Maui.Core.Extensions;
 using Newtonsoft.Json;
 using Syncfusion.Maui.DataGrid;
 using System;

@@ -2,7 +2,6 @@ using VelbeDex.Datos.Tablas;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
-using CommunityToolkit.Maui.Views;
 namespace VelbeDex.Views.Programacion;
 public partial class frmProgramacion : ContentPage
 {

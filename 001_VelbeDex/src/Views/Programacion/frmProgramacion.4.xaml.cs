@@ -1,6 +1,5 @@
 using VelbeDex.Datos.Tablas;
 using Controls.UserDialogs.Maui;
-using CommunityToolkit.Maui.Storage;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using System;
 using System.IO;

@@ -1,6 +1,5 @@
 #region Using Directivas
 using Newtonsoft.Json;
-using Syncfusion.Licensing;
 using System.Net.Http;
 
 
