@@ -2,26 +2,18 @@ using System.Net.Http;
 using Microsoft.Maui.Controls;
 using Syncfusion.Maui.Core;
 using VelbeDex.Helpers;
-using VelbeDex.Models;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
-using Syncfusion.Maui.DataSource;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using VelbeDex.Models.WelnerixModel;
-using VelbeDex.Gestiones.GestionContabilidad;
 using CommunityToolkit.Mvvm.Messaging;
-using VelbeDex.Messages;
 using System.Net.NetworkInformation;
 using System.Dynamic;
 using Application = Microsoft.Maui.Controls.Application;
-using VelbeDex.Gestiones.GestionCobranzas;
 using System.Net.Http.Headers;
 using Syncfusion.Maui.Inputs;
 using CommunityToolkit.Mvvm.Input;
 using System.Net.Http.Json;
-using Plugin.Firebase.CloudMessaging;
-using VelbeDex.Both;
 
 namespace VelbeDex.Views.Pagos
 {
@@ -95,6 +87,18 @@ namespace VelbeDex.Views.Pagos
         /// </summary>
         public objeto objeto { get; set; } 
 
+    }
+
+    /// <summary>
+    /// The BMSC reply's payload: the code's identifier, its image (base64 PNG) and its expiry.
+    /// </summary>
+    public class objeto
+    {
+        public string idQr { get; set; }
+
+        public string imagenQr { get; set; }
+
+        public string fechaVencimiento { get; set; }
     }
 
     public class QrResponseBANECO
