@@ -29,13 +29,15 @@ public partial class App : Application
         else if (!Preferences.Default.Get("HasShownWelcomeAfterLogin", false))
             window.Page = new BienvenidaPage();
         else
-            IrAPaginaPrincipal();
+            IrAPaginaPrincipal(window);
     }
 
-    public void IrAPaginaPrincipal()
+    public void IrAPaginaPrincipal() => IrAPaginaPrincipal(Windows[0]);
+
+    void IrAPaginaPrincipal(Window window)
     {
         var shell = new AppShell();
-        Windows[0].Page = shell;
+        window.Page = shell;
         // the semester's parameters, and with them Variables.DirIp, which IPOdata/IPApi are built on
         _ = shell.TraerSemestre();
     }

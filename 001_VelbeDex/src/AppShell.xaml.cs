@@ -102,6 +102,7 @@ namespace VelbeDex
 
             Variables.g_idcont = temporal.ElementAt(0).IDcont;
             Variables.g_alm_registro = temporal.ElementAt(0).alm_registro;
+            Variables.g_agd_codigo = temporal.ElementAt(0).agd_codigo;
 
             // g_tipouser receives the IDcont value, the same value as g_idcont.
             Variables.g_tipouser = temporal.ElementAt(0).IDcont;

@@ -57,6 +57,7 @@ public static class Program
             return store.Replace(route, KeyName(route, row), key, row) ? Results.NoContent() : Results.NotFound();
         });
 
+        QrBank.Map(app);
         return app;
     }
 

@@ -92,7 +92,9 @@ public sealed class Screen
         }
         foreach (var item in Shell.Items)
         {
-            if (!item.IsVisible || !item.FlyoutItemIsVisible)
+            // an item whose only contents are hidden (IsVisible="False" on its ShellContent) is not listed either
+            if (!item.IsVisible || !item.FlyoutItemIsVisible ||
+                (item.Items.Count > 0 && item.Items.All(s => !s.IsVisible || s.Items.All(c => !c.IsVisible))))
             {
                 continue;
             }
