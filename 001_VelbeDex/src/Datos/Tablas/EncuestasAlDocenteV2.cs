@@ -31,30 +31,10 @@ namespace VelbeDex.Datos.Tablas
     }
 
     /// <summary>
-    /// A teacher's self-evaluation (idTipo 11), eighteen answers d1 to d18.
+    /// A teacher's self-evaluation (idTipo 11): the same entity with eighteen answers, d1 to d18.
     /// </summary>
-    public class clsAutoevalacionDocenteV2
+    public class clsAutoevalacionDocenteV2 : EncuestasAlDocenteV2
     {
-        public int idTipo { get; set; }
-        public DateTime fecha { get; set; }
-        public int agd_docente { get; set; }
-        public string agd_evaluador { get; set; }
-        public string horario { get; set; }
-        public string crr_codigo { get; set; }
-        public string sem_codigo { get; set; }
-        public int modulo { get; set; }
-        public string mat_codigo { get; set; }
-        public string grp_grupo { get; set; }
-        public int estado { get; set; }
-        public int d1 { get; set; }
-        public int d2 { get; set; }
-        public int d3 { get; set; }
-        public int d4 { get; set; }
-        public int d5 { get; set; }
-        public int d6 { get; set; }
-        public int d7 { get; set; }
-        public int d8 { get; set; }
-        public int d9 { get; set; }
         public int d10 { get; set; }
         public int d11 { get; set; }
         public int d12 { get; set; }
