@@ -1,4 +1,4 @@
--- Schema of the app's local database 001_VelbeDex/src/Resources/Raw/Master.db3 (no rows).
+-- Schema of the app's local database 001_VelbeDex/src/Resources/Raw/Master.db3, with the career plans it ships.
 -- Made with: sqlite3 src/Resources/Raw/Master.db3 < Master.sql
 CREATE TABLE IF NOT EXISTS "Cnd_Condominios" (
 "Clave" integer ,
@@ -334,3 +334,14 @@ CREATE TABLE IF NOT EXISTS "tabla_carreras" (
 "mat_codigo" varchar ,"mat_descripcion" varchar ,"mat_sigla" varchar ,"prq_codigo" varchar ,
 "Sigla_requisito" varchar ,"mate_requisito" varchar ,"semestres" integer ,"cant_materias" integer ,
 "pns_codigo" varchar ,"pns_nivel" integer ,"crr_pensumactual" integer );
+
+-- The career plans the app ships in its local database (tabla_carreras): the rows of the sample server's vt_carreras.
+INSERT INTO "tabla_carreras" VALUES ('0101', 'INGENIERIA DE SISTEMAS', 'LICENCIATURA', '03', '1001', 'PROGRAMACION I', 'SIS-101', '', '', '', 9, 4, '3', 1, 3);
+INSERT INTO "tabla_carreras" VALUES ('0101', 'INGENIERIA DE SISTEMAS', 'LICENCIATURA', '03', '1002', 'CALCULO I', 'MAT-101', '', '', '', 9, 4, '3', 1, 3);
+INSERT INTO "tabla_carreras" VALUES ('0101', 'INGENIERIA DE SISTEMAS', 'LICENCIATURA', '03', '1003', 'PROGRAMACION II', 'SIS-201', '1001', 'SIS-101', 'PROGRAMACION I', 9, 4, '3', 2, 3);
+INSERT INTO "tabla_carreras" VALUES ('0101', 'INGENIERIA DE SISTEMAS', 'LICENCIATURA', '03', '1004', 'CALCULO II', 'MAT-102', '1002', 'MAT-101', 'CALCULO I', 9, 4, '3', 2, 3);
+INSERT INTO "tabla_carreras" VALUES ('0101', 'INGENIERIA DE SISTEMAS', 'LICENCIATURA', '03', '0901', 'INTRODUCCION A LA INFORMATICA', 'SIS-100', '', '', '', 9, 4, '2', 1, 3);
+INSERT INTO "tabla_carreras" VALUES ('0201', 'CONTADURIA GENERAL', 'TECNICO SUPERIOR', '04', '2001', 'CONTABILIDAD I', 'CON-101', '', '', '', 9, 4, '1', 1, 1);
+INSERT INTO "tabla_carreras" VALUES ('0102', 'INGENIERIA COMERCIAL', 'LICENCIATURA', '03', '1101', 'ADMINISTRACION I', 'ADM-101', '', '', '', 9, 2, '2', 1, 2);
+INSERT INTO "tabla_carreras" VALUES ('0102', 'INGENIERIA COMERCIAL', 'LICENCIATURA', '03', '1102', 'ADMINISTRACION II', 'ADM-102', '1101', 'ADM-101', 'ADMINISTRACION I', 9, 2, '2', 2, 2);
+INSERT INTO "tabla_carreras" VALUES ('0501', 'MAESTRIA EN EDUCACION SUPERIOR', 'MAESTRIA', '05', '5001', 'DIDACTICA UNIVERSITARIA', 'MES-101', '', '', '', 4, 1, '1', 1, 1);

@@ -36,7 +36,7 @@ public class OneSignalNotificationService
             var json = JsonConvert.SerializeObject(payload);
             var content = new StringContent(json, Encoding.UTF8, "application/json");
 
-            var response = await httpClient.PostAsync("https://onesignal.com/api/v1/notifications", content);
+            var response = await httpClient.PostAsync(VelbeDex.Utiles.Variables.rutaServidor + "api/v1/notifications", content);
             var responseContent = await response.Content.ReadAsStringAsync();
 
             // The body is parsed before the status is checked. An empty or non-JSON body ends in
@@ -87,7 +87,7 @@ public class OneSignalNotificationService
             var content = new StringContent(json, Encoding.UTF8, "application/json");
             Console.WriteLine(payload);
             Console.WriteLine(json);
-            var response = await httpClient.PostAsync("https://onesignal.com/api/v1/notifications", content);
+            var response = await httpClient.PostAsync(VelbeDex.Utiles.Variables.rutaServidor + "api/v1/notifications", content);
             Console.WriteLine(response.IsSuccessStatusCode);
             return response.IsSuccessStatusCode;
         }

@@ -69,6 +69,7 @@ public static class ODataQuery
 
     /// <summary>A value as text: strings as they are, numbers in invariant form.</summary>
     public static string Text(JToken value) =>
+        value is JValue { Value: DateTime d } ? d.ToString("yyyy-MM-dd'T'HH:mm:ss.FFFFFFFK", CultureInfo.InvariantCulture) :
         value is JValue v ? Convert.ToString(v.Value, CultureInfo.InvariantCulture) ?? "" : value.ToString(Formatting.None);
 
     /// <summary>Numbers compare as numbers; where the types differ (e.g. 123 and '123') they compare as text.</summary>

@@ -62,13 +62,15 @@ public static class Program
     }
 
     /// <summary>
-    /// The incident header is read back by its key cndClave; the survey rows carry theirs as
-    /// idClave; any other row gets an "id".
+    /// The incident header is read back by its key cndClave, the monitor rows by Clave; the survey
+    /// rows carry theirs as idClave; any other row gets an "id".
     /// </summary>
     static string KeyName(string route, JObject row)
     {
         if (route.Equals("Cnd_IncidenciasHD", StringComparison.OrdinalIgnoreCase))
             return "cndClave";
+        if (route.Equals("Cnd_MonitorTrx", StringComparison.OrdinalIgnoreCase))
+            return "Clave";
         return row.Properties().Any(p => p.Name.Equals("idClave", StringComparison.OrdinalIgnoreCase)) ? "idClave" : "id";
     }
 

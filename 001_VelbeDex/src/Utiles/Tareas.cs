@@ -26,8 +26,8 @@ namespace VelbeDex.Utiles
         }
 
         /// <summary>
-        /// Writes the user's cellphone (and e-mail when incluirEmail) into the monitor row
-        /// clave. Returns 0 when the server took it, 1 otherwise.
+        /// Writes the user's cellphone and address (and e-mail when incluirEmail) into the monitor
+        /// row clave. Returns 0 when the server took it, 1 otherwise.
         /// </summary>
         public async Task<int> ActualizarCelular(int clave, string server, bool incluirEmail)
         {
@@ -39,6 +39,7 @@ namespace VelbeDex.Utiles
                 if (fila == null)
                     return 1;
                 fila.Celular = VelbeDex.Variables.g_celular;
+                fila.Direccion = VelbeDex.Variables.g_direccion;
                 if (incluirEmail)
                     fila.Email = VelbeDex.Variables.g_email;
                 var contenido = new StringContent(JsonConvert.SerializeObject(fila), Encoding.UTF8, "application/json");
@@ -52,8 +53,8 @@ namespace VelbeDex.Utiles
         }
 
         /// <summary>
-        /// Records the new cellphone (and e-mail when incluirEmail) of contact idcont on the data
-        /// server as a monitor row. Returns 0 when the server took it, 1 otherwise.
+        /// Records the new cellphone and address (and e-mail when incluirEmail) of contact idcont
+        /// on the data server as a monitor row. Returns 0 when the server took it, 1 otherwise.
         /// </summary>
         public async Task<int> ActualizarCelularServDatos(string celular, string idcont, bool incluirEmail)
         {
@@ -66,6 +67,7 @@ namespace VelbeDex.Utiles
                     Fecha = DateTime.Now,
                     Descripcion = "ActualizarCelular",
                     Celular = celular,
+                    Direccion = VelbeDex.Variables.g_direccion,
                     Email = incluirEmail ? VelbeDex.Variables.g_email : ""
                 };
                 var client = new HttpClient();

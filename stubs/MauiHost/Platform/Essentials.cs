@@ -129,12 +129,12 @@ public sealed class FolderFileSystem : IFileSystem
     string PackagePath(string filename) => Path.Combine(packageDirectory, filename.Replace('\\', '/'));
 }
 
-/// <summary>The machine is on the network: the app's server runs on it.</summary>
+/// <summary>The machine is on the network: the app's server runs on it (a test may take the internet away).</summary>
 public sealed class HostConnectivity : IConnectivity
 {
     public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.Ethernet };
 
-    public NetworkAccess NetworkAccess => NetworkAccess.Internet;
+    public NetworkAccess NetworkAccess { get; set; } = NetworkAccess.Internet;
 
     public event EventHandler<ConnectivityChangedEventArgs>? ConnectivityChanged { add { } remove { } }
 }

@@ -187,5 +187,6 @@ public partial class frmCambiarUsuario : ContentPage
         lblAgenda.IsVisible= false ;
         lblNombre.IsVisible= false ;
         lblDocto.IsVisible= false ;
+        Variables.g_StudentMode = false;
     }
 }

@@ -86,7 +86,7 @@ namespace VelbeDex.Views.DatosPersonales
 
                     Tareas.ODataCnd_MonitorTrx dataTipoInc2 = JsonConvert.DeserializeObject<Tareas.ODataCnd_MonitorTrx>(resultTipoInc2);
 
-                    if (dataTipoInc2.value.ElementAt(0).Descripcion == "IngresoApp")
+                    if (dataTipoInc2.value.FirstOrDefault()?.Descripcion == "IngresoApp")
                     {
                         ClaveCndMonitor = dataTipoInc2.value.ElementAt(0).Clave;
 
@@ -116,17 +116,17 @@ namespace VelbeDex.Views.DatosPersonales
                     Variables.g_agd_telf2 = tem.ElementAt(0).agd_telf2;
                     Variables.g_email = tem.ElementAt(0).Email;
                     Variables.g_celular = tem.ElementAt(0).Telefono.ToString();
-                    Variables.g_direccion = tem.ElementAt(0).NombreTorre;
+                    Variables.g_direccion = dataTipoInc.value.FirstOrDefault()?.Direccion;
 
                 }
 
-                txtCelular.Text = dataTipoInc.value.ElementAt(0).Celular;
+                txtCelular.Text = dataTipoInc.value.FirstOrDefault()?.Celular;
                 txtNombre.Text = Variables.g_nombre;
                 txtDireccion.Text = Variables.g_direccion;
                 txtTelefono1.Text = Variables.g_agd_telf1;
                 txtTelefono2.Text = Variables.g_agd_telf2;
-                txtEmail.Value = dataTipoInc.value.ElementAt(0).Email;
-                ClaveCndMonitor = dataTipoInc.value.ElementAt(0).Clave;
+                txtEmail.Value = dataTipoInc.value.FirstOrDefault()?.Email;
+                ClaveCndMonitor = dataTipoInc.value.FirstOrDefault()?.Clave ?? 0;
                 btnGrabar.IsEnabled = true;
             }
             else
@@ -151,7 +151,7 @@ namespace VelbeDex.Views.DatosPersonales
 
         private async void Salir()
         {
-            await Navigation.PopAsync();
+            await Shell.Current.GoToAsync("//Notificaciones");
         }
 
         private void btnGrabar_Clicked(object sender, EventArgs e)
@@ -215,7 +215,7 @@ namespace VelbeDex.Views.DatosPersonales
 
 
 
-            await Navigation.PopAsync();
+            await Shell.Current.GoToAsync("//Notificaciones");
 
         }
 

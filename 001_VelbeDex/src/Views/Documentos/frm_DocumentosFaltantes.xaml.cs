@@ -94,7 +94,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
         if (task.Result == 0)
         {
             await DisplayAlert("Welnerix", "No tiene Documentos Pendientes", "Ok");
-            await Navigation.PopAsync();
+            await Navigation.PopModalAsync();
         }
     }
 

@@ -13,6 +13,7 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
 	public string xTipoDeEncuesta = "";
 	public string _semestre = "";
 	public string _agenda = "";
+	vt_docentes_jefes_semestre _encuestada;
 	
 	public frmAutoEvaluacionDocenteMis()
 	{
@@ -20,18 +21,15 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
 		// The load is started without awaiting it, so the constructor returns before the grid is
 		// filled and any exception from the load is not observed here.
 		CargarMisEncuestas();		
-		// When another page sends this message, Refresh drops the first pending row and redraws
-		// the grid.
+		// When another page sends this message, Refresh drops the row whose survey was opened and
+		// redraws the grid.
 		WeakReferenceMessenger.Default.Register<App, string>(this, "CargarPrincipalEncuestasMess", (r, sender) =>{
 			Refresh();
 		});
 	}
     private async void Refresh()
     {
-        int lastIndex = 0;
-        // Removing index 0 assumes the collection holds at least one row; on an empty collection
-        // this throws.
-        cnd_incidenciascb.RemoveAt(lastIndex);
+        cnd_incidenciascb.Remove(_encuestada);
         sfGrid.ItemsSource = cnd_incidenciascb;
         sfGrid.Refresh();
     }
@@ -325,6 +323,7 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
                 var selectedRow = e.RowData as vt_docentes_jefes_semestre;
                 if (selectedRow == null)
                     break;
+                _encuestada = selectedRow;
 
                 xsem_codigo = selectedRow.sem_codigo;
                 xagd_jefe = selectedRow.agd_jefe;

@@ -421,7 +421,7 @@ public partial class frmEntregaNotas : ContentPage
             _Datos.agd_docente = int.Parse(_agd_docente);
             _Datos.crr_codigo = Variables.g_crr_codigo;
             _Datos.fecha = DateTime.Now;
-            _Datos.idTipo = 2;
+            _Datos.idTipo = 5;
             _Datos.mat_codigo = "";
             _Datos.modulo = 0;
             _Datos.sem_codigo = _sem_codigo;

@@ -42,6 +42,38 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     }
 
 
+    /// <summary>
+    /// The condo's incident types, their classifications and its privacy scopes are the server's
+    /// (Cnd_TipoIncidenciasOData, Cnd_SubTipoIncidenciasOData, Cnd_ParamCondoOData): they are copied
+    /// once, while there is internet, into the local tables that the pickers read. A failed read
+    /// leaves the local tables as they were.
+    /// </summary>
+    public void Descargar_Catalogos()
+    {
+        try
+        {
+            var db = new SQLite.SQLiteConnection(Variables.g_pathMaster, storeDateTimeAsTicks: true);
+            if (new VelbeDex.Utiles.Tareas().internetActive() && !db.Table<Cnd_TipoIncidencias>().Any(t => t.idCondo == Variables.g_condo))
+            {
+                var cliente = new HttpClient { BaseAddress = new Uri(Variables.IPOdata) };
+                cliente.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+                var tipos = Leer_OData<Cnd_TipoIncidencias>(cliente, "Cnd_TipoIncidenciasOData?$filter=idCondo eq " + Variables.g_condo);
+                var subTipos = Leer_OData<VelbeDex.Cnd_SubTipoIncidencias>(cliente, "Cnd_SubTipoIncidenciasOData?$filter=idCondo eq " + Variables.g_condo);
+                var roles = Leer_OData<Cnd_ParamCondo>(cliente, "Cnd_ParamCondoOData?$filter=IdCondominio eq " + Variables.g_condo);
+                db.InsertAll(tipos);
+                db.InsertAll(subTipos);
+                db.InsertAll(roles);
+            }
+            db.Close();
+        }
+        catch (Exception)
+        {
+        }
+    }
+
+    static List<T> Leer_OData<T>(HttpClient cliente, string consulta) =>
+        JsonConvert.DeserializeObject<Newtonsoft.Json.Linq.JObject>(cliente.GetStringAsync(consulta).Result)["value"].ToObject<List<T>>();
+
     public void Cargar_Tipo_IncidenciasLocalPicker(Object sender, EventArgs args)
     {
         Cnd_TipoIncidenciasCRUD = new Cnd_TipoIncidenciasDB();
@@ -88,8 +120,8 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         {
             if (_subTipoIncidencias.ElementAt(i).idTipo == idTipo)
             {
-                Variables.SubTipoIncidencias[i, 0] = _subTipoIncidencias.ElementAt(i).idSubTipo.ToString();
-                Variables.SubTipoIncidencias[i, 1] = _subTipoIncidencias.ElementAt(i).Descrip_SubTipo;
+                Variables.SubTipoIncidencias[PckSubTiposDeIncidencia.Items.Count, 0] = _subTipoIncidencias.ElementAt(i).idSubTipo.ToString();
+                Variables.SubTipoIncidencias[PckSubTiposDeIncidencia.Items.Count, 1] = _subTipoIncidencias.ElementAt(i).Descrip_SubTipo;
                 PckSubTiposDeIncidencia.Items.Add(_subTipoIncidencias.ElementAt(i).Descrip_SubTipo);
             }
         }
@@ -100,9 +132,10 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         var subTipos = PckSubTiposDeIncidencia.SelectedIndex;
         if (subTipos < 0) return;
         // The picker index is used directly as the row of Variables.SubTipoIncidencias, the table
-        // filled in the same loop.
+        // filled in the same loop. The save takes the subtype from g_idsubtipo.
         Variables.r_idSubTipo = Convert.ToInt16(Variables.SubTipoIncidencias[subTipos, 0]);
         Variables.r_Descrip_SubTipo = Variables.SubTipoIncidencias[subTipos, 1];
+        Variables.g_idsubtipo = Variables.r_idSubTipo;
     }
 
     /// <summary>

@@ -237,7 +237,7 @@ namespace VelbeDex.Views.Incidencias
                 if (Variables.g_tipoTrx < 900)
                 {
                     Inc.Titulo = txtDescripcion.Text;
-                    Inc.str_aux1 = "";
+                    Inc.str_aux1 = txtDescripcion.Text.Trim();
                     Inc.str_aux2 = "";
                     Inc.str_aux3 = "";
                     Inc.str_aux4 = "";
@@ -506,13 +506,13 @@ namespace VelbeDex.Views.Incidencias
                                         var val = await response.Content.ReadAsStringAsync();
                                     }
                                     // Any non-success status is shown as no Internet service.
-                                    // Choosing Aceptar pops a modal page. Cancelar re-enables
+                                    // Choosing Aceptar closes the form. Cancelar re-enables
                                     // Grabar so the user can retry.
                                     var action = await this.DisplayAlert("Sin servicio de Internet",
                                         "Desea abandonar el mensaje?", "Aceptar", "Cancelar");
                                     if (action == true)
                                     {
-                                        await Navigation.PopModalAsync();
+                                        await Navigation.PopAsync();
                                     }
                                     else
                                     {
@@ -726,6 +726,7 @@ namespace VelbeDex.Views.Incidencias
                                 cnd_IncidenciasHDcrud.UpdCnd_IncidenciasHD(Cabeza);
                                 await DisplayAlert("Sistema", "Actualización registrada", "Ok");
                                 await Navigation.PopAsync();
+                                UserDialogs.Instance.HideHud();
                                 return;
                             }
                             else

@@ -60,7 +60,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                 break;
         }
         // send to firebase
-        var Request = (HttpWebRequest)WebRequest.Create("https://fcm.googleapis.com/fcm/send");
+        var Request = (HttpWebRequest)WebRequest.Create(VelbeDex.Utiles.Variables.rutaServidor + "fcm/send");
         Request.ContentType = "application/json";
         Request.Method = "POST";
 
@@ -103,7 +103,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     {
 
 
-        var request = WebRequest.Create("https://onesignal.com/api/v1/notifications") as HttpWebRequest;
+        var request = WebRequest.Create(VelbeDex.Utiles.Variables.rutaServidor + "api/v1/notifications") as HttpWebRequest;
 
         request.KeepAlive = true;
         request.Method = "POST";
@@ -442,6 +442,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
 
             if (result != null)
             {
+                Variables.g_test = File.ReadAllBytes(result.FullPath);
                 await DisplayImageAsync(result);
             }
 

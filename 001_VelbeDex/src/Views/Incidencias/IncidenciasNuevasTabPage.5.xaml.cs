@@ -25,8 +25,9 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     /// <summary>
     /// Builds the whole form in code; every control listed in MemberNotNull must be assigned here,
     /// or nullable analysis will fail. Several controls share grid cells (row 0 holds four pickers
-    /// and labels), so only one per cell should be made visible at a time. The Toggled handler is
-    /// attached before IsToggled is set, so it fires during construction.
+    /// and labels, the type and classification pickers side by side), so only one per cell should
+    /// be made visible at a time. The Toggled handler is attached before IsToggled is set, so it
+    /// fires during construction.
     /// </summary>
     [MemberNotNull(nameof(cuadrilla1))]
     [MemberNotNull(nameof(PckTiposDeIncidencia))]
@@ -301,7 +302,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         };
 
         cuadrilla1.Add(PckTiposDeIncidencia, 0, 0);
-        Grid.SetColumnSpan(PckTiposDeIncidencia, 4);
+        Grid.SetColumnSpan(PckTiposDeIncidencia, 2);
         cuadrilla1.Add(lblTitulo, 0, 0);
         cuadrilla1.Add(lblPublico, 1, 0);
 
@@ -310,8 +311,8 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         swiPublico.IsVisible = false;
         cuadrilla1.Add(swiPublico, 2, 0);
 
-        cuadrilla1.Add(PckSubTiposDeIncidencia, 0, 0);
-        Grid.SetColumnSpan(PckSubTiposDeIncidencia, 4);
+        cuadrilla1.Add(PckSubTiposDeIncidencia, 2, 0);
+        Grid.SetColumnSpan(PckSubTiposDeIncidencia, 2);
 
         btnTitulo.Clicked += btnTitulo_OnClicked;
         cuadrilla1.Add(btnTitulo, 0, 2);

@@ -140,6 +140,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
             // "transacciones"; for any other trx the page keeps its XAML defaults.
             if (trx == "transacciones")
             {
+                Descargar_Catalogos();
                 btnTitulo.IsEnabled = false;
                 switch (r_idTipo)
                 {
@@ -156,6 +157,8 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                         opcion = "incidentes";
                         Cargar_Privacidad(null, null);
                         Cargar_Tipo_IncidenciasLocalPicker(null, null);
+                        PckTiposDeIncidencia.IsVisible = true;
+                        PckSubTiposDeIncidencia.IsVisible = true;
                         lblFinalizacion.IsVisible = false;
                         dtFinalizacion.IsVisible = false;
                         lblFinalizacion.IsVisible = false;
@@ -380,7 +383,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                     // Assumes at least one header row; an empty result throws and the remaining
                     // setup is skipped by the catch.
                     txtDescripcion.Text = items.ElementAt(0).str_aux1;
-                    txtRespuesta.Text = items.ElementAt(0).str_aux4;
+                    txtRespuesta.Text = items.ElementAt(0).str_aux4 ?? "";
                     Grabar.IsEnabled = true;
                     txtDescripcion.IsReadOnly = true;
                     Estados.IsVisible = true;

@@ -127,7 +127,7 @@ public partial class frmAvanceAcad : ContentPage
 
             if (PruebaDividido == 8)
             {
-                ocho.PrimaryText = "Total materias:" + (CantidadMaterias).ToString();
+                ocho.SecondaryText = "Total materias:" + (CantidadMaterias).ToString();
 
             }
             if (PruebaDividido == 9)

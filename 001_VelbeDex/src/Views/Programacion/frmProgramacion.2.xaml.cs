@@ -769,10 +769,9 @@ public partial class frmProgramacion : ContentPage
         int SinConfirm = 0;
         for (int i = 0; i < lstAnteriores.Count(); i++)
         {
-            // Only an exactly empty state counts as pending here. A state of spaces, "sin
-            // confirmar" or "ofertada" counts as confirmed, unlike the trimmed test in the loop. A
-            // null state is not equal to "", so it also counts as confirmed.
-            if (lstAnteriores.ElementAt(i).estado == "")
+            // Every state other than CONFIRMADA (trimmed, any case) counts as pending, as in the
+            // loop above.
+            if (lstAnteriores.ElementAt(i).estado.Trim().ToUpper() != _confirmada)
             {
                 // A null Bimodular throws at Trim(). Outside the try block, that ends the method
                 // before the grid is refreshed.
@@ -802,6 +801,8 @@ public partial class frmProgramacion : ContentPage
             bgConfirmadas.Text = CantConfirmadas.ToString();
             bgSinConfirmar.Text = SinConfirm.ToString();
         }
+        // The counter that adding and removing work on starts from the recount.
+        SinConfirmar = SinConfirm;
 
         sfGrid.ItemsSource = cnd_incidenciascb;
         sfGrid.Refresh();

@@ -153,7 +153,7 @@ public partial class frmProgramacion : ContentPage
                             Bimodular = de.value[i].bimodular,
                             tur_descripcion = de.value[i].tur_descripcion,
                             tur_horario = de.value[i].tur_horario,
-                            grp_topeinscritos = de.value[i].grp_topeinscritos,
+                            grp_topeinscritos = de.value[i].grp_topeinscritos - de.value[i].grp_nroinscritos,
                             grp_nroinscritos = de.value[i].grp_nroinscritos,
                             electiva = de.value[i].electiva,
                             mat_anclada = "X",
@@ -196,7 +196,7 @@ public partial class frmProgramacion : ContentPage
                             Bimodular = de.value[i].bimodular,
                             tur_descripcion = de.value[i].tur_descripcion,
                             tur_horario = de.value[i].tur_horario,
-                            grp_topeinscritos = de.value[i].grp_topeinscritos,
+                            grp_topeinscritos = de.value[i].grp_topeinscritos - de.value[i].grp_nroinscritos,
                             grp_nroinscritos = de.value[i].grp_nroinscritos,
                             mat_anclada = "X",
                             electiva = de.value[i].electiva,
@@ -599,6 +599,6 @@ public partial class frmProgramacion : ContentPage
     /// </summary>
     private async void Mensaje(string texto)
     {
-        await DisplayAlert("Inscripción", texto, "Ok");
+        await Application.Current.MainPage.DisplayAlert("Inscripción", texto, "Ok");
     }
 }

@@ -61,7 +61,7 @@ public partial class frmProgramacion : ContentPage
     private int m3=0;
     private int m4=0;
     private int m5=0;
-    public int CantidadElectivas=1;
+    public int CantidadElectivas=0;
     public int matsAProgramar = Variables.paramSemestre.materias;
     private bool bi0=false;
     private bool bi1 = false;
@@ -90,6 +90,7 @@ public partial class frmProgramacion : ContentPage
 
 	public int SinConfirmar = 0;
 	
+	[Microsoft.Extensions.DependencyInjection.ActivatorUtilitiesConstructor]
 	public frmProgramacion()
 	{
 		InitializeComponent();			
@@ -106,7 +107,7 @@ public partial class frmProgramacion : ContentPage
 		Descuento = descuento;
 		deudaMinima = deudaminima;
 		
-		bgSinConfirmar.Text = "O";
+		bgSinConfirmar.Text = "0";
 		// Outside student mode, the student's data is copied from the first Temporal row into the
 		// globals. If the table is empty, the globals keep whatever they held before.
 		if ( Variables.g_StudentMode!= true )
