@@ -434,15 +434,15 @@ namespace VelbeDex
             }
         }
         /// <summary>
-        /// Runs on every shell navigation. TipoEncuesta is cleared first, so only the survey routes
-        /// below leave a value for the page they open.
+        /// Runs on every shell navigation. The survey routes below leave TipoEncuesta for the page
+        /// they open; it keeps the last survey chosen, which the shell's own copy of that page reads
+        /// again when it shows.
         /// </summary>
         private async void OnNavigatingAsync(object sender, Microsoft.Maui.Controls.ShellNavigatingEventArgs e)
         {
             // A short delay lets the shell's own navigation start before the modal pages are
             // pushed.
             await Task.Delay(100);
-            Variables.TipoEncuesta = "";
             // Locations are compared as absolute routes ("//Route"), matching the Route values of
             // the flyout items.
             switch (e.Target.Location.ToString())
