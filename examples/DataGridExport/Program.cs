@@ -3,11 +3,12 @@
 using System.Collections.ObjectModel;
 using Syncfusion.Maui.Data;
 using Syncfusion.Maui.DataGrid;
+using MauiHost.Platform;
 using Microsoft.Maui.Dispatching;
 using Syncfusion.Maui.DataGrid.Exporting;
 
-// MAUI controls post work to a dispatcher, which a platform installs; here a console stands in.
-DispatcherProvider.SetCurrent(new InlineDispatcherProvider());
+// MAUI controls post work to a dispatcher, which a platform installs; here the host's main thread stands in.
+DispatcherProvider.SetCurrent(new UiDispatcher(new UiThread()));
 
 var grades = new ObservableCollection<SubjectGrade>
 {
@@ -50,25 +51,3 @@ Console.WriteLine($"Wrote {excelPath} ({new FileInfo(excelPath).Length} bytes)")
 Console.WriteLine($"Wrote {pdfPath} ({new FileInfo(pdfPath).Length} bytes)");
 
 internal record SubjectGrade(string Module, string Subject, int Grade);
-
-/// <summary>Runs dispatched work at once, on the calling thread.</summary>
-internal sealed class InlineDispatcherProvider : IDispatcherProvider, IDispatcher
-{
-    public bool IsDispatchRequired => false;
-
-    public IDispatcher GetForCurrentThread() => this;
-
-    public bool Dispatch(Action action)
-    {
-        action();
-        return true;
-    }
-
-    public bool DispatchDelayed(TimeSpan delay, Action action)
-    {
-        Thread.Sleep(delay);
-        return Dispatch(action);
-    }
-
-    public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
-}

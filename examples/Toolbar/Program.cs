@@ -2,6 +2,7 @@
 // items, lays it out 300 wide so that the last items overflow into the more button, taps an item, taps
 // the more button and an item in its menu, and prints what happened.
 using System.Collections.ObjectModel;
+using MauiHost.Platform;
 using Syncfusion.Maui.Core.Internals;
 using Syncfusion.Maui.Popup;
 using Syncfusion.Maui.Toolbar;
@@ -57,68 +58,3 @@ void LayOut()
 }
 
 static string Names<T>(IEnumerable<T>? items) => string.Join(", ", items?.OfType<SfToolbarItem>().Select(item => item.Name) ?? []);
-
-/// <summary>
-/// Stands in for a platform's handler: it gives every view under the toolbar a handler and measures and
-/// arranges layouts through MAUI's cross-platform layout code; other views take their requested size.
-/// </summary>
-sealed class HeadlessHandler : IViewHandler
-{
-    public IView? VirtualView { get; private set; }
-
-    IElement? IElementHandler.VirtualView => VirtualView;
-
-    public object? PlatformView => null;
-
-    public object? ContainerView => null;
-
-    public bool HasContainer { get; set; }
-
-    public IMauiContext? MauiContext { get; private set; }
-
-    public void SetMauiContext(IMauiContext mauiContext) => MauiContext = mauiContext;
-
-    public void SetVirtualView(IElement view) => VirtualView = (IView)view;
-
-    public void UpdateValue(string property)
-    {
-    }
-
-    public void Invoke(string command, object? args = null)
-    {
-        if (VirtualView != null)
-        {
-            Attach(VirtualView);
-        }
-    }
-
-    public void DisconnectHandler() => VirtualView = null;
-
-    public Size GetDesiredSize(double widthConstraint, double heightConstraint)
-    {
-        var view = VirtualView!;
-        Attach(view);
-        var size = view is ICrossPlatformLayout layout ? layout.CrossPlatformMeasure(widthConstraint, heightConstraint) : Size.Zero;
-        return new Size(view.Width >= 0 ? view.Width : size.Width, view.Height >= 0 ? view.Height : size.Height);
-    }
-
-    public void PlatformArrange(Rect frame)
-    {
-        if (VirtualView is ICrossPlatformLayout layout)
-        {
-            layout.CrossPlatformArrange(new Rect(Point.Zero, frame.Size));
-        }
-    }
-
-    static void Attach(IView view)
-    {
-        foreach (var child in ((IVisualTreeElement)view).GetVisualChildren().OfType<VisualElement>())
-        {
-            if (child.Handler == null)
-            {
-                child.Handler = new HeadlessHandler();
-                Attach(child);
-            }
-        }
-    }
-}

@@ -3,6 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using ClosedXML.Excel;
 using iTextSharp.text.pdf;
+using MauiHost.Platform;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
 using Syncfusion.Maui.Data;
@@ -31,7 +32,7 @@ namespace VelbeDex.Tests
             // The grid posts its Loaded event to a dispatcher; a platform installs one, a bare test run has none.
             if (Dispatcher.GetForCurrentThread() == null)
             {
-                DispatcherProvider.SetCurrent(new InlineDispatcherProvider());
+                DispatcherProvider.SetCurrent(new UiDispatcher(new UiThread()));
             }
         }
 
@@ -194,28 +195,6 @@ namespace VelbeDex.Tests
             Assert.Same(grades[1], tapped);
             Assert.Equal(5, rows.Count);
             Assert.Equal("Inglés", ((Label)((DataGridCell)((DataGridRow)rows[4]).Children[0]).Content).Text);
-        }
-
-        /// <summary>Runs dispatched work at once, on the calling thread.</summary>
-        private sealed class InlineDispatcherProvider : IDispatcherProvider, IDispatcher
-        {
-            public bool IsDispatchRequired => false;
-
-            public IDispatcher GetForCurrentThread() => this;
-
-            public bool Dispatch(Action action)
-            {
-                action();
-                return true;
-            }
-
-            public bool DispatchDelayed(TimeSpan delay, Action action)
-            {
-                Thread.Sleep(delay);
-                return Dispatch(action);
-            }
-
-            public IDispatcherTimer CreateTimer() => throw new NotSupportedException();
         }
     }
 }

@@ -297,6 +297,17 @@ public class EnrolmentTests
     }
 
     [Fact]
+    public void A_survey_closed_before_does_not_send_the_student_out_of_enrolment()
+    {
+        using var app = new AppSession(Oferta()).Login("12345");
+        Variables.g_salir = true;   // what a survey form leaves when it closes
+
+        app.Host.Run("menu Inscripción");
+
+        Assert.IsType<frmProgramacion>(app.Host.TopPage);
+    }
+
+    [Fact]
     public void The_semester_limit_counts_the_confirmed_subjects_too()
     {
         using var app = Open(Semestre(Oferta(), s => s["materias"] = 3));

@@ -1,4 +1,5 @@
 using System.Collections.ObjectModel;
+using MauiHost.Platform;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
@@ -11,16 +12,19 @@ namespace VelbeDex.Tests;
 /// <summary>
 /// The step progress bar (003) that frmAvanceAcad shows: steps built and placed from the items, statuses
 /// from ActiveStepIndex and ActiveStepProgressValue, and its events. There is no platform, so the tests
-/// install a dispatcher, drive measure and arrange themselves and then run what the bar dispatched.
+/// install the host's main thread and its dispatcher, drive measure and arrange on it themselves and then
+/// let it run what the bar dispatched.
 /// </summary>
-public class StepProgressBarTests
+public class StepProgressBarTests : IDisposable
 {
-    readonly QueueDispatcher _dispatcher = new();
+    readonly UiThread _ui = new();
 
     public StepProgressBarTests()
     {
-        DispatcherProvider.SetCurrent(new QueueDispatcherProvider(_dispatcher));
+        DispatcherProvider.SetCurrent(new UiDispatcher(_ui));
     }
+
+    public void Dispose() => _ui.Stop();
 
     static ObservableCollection<StepProgressBarItem> Items(int count) =>
         new(Enumerable.Range(1, count).Select(i => new StepProgressBarItem { PrimaryText = "Semestre " + i, ProgressTrackSize = 10 }));
@@ -39,9 +43,14 @@ public class StepProgressBarTests
     // What the platform does for a page that shows the bar: measure, arrange, then the queued work.
     Size Show(SfStepProgressBar bar)
     {
-        var size = bar.CrossPlatformMeasure(360, double.PositiveInfinity);
-        bar.CrossPlatformArrange(new Rect(0, 0, 360, size.Height));
-        _dispatcher.RunPending();
+        var size = _ui.Invoke(() =>
+        {
+            var measured = bar.CrossPlatformMeasure(360, double.PositiveInfinity);
+            bar.CrossPlatformArrange(new Rect(0, 0, 360, measured.Height));
+            return measured;
+        });
+        Assert.True(_ui.WaitIdle(TimeSpan.FromSeconds(5), TimeSpan.Zero, () => false));
+        Assert.Empty(_ui.Errors);
         return size;
     }
 
@@ -156,11 +165,15 @@ public class StepProgressBarTests
         connector.PropertyChanged += (s, e) => heard.Add(e.PropertyName);
         connector.ProgressChanged += (s, e) => reached.Add(e.Progress);
 
-        connector.Progress = 60;
+        // On the main thread, where the animation's ticks run: none can come in between.
+        _ui.Invoke(() =>
+        {
+            connector.Progress = 60;
 
-        Assert.Contains(nameof(SfLinearProgressBar.Progress), heard);
-        Assert.Empty(reached);
-        _dispatcher.RunTimersUntil(() => reached.Count > 0, TimeSpan.FromSeconds(5));
+            Assert.Contains(nameof(SfLinearProgressBar.Progress), heard);
+            Assert.Empty(reached);
+        });
+        SpinWait.SpinUntil(() => _ui.Invoke(() => reached.Count > 0), TimeSpan.FromSeconds(5));
         Assert.Equal(new[] { 60.0 }, reached);
     }
 
@@ -174,72 +187,5 @@ public class StepProgressBarTests
 
         Assert.Equal(new[] { StepStatus.Completed, StepStatus.Completed, StepStatus.Completed, StepStatus.InProgress, StepStatus.NotStarted },
             items.Select(i => i.Status));
-    }
-
-    /// <summary>
-    /// A UI thread stand-in: dispatched work waits in a queue until the test runs it; timers tick when the
-    /// test lets them.
-    /// </summary>
-    sealed class QueueDispatcher : IDispatcher
-    {
-        readonly Queue<Action> _pending = new();
-        readonly List<QueueTimer> _timers = new();
-
-        public bool IsDispatchRequired => false;
-
-        public bool Dispatch(Action action)
-        {
-            _pending.Enqueue(action);
-            return true;
-        }
-
-        public bool DispatchDelayed(TimeSpan delay, Action action) => Dispatch(action);
-
-        public IDispatcherTimer CreateTimer()
-        {
-            var timer = new QueueTimer();
-            _timers.Add(timer);
-            return timer;
-        }
-
-        public void RunPending()
-        {
-            while (_pending.Count > 0)
-                _pending.Dequeue()();
-        }
-
-        public void RunTimersUntil(Func<bool> done, TimeSpan limit)
-        {
-            var end = DateTime.UtcNow + limit;
-            while (!done() && DateTime.UtcNow < end)
-            {
-                foreach (var timer in _timers.Where(t => t.IsRunning).ToList())
-                    timer.Fire();
-                RunPending();
-                Thread.Sleep(5);
-            }
-        }
-    }
-
-    sealed class QueueTimer : IDispatcherTimer
-    {
-        public TimeSpan Interval { get; set; }
-        public bool IsRepeating { get; set; }
-        public bool IsRunning { get; private set; }
-        public event EventHandler Tick;
-        public void Start() => IsRunning = true;
-        public void Stop() => IsRunning = false;
-
-        public void Fire()
-        {
-            Tick?.Invoke(this, EventArgs.Empty);
-            if (!IsRepeating)
-                IsRunning = false;
-        }
-    }
-
-    sealed class QueueDispatcherProvider(IDispatcher dispatcher) : IDispatcherProvider
-    {
-        public IDispatcher GetForCurrentThread() => dispatcher;
     }
 }

@@ -70,6 +70,11 @@ public sealed partial class HostPlatform
                 }
             });
         }
+        if (navigation != null)
+        {
+            ((IAsyncResult)navigation).AsyncWaitHandle.WaitOne(BusyLimit);
+            navigation = null;
+        }
         if (!WaitIdle())
         {
             Output.WriteLine("(the app is still busy)");
@@ -296,8 +301,11 @@ public sealed partial class HostPlatform
         var shell = screen.Shell ?? throw new CommandException("no flyout menu on this page");
         var item = screen.FlyoutItems().FirstOrDefault(i => string.Equals(i.Title?.Trim(), title, StringComparison.OrdinalIgnoreCase))
             ?? throw new CommandException("no menu item '" + title + "'");
-        ((IShellController)shell).OnFlyoutItemSelected(item);
+        navigation = ((IShellController)shell).OnFlyoutItemSelectedAsync(item);
     }
+
+    // The shell's navigation of the last menu touch: Run waits for it before it looks for idleness.
+    Task? navigation;
 
     /// <summary>Android's back button: the top modal page first (closed if it does not handle it), then the window's page.</summary>
     void Back()

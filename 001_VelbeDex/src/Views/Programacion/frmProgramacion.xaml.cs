@@ -99,6 +99,9 @@ public partial class frmProgramacion : ContentPage
 	public frmProgramacion(int nroCuotas = 0, decimal costoMateria = 0, string tccp_codigo = "", decimal descuento = 0, string crr = "", int deudaminima = 0, string semestre="")
 	{
 		InitializeComponent();
+		// g_salir asks this page to leave when it shows again; one left by another screen (a
+		// survey's exit) is not for it.
+		Variables.g_salir = false;
 		this._semestre = semestre;
 		this.crearTablaProgramacion();
 		Cuotas = nroCuotas;
