@@ -47,7 +47,7 @@ public partial class frmMisEncuestas : ContentPage
 		string uri = "EncuestasCalidadOData?$filter=agd_evaluador eq '" + String.Format($"{Variables.g_idcont:D10}") + "' or agd_docente eq " + Variables.g_idcont
 			+ "&$orderby=fecha desc";
 		string items = await client.GetStringAsync(uri);
-		return JsonConvert.DeserializeObject<ODataEncuestasCalidad>(items).value;
+		return JsonConvert.DeserializeObject<frmAutoEvaluacionDocenteMis.ODataEncuestasCalidad>(items).value;
 	}
 
 	private async void sfGrid_GridDoubleTapped(object sender, DataGridCellDoubleTappedEventArgs e)
@@ -64,15 +64,5 @@ public partial class frmMisEncuestas : ContentPage
 			"\nEstudiantes: " + visita.estudiantes +
 			"\n" + visita.d241 +
 			"\n" + visita.d242, "Ok");
-	}
-
-	/// <summary>
-	/// Envelope for EncuestasCalidadOData: the classroom-visit surveys.
-	/// </summary>
-	public class ODataEncuestasCalidad
-	{
-		[JsonProperty("odata.metadata")]
-		public string Metadata { get; set; }
-		public List<EncuestasCalidad> value { get; set; }
 	}
 }

@@ -57,7 +57,7 @@ public partial class frmMisEncuestasEstudiantes : ContentPage
 		var materias = JsonConvert.DeserializeObject<ODataAlumnosMateriasDocentes>(items);
 
 		items = await client.GetStringAsync("EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + registro + "'");
-		var realizadas = JsonConvert.DeserializeObject<frmMisEncuestasGeneral.ODataEncuestasAlDocenteV2>(items);
+		var realizadas = JsonConvert.DeserializeObject<frmAutoEvaluacionDocenteMis.ODataMiAutoevaluacion>(items);
 
 		var pendientes = new ObservableCollection<dt_alumnos_materias_docentes>();
 		foreach (var materia in materias.value)

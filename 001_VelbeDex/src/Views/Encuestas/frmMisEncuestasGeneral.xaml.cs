@@ -59,7 +59,7 @@ public partial class frmMisEncuestasGeneral : ContentPage
 		var docentes = JsonConvert.DeserializeObject<TestDetalleRepository0.ODataEncuestasAlDocenteTodosLosDocentes>(items);
 
 		items = await client.GetStringAsync("EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + agenda + "'");
-		var realizadas = JsonConvert.DeserializeObject<ODataEncuestasAlDocenteV2>(items);
+		var realizadas = JsonConvert.DeserializeObject<frmAutoEvaluacionDocenteMis.ODataMiAutoevaluacion>(items);
 
 		var pendientes = new ObservableCollection<vt_docentes_jefes_semestre>();
 		foreach (var docente in docentes.value)
@@ -82,15 +82,5 @@ public partial class frmMisEncuestasGeneral : ContentPage
 			return;
 		// The chief of the row is the user, and is the evaluator recorded with the answers.
 		await Navigation.PushModalAsync(new frmEvaluacionAlDocenteV2(selectedRow.sem_codigo, selectedRow.agd_docente, selectedRow.agd_jefe, selectedRow.docente));
-	}
-
-	/// <summary>
-	/// Envelope for EncuestasAlDocenteV2OData: the evaluations of teachers already saved.
-	/// </summary>
-	public class ODataEncuestasAlDocenteV2
-	{
-		[JsonProperty("odata.metadata")]
-		public string Metadata { get; set; }
-		public List<EncuestasAlDocenteV2> value { get; set; }
 	}
 }

@@ -90,7 +90,7 @@ public partial class frmMisEncuestasGeneralAreas : ContentPage
 		client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
 
 		string items = await client.GetStringAsync("app_semestreOData");
-		string semestre = JsonConvert.DeserializeObject<ODataSemestre>(items).value[0].semestre_encuestas ?? "";
+		string semestre = JsonConvert.DeserializeObject<AppShell.ODataSemestre>(items).value[0].semestre_encuestas ?? "";
 		string semestreFiltro = Uri.EscapeDataString(semestre.Replace("'", "''"));
 
 		items = await client.GetStringAsync("vt_docentes_jefes_semestreOData?$filter=sem_codigo eq '" + semestreFiltro + "'&$orderby=docente asc");
@@ -131,13 +131,4 @@ public partial class frmMisEncuestasGeneralAreas : ContentPage
 		await Navigation.PushModalAsync(encuesta);
 	}
 
-	/// <summary>
-	/// Envelope for app_semestreOData: the open semester's parameters.
-	/// </summary>
-	public class ODataSemestre
-	{
-		[JsonProperty("odata.metadata")]
-		public string Metadata { get; set; }
-		public List<App.clsSemestre> value { get; set; }
-	}
 }

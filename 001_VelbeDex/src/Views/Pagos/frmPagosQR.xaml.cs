@@ -12,13 +12,6 @@ namespace VelbeDex.Views.Pagos;
 /// </summary>
 public partial class frmPagosQR : ContentPage
 {
-    public class ODataAlumnos
-    {
-        [JsonProperty("odata.metadata")]
-        public string Metadata { get; set; }
-        public List<vt_alumnos> value { get; set; }
-    }
-
     /// <summary>
     /// One instalment of a fee plan.
     /// </summary>
@@ -76,7 +69,7 @@ public partial class frmPagosQR : ContentPage
 
             registro = (Variables.g_alm_registro ?? "").Trim().PadLeft(10, '0');
             string json = await client.GetStringAsync("vt_alumnosOData?$filter=alm_registro eq '" + Escapar(registro) + "'&$orderby=Tipo desc");
-            List<vt_alumnos> alumnos = JsonConvert.DeserializeObject<ODataAlumnos>(json).value;
+            List<vt_alumnos> alumnos = JsonConvert.DeserializeObject<AppShell.ODataAlumnos>(json).value;
             if (alumnos.Count == 0)
             {
                 lblEstado.Text = "No se encontró su registro de estudiante";
