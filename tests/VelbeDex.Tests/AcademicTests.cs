@@ -239,6 +239,8 @@ public class AcademicTests
         Assert.Equal("3er. Semestre / Aprobadas:13", textos[2]);
         Assert.Equal("8vo. Semestre / Total materias:50", textos[7]);
         Assert.Contains("label poraprobar: 37\n", app.Host.Show());
+        // the host lays the page out: the steps before the active one, and it at full progress, show completed
+        Assert.Contains("  steps Paso:\n    Completed | 1er. Semestre\n    Completed | 2do. Semestre\n    Completed | 3er. Semestre | Aprobadas:13\n    NotStarted | 4to. Semestre\n", app.Host.Show());
     }
 
     [Fact]

@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using VelbeDex.Views.Cursos;
 using VelbeDex.Views.PlanillaAsistencia;
 using Xunit;
-using ZXing.Net.Maui.Controls;
 
 namespace VelbeDex.Tests;
 
@@ -88,8 +87,7 @@ public class AttendanceEventsTests
     static void LeerQR(AppSession app, string codigo)
     {
         app.Host.Run("tap Leer QR");
-        Assert.True(app.OnUi(() => app.Host.TopPage.FindByName<CameraBarcodeReaderView>("cameraBarcodeReaderView").Detect(codigo)));
-        app.Host.WaitIdle();
+        app.Host.Run("scan " + codigo);
     }
 
     // ---- attendance ----

@@ -1,20 +1,28 @@
 // Platform stand-in for running the MAUI app on Linux as text: the typed commands that stand for the
-// user's touches (tap, type, pick, row, menu, back, answer) and the screen they leave.
+// user's touches (tap, type, pick, row, menu, back, answer, scan) and the screen they leave.
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
+using ZXing.Net.Maui.Controls;
 
 namespace MauiHost.Platform;
 
 public sealed partial class HostPlatform
 {
     public const string Help =
-        "show | tap NAME|TEXT | type NAME TEXT | pick NAME ITEM | row NAME N | row2 NAME N | menu TITLE | back | answer TEXT | quit";
+        "show | tap NAME|TEXT | type NAME TEXT | pick NAME ITEM | row NAME N | row2 NAME N | menu TITLE | back | answer TEXT | scan CODE | quit";
 
-    /// <summary>The top page as the user sees it, with the HUD and the dialog on top.</summary>
-    public string Show() => Ui.Invoke(() =>
+    /// <summary>The top page as the user sees it, laid out, with the HUD and the dialog on top.</summary>
+    public string Show()
+    {
+        Ui.Invoke(LayOut);
+        WaitIdle();
+        return Ui.Invoke(Text);
+    }
+
+    string Text()
     {
         var text = new Screen(Window).ToString();
         if (Hud() is { } hud)
@@ -26,7 +34,7 @@ public sealed partial class HostPlatform
             text += "\n" + dialog;
         }
         return text;
-    });
+    }
 
     /// <summary>The page on top (modal, navigation or Shell page).</summary>
     public Page? TopPage => Ui.Invoke(() => Screen.TopPage(Window));
@@ -52,6 +60,7 @@ public sealed partial class HostPlatform
             "row" or "row2" => () => Row(rest, command == "row2"),
             "menu" => () => Menu(rest),
             "back" => Back,
+            "scan" => () => Scan(rest),
             _ => throw new CommandException("unknown command; commands: " + Help),
         };
         if (touch != null)
@@ -326,6 +335,17 @@ public sealed partial class HostPlatform
         if (!((IWindow)Window).BackButtonClicked())
         {
             Output.WriteLine("(back leaves the app)");
+        }
+    }
+
+    /// <summary>The camera of the top page's barcode reader sees the code (the reader stand-in's Detect).</summary>
+    void Scan(string code)
+    {
+        var reader = new Screen(Window).Elements().OfType<CameraBarcodeReaderView>().FirstOrDefault()
+            ?? throw new CommandException("no camera reader on the page");
+        if (!reader.Detect(code))
+        {
+            throw new CommandException("the camera reader is not reading");
         }
     }
 

@@ -6,6 +6,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Hosting;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
@@ -21,6 +22,9 @@ public sealed partial class HostPlatform : IDisposable
     /// <summary>The app's static setting that holds the server root ("Type, Assembly" and member name).</summary>
     public static string ServerRootType { get; set; } = "VelbeDex.Utiles.Variables, VelbeDex";
     public static string ServerRootMember { get; set; } = "rutaServidor";
+
+    /// <summary>A phone's screen, in device-independent units: the size the top page is laid out at.</summary>
+    public Size ScreenSize { get; set; } = new(360, 640);
 
     /// <summary>How long a command may keep the app busy before the host gives up waiting.</summary>
     public TimeSpan BusyLimit { get; set; } = TimeSpan.FromSeconds(60);
@@ -189,6 +193,25 @@ public sealed partial class HostPlatform : IDisposable
 
     // ShellContents whose page threw when it was made: not made again.
     readonly HashSet<object> failed = new(ReferenceEqualityComparer.Instance);
+
+    /// <summary>
+    /// What the platform does for the page it shows: gives it a handler, then measures and arranges it at
+    /// the screen's size (views that make their parts when laid out, such as a step progress bar, make them).
+    /// </summary>
+    void LayOut()
+    {
+        if (Screen.TopPage(Window) is IView page)
+        {
+            if (page.Handler == null)
+            {
+                var handler = new HeadlessHandler();
+                handler.SetMauiContext(Window.Handler!.MauiContext!);
+                ((VisualElement)page).Handler = handler;
+            }
+            page.Measure(ScreenSize.Width, ScreenSize.Height);
+            page.Arrange(new Rect(Point.Zero, ScreenSize));
+        }
+    }
 
     /// <summary>
     /// What Android's Shell renderer does when it shows a section: makes the page of the current

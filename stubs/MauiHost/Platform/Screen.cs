@@ -4,6 +4,7 @@ using System.Collections;
 using System.Reflection;
 using System.Text;
 using Microsoft.Maui.Controls;
+using Syncfusion.Maui.ProgressBar;
 
 namespace MauiHost.Platform;
 
@@ -123,7 +124,7 @@ public sealed class Screen
             yield break;
         }
         yield return element;
-        if (element is ItemsView or ListView || (!intoRows && IsList(element)))
+        if (element is ItemsView or ListView or SfStepProgressBar || (!intoRows && IsList(element)))
         {
             yield break;
         }
@@ -327,6 +328,8 @@ public sealed class Screen
             TimePicker time => Head("time") + ": " + time.Time?.ToString(@"hh\:mm") + state,
             ActivityIndicator { IsRunning: true } => Head("busy"),
             ProgressBar bar => Head("progress") + ": " + bar.Progress.ToString("0.##"),
+            SfStepProgressBar steps => Head("steps") + ":" + string.Concat(((IEnumerable?)steps.ItemsSource ?? Array.Empty<object>())
+                .OfType<StepProgressBarItem>().Select(i => "\n    " + string.Join(" | ", new[] { i.Status.ToString(), i.PrimaryText, i.SecondaryText }.Where(t => !string.IsNullOrEmpty(t))))),
             _ when IsList(element) => Head(GridTap(element) != null ? "grid" : "list") + ":",
             View other when tap != "" || (name != null && other.GetType().Assembly != typeof(View).Assembly) => Head(other.GetType().Name) + tap,
             _ => null,
