@@ -275,6 +275,6 @@ public class AttendanceEventsTests
         app.Host.Run("menu Mis eventos");
 
         Assert.IsType<frmEstudianteCursosQR>(app.Host.TopPage);
-        Assert.Equal("0000012345", Texto(app, "lblCodigoQR"));
+        Assert.EndsWith("\n  qr qrCodigo: 0000012345", app.Host.Show());
     }
 }

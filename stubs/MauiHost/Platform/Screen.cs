@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Text;
 using Microsoft.Maui.Controls;
 using Syncfusion.Maui.ProgressBar;
+using ZXing.Net.Maui.Controls;
 
 namespace MauiHost.Platform;
 
@@ -328,6 +329,7 @@ public sealed class Screen
             TimePicker time => Head("time") + ": " + time.Time?.ToString(@"hh\:mm") + state,
             ActivityIndicator { IsRunning: true } => Head("busy"),
             ProgressBar bar => Head("progress") + ": " + bar.Progress.ToString("0.##"),
+            BarcodeGeneratorView code => Head("qr") + ": " + code.Value,
             SfStepProgressBar steps => Head("steps") + ":" + string.Concat(((IEnumerable?)steps.ItemsSource ?? Array.Empty<object>())
                 .OfType<StepProgressBarItem>().Select(i => "\n    " + string.Join(" | ", new[] { i.Status.ToString(), i.PrimaryText, i.SecondaryText }.Where(t => !string.IsNullOrEmpty(t))))),
             _ when IsList(element) => Head(GridTap(element) != null ? "grid" : "list") + ":",

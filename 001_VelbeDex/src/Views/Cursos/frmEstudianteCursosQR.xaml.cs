@@ -1,8 +1,8 @@
 namespace VelbeDex.Views.Cursos;
 
 /// <summary>
-/// The code a student presents at an event's entrance: the registration, ten digits, which
-/// frmEntradaEventos reads and records.
+/// The code a student presents at an event's entrance: the registration, ten digits, as a QR code,
+/// which frmEntradaEventos reads with the camera and records.
 /// </summary>
 public partial class frmEstudianteCursosQR : ContentPage
 {
@@ -10,6 +10,6 @@ public partial class frmEstudianteCursosQR : ContentPage
     {
         InitializeComponent();
         lblNombre.Text = Variables.g_nombre;
-        lblCodigoQR.Text = (Variables.g_alm_registro ?? "").Trim().PadLeft(10, '0');
+        qrCodigo.Value = (Variables.g_alm_registro ?? "").Trim().PadLeft(10, '0');
     }
 }
