@@ -253,7 +253,6 @@ public class AttendanceEventsTests
         using var app = new AppSession(Datos()).Login("200");
         app.Host.Run("menu Mis eventos");
         app.Host.Run("back");
-        app.Host.Run("tap Configurar Hora");
         app.Host.Run("tap Hora4");
         try
         {

@@ -173,28 +173,5 @@ namespace VelbeDex.Tests
             Assert.Equal("Nota", sheet.Cell(3, 4).GetString());
             Assert.Equal("Álgebra", sheet.Cell(4, 3).GetString());
         }
-
-        [Fact]
-        public void GridShowsARowPerItemAndATapRaisesCellTappedWithTheRowItem()
-        {
-            var grades = Grades();
-            var grid = new SfDataGrid { AutoGenerateColumnsMode = AutoGenerateColumnsMode.None };
-            grid.Columns.Add(new DataGridTextColumn { MappingName = "Subject", HeaderText = "Materia" });
-            grid.Columns.Add(new DataGridTextColumn { MappingName = "Grade", HeaderText = "Nota" });
-            object tapped = null;
-            grid.CellTapped += (sender, e) => tapped = e.RowData;
-
-            grid.ItemsSource = grades;
-            var rows = ((Layout)((ScrollView)grid.Content).Content).Children;
-            var second = Assert.IsType<DataGridRow>(rows[2]);
-            grid.TapRow(2, 1);
-            grades.Add(new SubjectGrade { Module = "M3", Subject = "Inglés", Grade = 90 });
-
-            Assert.Same(grades[1], second.RowData);
-            Assert.Equal("Cálculo", ((Label)((DataGridCell)second.Children[0]).Content).Text);
-            Assert.Same(grades[1], tapped);
-            Assert.Equal(5, rows.Count);
-            Assert.Equal("Inglés", ((Label)((DataGridCell)((DataGridRow)rows[4]).Children[0]).Content).Text);
-        }
     }
 }

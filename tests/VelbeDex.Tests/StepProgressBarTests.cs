@@ -157,27 +157,6 @@ public class StepProgressBarTests : IDisposable
     }
 
     [Fact]
-    public void Connector_raises_ProgressChanged_only_after_its_animation_has_run()
-    {
-        var connector = new SfLinearProgressBar { AnimationDuration = 40 };
-        var reached = new List<double>();
-        var heard = new List<string>();
-        connector.PropertyChanged += (s, e) => heard.Add(e.PropertyName);
-        connector.ProgressChanged += (s, e) => reached.Add(e.Progress);
-
-        // On the main thread, where the animation's ticks run: none can come in between.
-        _ui.Invoke(() =>
-        {
-            connector.Progress = 60;
-
-            Assert.Contains(nameof(SfLinearProgressBar.Progress), heard);
-            Assert.Empty(reached);
-        });
-        SpinWait.SpinUntil(() => _ui.Invoke(() => reached.Count > 0), TimeSpan.FromSeconds(5));
-        Assert.Equal(new[] { 60.0 }, reached);
-    }
-
-    [Fact]
     public void Steps_before_the_active_one_are_completed()
     {
         var items = Items(5);

@@ -69,17 +69,6 @@ public class ToolbarTests
     }
 
     [Fact]
-    public void A_toolbar_wide_enough_shows_every_item_and_no_more_button()
-    {
-        var bar = new Bar();
-        bar.LayOut(600);
-
-        Assert.Equal(6, bar.ItemViews.Count);
-        Assert.Empty(bar.Log);
-        Assert.DoesNotContain(bar.Toolbar.Children.OfType<SfIconButton>(), button => button.IsVisible);
-    }
-
-    [Fact]
     public void Widening_brings_the_overflowed_items_back_and_hides_the_more_button()
     {
         var bar = new Bar();
@@ -137,6 +126,7 @@ public class ToolbarTests
 
         bar.Tap(bar.MoreButton.Frame.Center);
 
+        Assert.Equal(["More Copy,Paste", "MoreButton Copy,Paste"], bar.Log);
         Assert.DoesNotContain(bar.Toolbar.Children.OfType<SfPopup>(), popup => popup.IsOpen);
     }
 

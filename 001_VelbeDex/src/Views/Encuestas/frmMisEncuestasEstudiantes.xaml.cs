@@ -56,7 +56,7 @@ public partial class frmMisEncuestasEstudiantes : ContentPage
 		string items = await client.GetStringAsync("vt_alumnos_materias_docentesOData?$filter=alm_registro eq '" + registro + "'&$orderby=mdu_codigo asc");
 		var materias = JsonConvert.DeserializeObject<ODataAlumnosMateriasDocentes>(items);
 
-		items = await client.GetStringAsync("EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + registro + "'");
+		items = await client.GetStringAsync(Variables.IPOdata + "EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + registro + "'");
 		var realizadas = JsonConvert.DeserializeObject<frmAutoEvaluacionDocenteMis.ODataMiAutoevaluacion>(items);
 
 		var pendientes = new ObservableCollection<dt_alumnos_materias_docentes>();

@@ -58,7 +58,7 @@ public partial class frmMisEncuestasGeneral : ContentPage
 		string items = await client.GetStringAsync("vt_docentes_jefes_semestreOData?$filter=agd_jefe eq '" + agenda + "'&$orderby=docente asc");
 		var docentes = JsonConvert.DeserializeObject<TestDetalleRepository0.ODataEncuestasAlDocenteTodosLosDocentes>(items);
 
-		items = await client.GetStringAsync("EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + agenda + "'");
+		items = await client.GetStringAsync(Variables.IPOdata + "EncuestasAlDocenteV2OData?$filter=agd_evaluador eq '" + agenda + "'");
 		var realizadas = JsonConvert.DeserializeObject<frmAutoEvaluacionDocenteMis.ODataMiAutoevaluacion>(items);
 
 		var pendientes = new ObservableCollection<vt_docentes_jefes_semestre>();

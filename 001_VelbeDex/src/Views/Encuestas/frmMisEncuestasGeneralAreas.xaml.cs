@@ -96,7 +96,7 @@ public partial class frmMisEncuestasGeneralAreas : ContentPage
 		items = await client.GetStringAsync("vt_docentes_jefes_semestreOData?$filter=sem_codigo eq '" + semestreFiltro + "'&$orderby=docente asc");
 		var docentes = JsonConvert.DeserializeObject<TestDetalleRepository0.ODataEncuestasAlDocenteTodosLosDocentes>(items);
 
-		items = await client.GetStringAsync(realizadas + "?$filter=sem_codigo eq '" + semestreFiltro + "'");
+		items = await client.GetStringAsync(Variables.IPOdata + realizadas + "?$filter=sem_codigo eq '" + semestreFiltro + "'");
 		List<(string sem_codigo, int agd_docente)> hechas = tipo switch
 		{
 			"Investigación" => JsonConvert.DeserializeObject<TestDetalleRepository0.ODataMisEncuestasInvestigacionRealizadas>(items).value.Select(x => (x.sem_codigo, x.agd_docente)).ToList(),
