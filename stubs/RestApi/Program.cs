@@ -78,7 +78,7 @@ public static class Program
     /// Bodies come from DataContractJsonSerializer: Newtonsoft reads their \/Date(...)\/ values
     /// as dates, which are then written back in ISO form.
     /// </summary>
-    static async Task<JObject?> ReadBody(HttpRequest request)
+    internal static async Task<JObject?> ReadBody(HttpRequest request)
     {
         using var reader = new StreamReader(request.Body);
         string text = await reader.ReadToEndAsync();
@@ -92,6 +92,6 @@ public static class Program
         }
     }
 
-    static IResult Json(JToken body, int status) =>
+    internal static IResult Json(JToken body, int status) =>
         Results.Content(body.ToString(Formatting.None), "application/json; charset=utf-8", null, status);
 }

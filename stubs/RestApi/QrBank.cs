@@ -1,6 +1,5 @@
 // Stand-in for the banks' QR payment service that the app reaches at app_semestre.ipqr: it makes a QR to pay the amount asked, in each bank's reply shape; it never reports a payment as made.
 using System.Globalization;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using QRCoder;
 
@@ -20,16 +19,7 @@ public static class QrBank
     {
         app.MapPost("/Qr/{banco}", async (string banco, HttpRequest request) =>
         {
-            using var reader = new StreamReader(request.Body);
-            JObject? solicitud;
-            try
-            {
-                solicitud = JsonConvert.DeserializeObject<JToken>(await reader.ReadToEndAsync()) as JObject;
-            }
-            catch (JsonException)
-            {
-                solicitud = null;
-            }
+            JObject? solicitud = await Program.ReadBody(request);
             decimal monto = solicitud?.Value<decimal?>("monto") ?? 0;
             if (monto <= 0)
                 return Results.BadRequest("monto must be a positive amount.");
@@ -52,7 +42,7 @@ public static class QrBank
             };
             if (!respuesta.HasValues)
                 return Results.NotFound("Unknown bank " + banco + ".");
-            return Results.Content(respuesta.ToString(Formatting.None), "application/json; charset=utf-8");
+            return Program.Json(respuesta, StatusCodes.Status200OK);
         });
     }
 }

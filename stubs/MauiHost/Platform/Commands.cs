@@ -103,13 +103,19 @@ public sealed partial class HostPlatform
         }
     }
 
-    /// <summary>An element of the top page (or a toolbar item) by x:Name, StyleId, AutomationId or shown text.</summary>
-    Element Find(string key)
+    /// <summary>Touches on the page wait until the open dialog is answered.</summary>
+    void NoDialog()
     {
         if (Dialogs.Top != null)
         {
             throw new CommandException("a dialog is open: answer it first");
         }
+    }
+
+    /// <summary>An element of the top page (or a toolbar item) by x:Name, StyleId, AutomationId or shown text.</summary>
+    Element Find(string key)
+    {
+        NoDialog();
         var screen = new Screen(Window);
         var elements = screen.Elements().ToList();
         return elements.FirstOrDefault(e => screen.NameOf(e) == key)
@@ -302,10 +308,7 @@ public sealed partial class HostPlatform
 
     void Menu(string title)
     {
-        if (Dialogs.Top != null)
-        {
-            throw new CommandException("a dialog is open: answer it first");
-        }
+        NoDialog();
         var screen = new Screen(Window);
         var shell = screen.Shell ?? throw new CommandException("no flyout menu on this page");
         var item = screen.FlyoutItems().FirstOrDefault(i => string.Equals(i.Title?.Trim(), title, StringComparison.OrdinalIgnoreCase))
@@ -319,10 +322,7 @@ public sealed partial class HostPlatform
     /// <summary>Android's back button: the top modal page first (closed if it does not handle it), then the window's page.</summary>
     void Back()
     {
-        if (Dialogs.Top != null)
-        {
-            throw new CommandException("a dialog is open: answer it first");
-        }
+        NoDialog();
         var modal = Window.Navigation.ModalStack;
         if (modal.Count > 0)
         {
@@ -349,15 +349,8 @@ public sealed partial class HostPlatform
         }
     }
 
-    /// <summary>The loading HUD's text, if the UserDialogs stand-in is loaded and shows one.</summary>
-    static string? Hud()
-    {
-        var type = AppDomain.CurrentDomain.GetAssemblies()
-            .Select(a => a.GetType("Controls.UserDialogs.Maui.UserDialogs", false))
-            .FirstOrDefault(t => t != null);
-        var instance = type?.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null);
-        return instance?.GetType().GetProperty("CurrentLoading")?.GetValue(instance) as string;
-    }
+    /// <summary>The loading HUD's text, if the UserDialogs stand-in shows one.</summary>
+    static string? Hud() => Controls.UserDialogs.Maui.UserDialogs.Instance.CurrentLoading;
 }
 
 /// <summary>A command that cannot be done on the screen as it is (nothing of that name, a dialog open...).</summary>

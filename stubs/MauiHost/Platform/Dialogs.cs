@@ -60,17 +60,6 @@ public sealed class Dialogs
         }
     }
 
-    public IReadOnlyList<Dialog> Open
-    {
-        get
-        {
-            lock (open)
-            {
-                return open.ToList();
-            }
-        }
-    }
-
     /// <summary>Answers the dialog on top; returns an error text if there is none or the answer is not one of its buttons.</summary>
     public string? Answer(string text)
     {

@@ -19,10 +19,6 @@ public sealed partial class HostPlatform : IDisposable
 {
     public const string DefaultServerRoot = "http://127.0.0.1:5080/";
 
-    /// <summary>The app's static setting that holds the server root ("Type, Assembly" and member name).</summary>
-    public static string ServerRootType { get; set; } = "VelbeDex.Utiles.Variables, VelbeDex";
-    public static string ServerRootMember { get; set; } = "rutaServidor";
-
     /// <summary>A phone's screen, in device-independent units: the size the top page is laid out at.</summary>
     public Size ScreenSize { get; set; } = new(360, 640);
 
@@ -45,8 +41,6 @@ public sealed partial class HostPlatform : IDisposable
     public TextWriter Output { get; }
     public Dialogs Dialogs { get; } = new();
     public AddressOpener Opener { get; }
-    public MauiApp MauiApp { get; private set; } = null!;
-    public Application Application { get; private set; } = null!;
     public Window Window { get; private set; } = null!;
 
     /// <summary>The dialog on top (alert, action sheet, prompt, file), or null.</summary>
@@ -102,20 +96,18 @@ public sealed partial class HostPlatform : IDisposable
         CallInternal(typeof(AppInfo), "SetCurrent", new HostAppInfo());
         CallInternal(typeof(MediaPicker), "SetDefault", new PathMediaPicker(Dialogs));
         DependencyService.RegisterSingleton<Microsoft.Maui.Controls.Internals.IFontNamedSizeService>(new AndroidFontSizes());
-        SetServerRoot(serverRoot);
+        VelbeDex.Utiles.Variables.rutaServidor = serverRoot;
     }
 
     void Launch(Func<MauiApp> createApp)
     {
-        MauiApp = createApp();
-        var context = new MauiContext(MauiApp.Services);
+        var context = new MauiContext(createApp().Services);
         foreach (var service in context.Services.GetServices<IMauiInitializeScopedService>())
         {
             service.Initialize(context.Services);
         }
         var application = context.Services.GetRequiredService<IApplication>();
-        Application = (Application)application;
-        Application.Handler = new ContextHandler(context);
+        ((Application)application).Handler = new ContextHandler(context);
         Window = (Window)application.CreateWindow(new ActivationState(context));
         Window.Handler = new ContextHandler(context);
         Dialogs.Install(Window);
@@ -142,25 +134,6 @@ public sealed partial class HostPlatform : IDisposable
         foreach (var child in ((IElementController)element).LogicalChildren)
         {
             Attach(child);
-        }
-    }
-
-    /// <summary>Sets the app's server root (a static field or property found by name, if the app has it).</summary>
-    static void SetServerRoot(string serverRoot)
-    {
-        var type = Type.GetType(ServerRootType, throwOnError: false);
-        if (type == null)
-        {
-            return;
-        }
-        const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        if (type.GetField(ServerRootMember, flags) is { } field)
-        {
-            field.SetValue(null, serverRoot);
-        }
-        else
-        {
-            type.GetProperty(ServerRootMember, flags)?.SetValue(null, serverRoot);
         }
     }
 
