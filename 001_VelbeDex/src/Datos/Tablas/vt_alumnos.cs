@@ -25,9 +25,14 @@ namespace VelbeDex.Datos.Tablas
     }
 
     /// <summary>
-    /// A payment plan instalment; callers only count the rows.
+    /// One instalment of a fee plan.
     /// </summary>
     public class vtplanes_Cuotas
     {
+        public string tccp_codigo { get; set; }
+        public string sca_codigo { get; set; }
+        public string mdl_codigo { get; set; }
+        public int nro_cuota { get; set; }
+        public decimal monto { get; set; }
     }
 }

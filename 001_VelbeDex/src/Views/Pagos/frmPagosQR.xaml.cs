@@ -12,25 +12,6 @@ namespace VelbeDex.Views.Pagos;
 /// </summary>
 public partial class frmPagosQR : ContentPage
 {
-    /// <summary>
-    /// One instalment of a fee plan.
-    /// </summary>
-    public class fa_PlanCuotas
-    {
-        public string tccp_codigo { get; set; }
-        public string sca_codigo { get; set; }
-        public string mdl_codigo { get; set; }
-        public int nro_cuota { get; set; }
-        public decimal monto { get; set; }
-    }
-
-    public class ODataPlanCuotas
-    {
-        [JsonProperty("odata.metadata")]
-        public string Metadata { get; set; }
-        public List<fa_PlanCuotas> value { get; set; }
-    }
-
     public class ODataSemestre
     {
         [JsonProperty("odata.metadata")]
@@ -81,7 +62,7 @@ public partial class frmPagosQR : ContentPage
             json = await client.GetStringAsync("vt_planesCuotasOData?$filter=tccp_codigo eq '" + Escapar(alumno.tccp_codigo)
                 + "' and sca_codigo eq '" + Escapar(alumno.sca_codigo) + "' and mdl_codigo eq '" + Escapar(alumno.mdl_codigo)
                 + "'&$orderby=nro_cuota asc");
-            List<fa_PlanCuotas> cuotas = JsonConvert.DeserializeObject<ODataPlanCuotas>(json).value;
+            List<vtplanes_Cuotas> cuotas = JsonConvert.DeserializeObject<AppShell.ODataCuotas>(json).value;
             lvCuotas.ItemsSource = cuotas;
             lblEstado.Text = cuotas.Count == 0 ? "No tiene plan de pagos" : "Elija el banco y toque la cuota que pagará";
         }
@@ -93,7 +74,7 @@ public partial class frmPagosQR : ContentPage
 
     private async void lvCuotas_ItemTapped(object sender, ItemTappedEventArgs e)
     {
-        if (e.Item is not fa_PlanCuotas cuota)
+        if (e.Item is not vtplanes_Cuotas cuota)
             return;
         if (pckBanco.SelectedIndex < 0)
         {

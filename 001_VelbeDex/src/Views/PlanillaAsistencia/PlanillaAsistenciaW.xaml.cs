@@ -10,13 +10,6 @@ namespace VelbeDex.Views.PlanillaAsistencia;
 /// </summary>
 public partial class PlanillaAsistenciaW : ContentPage
 {
-    public class ODataMateriasDocente
-    {
-        [JsonProperty("odata.metadata")]
-        public string Metadata { get; set; }
-        public List<dt_alumnos_materias_docentes> value { get; set; }
-    }
-
     public PlanillaAsistenciaW()
     {
         InitializeComponent();
@@ -38,7 +31,7 @@ public partial class PlanillaAsistenciaW : ContentPage
             string json = await client.GetStringAsync("vt_alumnos_materias_docentesOData?$filter=agd_docente eq '"
                 + String.Format($"{Variables.g_idcont:D10}") + "'&$orderby=sem_codigo desc, mat_descripcion asc");
             // The view has a row per student: one row per group is kept.
-            List<dt_alumnos_materias_docentes> grupos = JsonConvert.DeserializeObject<ODataMateriasDocente>(json).value
+            List<dt_alumnos_materias_docentes> grupos = JsonConvert.DeserializeObject<Encuestas.frmMisEncuestasEstudiantes.ODataAlumnosMateriasDocentes>(json).value
                 .GroupBy(g => new { g.sem_codigo, g.mat_codigo, g.grp_grupo })
                 .Select(g => g.First())
                 .ToList();
