@@ -84,11 +84,6 @@ namespace Syncfusion.Maui.ProgressBar
         /// </summary>
         internal bool IsVertical { get; set; }
 
-        /// <summary>
-        /// Gets the progress currently shown, which trails <see cref="Progress"/> while the animation runs.
-        /// </summary>
-        internal double ActualProgress => actualProgress;
-
         /// <inheritdoc/>
         protected override void OnDraw(ICanvas canvas, RectF dirtyRect)
         {

@@ -380,7 +380,7 @@ namespace Syncfusion.Maui.ProgressBar
             return label;
         }
 
-        static void ApplyTextStyle(Label? label, StepTextStyle? textStyle)
+        internal static void ApplyTextStyle(Label? label, StepTextStyle? textStyle)
         {
             if (label == null || textStyle == null)
             {

@@ -52,13 +52,7 @@ namespace Syncfusion.Maui.ProgressBar
             }
 
             label.Text = item.ToolTipText;
-            if (settings?.TextStyle is StepTextStyle textStyle)
-            {
-                label.TextColor = textStyle.TextColor;
-                label.FontSize = textStyle.FontSize;
-                label.FontFamily = textStyle.FontFamily;
-                label.FontAttributes = textStyle.FontAttributes;
-            }
+            StepView.ApplyTextStyle(label, settings?.TextStyle);
 
             Content = label;
         }

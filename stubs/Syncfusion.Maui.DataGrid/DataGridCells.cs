@@ -4,16 +4,10 @@ namespace Syncfusion.Maui.DataGrid
     /// <summary>The row of one item; its binding context is the item.</summary>
     public class DataGridRow : Grid
     {
-        internal DataGridRow(int rowIndex, object rowData)
+        internal DataGridRow(object rowData)
         {
-            RowIndex = rowIndex;
-            RowData = rowData;
             BindingContext = rowData;
         }
-
-        public int RowIndex { get; }
-
-        public object RowData { get; }
     }
 
     /// <summary>The column a cell belongs to.</summary>

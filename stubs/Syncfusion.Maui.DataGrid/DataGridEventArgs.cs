@@ -5,36 +5,24 @@ namespace Syncfusion.Maui.DataGrid
 {
     public class DataGridCellTappedEventArgs : EventArgs
     {
-        internal DataGridCellTappedEventArgs(RowColumnIndex rowColumnIndex, object? rowData, DataGridColumn? column)
+        internal DataGridCellTappedEventArgs(object? rowData)
         {
-            RowColumnIndex = rowColumnIndex;
             RowData = rowData;
-            Column = column;
         }
-
-        public RowColumnIndex RowColumnIndex { get; }
 
         /// <summary>The item of the tapped row.</summary>
         public object? RowData { get; }
-
-        public DataGridColumn? Column { get; }
     }
 
     public class DataGridCellDoubleTappedEventArgs : EventArgs
     {
-        internal DataGridCellDoubleTappedEventArgs(RowColumnIndex rowColumnIndex, object? rowData, DataGridColumn? column)
+        internal DataGridCellDoubleTappedEventArgs(object? rowData)
         {
-            RowColumnIndex = rowColumnIndex;
             RowData = rowData;
-            Column = column;
         }
-
-        public RowColumnIndex RowColumnIndex { get; }
 
         /// <summary>The item of the tapped row.</summary>
         public object? RowData { get; }
-
-        public DataGridColumn? Column { get; }
     }
 
     /// <summary>Asks for the height of a row; a handler that sets Height sets Handled too.</summary>

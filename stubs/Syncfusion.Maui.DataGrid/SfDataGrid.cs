@@ -200,14 +200,13 @@ namespace Syncfusion.Maui.DataGrid
                     break;
                 case RecordEntry record:
                     CurrentCell = new RowColumnIndex(rowIndex, columnIndex);
-                    var column = shownColumns.ElementAtOrDefault(columnIndex);
                     if (doubleTap)
                     {
-                        CellDoubleTapped?.Invoke(this, new DataGridCellDoubleTappedEventArgs(CurrentCell, record.Data, column));
+                        CellDoubleTapped?.Invoke(this, new DataGridCellDoubleTappedEventArgs(record.Data));
                     }
                     else
                     {
-                        CellTapped?.Invoke(this, new DataGridCellTappedEventArgs(CurrentCell, record.Data, column));
+                        CellTapped?.Invoke(this, new DataGridCellTappedEventArgs(record.Data));
                     }
 
                     break;
@@ -255,7 +254,11 @@ namespace Syncfusion.Maui.DataGrid
                 column.PropertyChanged += OnColumnPropertyChanged;
             }
 
-            BuildRows();
+            // Columns generated while the grid refreshes: Refresh builds the rows once at its end.
+            if (!refreshing)
+            {
+                BuildRows();
+            }
         }
 
         private void OnColumnPropertyChanged(object? sender, PropertyChangedEventArgs e)
@@ -392,7 +395,7 @@ namespace Syncfusion.Maui.DataGrid
         private DataGridRow CreateRecordRow(object item)
         {
             int rowIndex = rowsLayout.Children.Count;
-            var row = new DataGridRow(rowIndex, item) { ColumnDefinitions = CreateColumnDefinitions() };
+            var row = new DataGridRow(item) { ColumnDefinitions = CreateColumnDefinitions() };
             for (int index = 0; index < shownColumns.Count; index++)
             {
                 var column = shownColumns[index];

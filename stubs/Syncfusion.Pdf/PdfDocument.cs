@@ -78,8 +78,6 @@ namespace Syncfusion.Pdf
             return page;
         }
 
-        internal IReadOnlyList<PdfPage> Items => pages;
-
         internal void Clear()
         {
             pages.Clear();

@@ -42,14 +42,6 @@ namespace Syncfusion.Maui.Core.Internals
         }
 
         /// <summary>
-        /// A key pressed and released on a view that listens to keys.
-        /// </summary>
-        public static void KeyDown(View view, KeyboardKey key)
-        {
-            ListenerExtensions.Key(view, key);
-        }
-
-        /// <summary>
         /// The deepest, topmost visible and enabled view at the point that has a wanted listener, with the
         /// point in its coordinates. Children are placed by their Frame; scroll views shift their content.
         /// </summary>

@@ -42,8 +42,7 @@ namespace Syncfusion.Maui.Core.Internals
 
         public static void AddKeyboardListener(this View view, IKeyboardListener listener)
         {
-            // There are no cross-platform key events in MAUI: keys come only through InputSimulator.KeyDown.
-            Add(Wire(view).Keyboard, listener);
+            // There are no cross-platform key events in MAUI: no key reaches the listener.
         }
 
         internal static Listeners? Get(View view)
@@ -109,15 +108,6 @@ namespace Syncfusion.Maui.Core.Internals
             }
         }
 
-        internal static void Key(View view, KeyboardKey key)
-        {
-            foreach (var listener in Get(view)?.Keyboard.ToList() ?? [])
-            {
-                listener.OnKeyDown(new KeyEventArgs(key));
-                listener.OnKeyUp(new KeyEventArgs(key));
-            }
-        }
-
         static void Add<T>(List<T> list, T listener)
         {
             if (!list.Contains(listener))
@@ -149,8 +139,6 @@ namespace Syncfusion.Maui.Core.Internals
             internal readonly List<ITouchListener> Touch = new List<ITouchListener>();
 
             internal readonly List<IGestureListener> Gesture = new List<IGestureListener>();
-
-            internal readonly List<IKeyboardListener> Keyboard = new List<IKeyboardListener>();
 
             internal TapGestureRecognizer? TapRecognizer;
 

@@ -155,8 +155,6 @@ namespace Syncfusion.Pdf.Grid
         }
 
         public PdfGridCell this[int index] => cells[index];
-
-        internal int Count => cells.Length;
     }
 
     public class PdfGridCell
