@@ -43,10 +43,6 @@ public class AcademicTests
         return app;
     }
 
-    /// <summary>The rows of the page's grid as the screen shows them, header (row 0) included.</summary>
-    static string[] Grid(AppSession app) =>
-        app.Host.Show().Split('\n').Where(l => l.StartsWith("    [")).Select(l => l.Trim()).ToArray();
-
     static Dictionary<string, object[]> Data(string tabla, params object[] filas)
     {
         var data = AppSession.SampleData();
@@ -65,7 +61,7 @@ public class AcademicTests
         Assert.IsType<Views.Notas.frmNotas>(app.Host.TopPage);
         // every record counts in the average, the failed one too: (45 + 64 + 86 + 78) / 4
         Assert.Equal(new[] { "[0] Materia | Nota", "[1] CALCULO I | 45", "[2] CALCULO I | 64", "[3] ESTRUCTURAS DISCRETAS | 86",
-                             "[4] PROGRAMACION I | 78", "[5] Promedio General:68.25" }, Grid(app));
+                             "[4] PROGRAMACION I | 78", "[5] Promedio General:68.25" }, app.Listed("sfGrid"));
         Assert.Null(UserDialogs.Instance.CurrentLoading);
     }
 
@@ -78,7 +74,7 @@ public class AcademicTests
 
         Assert.IsType<Views.Notas.frmNotasParciales>(app.Host.TopPage);
         Assert.Equal(new[] { "[0] Materia | P1 | P2 | TP | PF | EF | NF", "[1] BASE DE DATOS I | 15 | 0 | 10 | 0 | 0 | 25",
-                             "[2] PROGRAMACION II | 18 | 16 | 15 | 9 | 20 | 78" }, Grid(app));
+                             "[2] PROGRAMACION II | 18 | 16 | 15 | 9 | 20 | 78" }, app.Listed("sfGrid"));
         Assert.Null(UserDialogs.Instance.CurrentLoading);
     }
 
@@ -87,7 +83,7 @@ public class AcademicTests
     {
         using var app = Open(Data("vt_alumnos_parciales", Parcial("PROGRAMACION II", "A", 18, 16, 15, 0, 0, 0)), "Parciales");
 
-        Assert.Equal("[1] PROGRAMACION II | 18 | 16 | 15 | 0 | 0 | 49", Grid(app)[1]);
+        Assert.Equal("[1] PROGRAMACION II | 18 | 16 | 15 | 0 | 0 | 49", app.Listed("sfGrid")[1]);
     }
 
     [Fact]
@@ -117,7 +113,7 @@ public class AcademicTests
 
         Assert.Equal(new[] { "[0] M | Materia | G | Horario | Aula | Docente | Inicio",
             "[1] 1 | PROGRAMACION II | A | 19:00-22:00 | 2025-03-03 | A-101 | https://chat.whatsapp.com/SIS201GrupoA | CARLOS PEREZ LIMA | 2025-03-03",
-            "[2] 2 | BASE DE DATOS I | A | 19:00-22:00 | 2025-03-03 | A-102 | https://chat.whatsapp.com/SIS202GrupoA | CARLOS PEREZ LIMA | 2025-03-03" }, Grid(app));
+            "[2] 2 | BASE DE DATOS I | A | 19:00-22:00 | 2025-03-03 | A-102 | https://chat.whatsapp.com/SIS202GrupoA | CARLOS PEREZ LIMA | 2025-03-03" }, app.Listed("sfGrid"));
         app.Host.Run("row sfGrid 0");
         app.Host.Run("row sfGrid 2");
 
@@ -145,7 +141,7 @@ public class AcademicTests
 
         Assert.IsType<Views.Carreras.frmCarreras>(app.Host.TopPage);
         Assert.Equal(new[] { "[0] Semestre | Sigla | Materia | Sigla | Requisito", "[1] Semestre: 1", "[2] 1 | SIS-101 | PROGRAMACION I",
-                             "[3] Semestre: 2", "[4] 2 | SIS-201 | PROGRAMACION II | SIS-101 | PROGRAMACION I" }, Grid(app));
+                             "[3] Semestre: 2", "[4] 2 | SIS-201 | PROGRAMACION II | SIS-101 | PROGRAMACION I" }, app.Listed("sfGrid"));
     }
 
     [Fact]
@@ -160,13 +156,13 @@ public class AcademicTests
         app.Host.Run("tap Otras Carreras");
         Assert.Contains("picker PckCarreras:  [INGENIERIA DE SISTEMAS | INGENIERIA COMERCIAL]", app.Host.Show());
         app.Host.Run("pick PckCarreras INGENIERIA COMERCIAL");
-        Assert.Equal(new[] { "[0] Semestre | Sigla | Materia | Sigla | Requisito", "[1] Semestre: 1", "[2] 1 | ADM-101 | ADMINISTRACION I" }, Grid(app));
+        Assert.Equal(new[] { "[0] Semestre | Sigla | Materia | Sigla | Requisito", "[1] Semestre: 1", "[2] 1 | ADM-101 | ADMINISTRACION I" }, app.Listed("sfGrid"));
 
         app.Host.Run("tap Diplomados");
         Assert.Contains("picker PckCarreras:  [CONTADURIA GENERAL]", app.Host.Show());
         app.Host.Run("tap Maestrias");
         app.Host.Run("pick PckCarreras MAESTRIA EN EDUCACION");
-        Assert.Equal("[2] 1 | MES-101 | DIDACTICA UNIVERSITARIA", Grid(app).Last());
+        Assert.Equal("[2] 1 | MES-101 | DIDACTICA UNIVERSITARIA", app.Listed("sfGrid").Last());
     }
 
     [Fact]
@@ -176,7 +172,7 @@ public class AcademicTests
             Documento("FOTOCOPIA DE CARNET", registro: "0000099999")), "Documentos");
 
         Assert.IsType<Views.Documentos.frm_DocumentosFaltantes>(app.Host.TopPage);
-        Assert.Equal(new[] { "[0] Documentos Faltantes", "[1] CERTIFICADO DE NACIMIENTO", "[2] TITULO DE BACHILLER" }, Grid(app));
+        Assert.Equal(new[] { "[0] Documentos Faltantes", "[1] CERTIFICADO DE NACIMIENTO", "[2] TITULO DE BACHILLER" }, app.Listed("sfGrid"));
     }
 
     [Fact]

@@ -75,6 +75,11 @@ public sealed class AppSession : IDisposable
 
     public T OnUi<T>(Func<T> f) => Host.Ui.Invoke(f);
 
+    /// <summary>The rows of the list or grid NAME as the screen shows them, a grid's header (row 0) included.</summary>
+    public string[] Listed(string name) =>
+        Host.Show().Split('\n').SkipWhile(l => !l.Trim().EndsWith(" " + name + ":")).Skip(1)
+            .TakeWhile(l => l.StartsWith("    [")).Select(l => l.Trim()).ToArray();
+
     public void Dispose()
     {
         Host.Dispose();

@@ -66,10 +66,6 @@ public class AttendanceEventsTests
 
     static string Texto(AppSession app, string nombre) => app.OnUi(() => ((Label)app.Host.TopPage.FindByName(nombre)).Text);
 
-    static IEnumerable<string> Filas(AppSession app, string lista) =>
-        app.Host.Show().Split('\n').SkipWhile(l => l.Trim() != "list " + lista + ":").Skip(1)
-            .TakeWhile(l => l.StartsWith("    [")).Select(l => l.Trim());
-
     static JToken Fila(AppSession app, string tabla, string registro) =>
         app.Rows(tabla).Single(r => (string)r["alm_registro"] == registro);
 
@@ -105,7 +101,7 @@ public class AttendanceEventsTests
         app.Host.Run("row lvAlumnos 2");
         app.Host.Run("row lvAlumnos 2");
 
-        Assert.Equal(new[] { "[1] 1. ANA MARIA ROJAS | Presente", "[2] 2. LUIS SUAREZ PAZ | Ausente" }, Filas(app, "lvAlumnos"));
+        Assert.Equal(new[] { "[1] 1. ANA MARIA ROJAS | Presente", "[2] 2. LUIS SUAREZ PAZ | Ausente" }, app.Listed("lvAlumnos"));
         app.Host.Run("tap Guardar");
         Assert.Equal("Asistencia del día 2 guardada", app.Host.PendingAlert.Message);
         Assert.True((bool)Fila(app, "Asistencia_Alumnos_Web", "0000012345")["d2"]);
@@ -122,7 +118,7 @@ public class AttendanceEventsTests
         app.Host.Run("pick pckMateria 2025-1 PROGRAMACION II (A)");
 
         Assert.IsType<PlanillaAsistencia>(app.Host.TopPage);
-        Assert.Equal(new[] { "[1] 1. ANA MARIA ROJAS | 1:P 2:- 3:-", "[2] 2. LUIS SUAREZ PAZ | 1:A 2:- 3:-" }, Filas(app, "lvAlumnos"));
+        Assert.Equal(new[] { "[1] 1. ANA MARIA ROJAS | 1:P 2:- 3:-", "[2] 2. LUIS SUAREZ PAZ | 1:A 2:- 3:-" }, app.Listed("lvAlumnos"));
     }
 
     [Fact]

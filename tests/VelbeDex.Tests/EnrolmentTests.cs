@@ -49,10 +49,6 @@ public class EnrolmentTests
         return app;
     }
 
-    /// <summary>The rows of the top page's first grid as the screen shows them, header (row 0) included.</summary>
-    static string[] Grid(AppSession app) =>
-        app.Host.Show().Split('\n').SkipWhile(l => !l.Contains("grid sfGrid:")).Skip(1).TakeWhile(l => l.StartsWith("    [")).Select(l => l.Trim()).ToArray();
-
     /// <summary>The confirmed / unconfirmed counts under the grid.</summary>
     static string Badges(AppSession app)
     {
@@ -98,7 +94,7 @@ public class EnrolmentTests
         Assert.Equal(new[] { "[0] M | Materia | Grupo | V | Fechas",
             "[1] Mód:1  Materias: 2", "[2] 1 | SIS-201 PROGRAMACION II | A | 28 | 03-03", "[3] 1 | SIS-201 PROGRAMACION II | B | 28 | 03-03",
             "[4] Mód:2  Materias: 2", "[5] 2 | SIS-202 BASE DE DATOS I | A | 28 | 03-04", "[6] 2 | MAT-102 CALCULO II | A | 28 | 03-04",
-            "[7] Mód:3  Materias: 1", "[8] 3 | SIS-301 INGENIERIA DE SOFTWARE I | A | 28 | 03-05" }, Grid(app));
+            "[7] Mód:3  Materias: 1", "[8] 3 | SIS-301 INGENIERIA DE SOFTWARE I | A | 28 | 03-05" }, app.Listed("sfGrid"));
         Assert.Equal("1/1", Badges(app));
         var solicitud = Assert.Single(app.Rows("sol_cartelera"));
         Assert.Equal("2025-1", (string)solicitud["sem_codigo"]);
@@ -133,8 +129,8 @@ public class EnrolmentTests
         Assert.Equal(new[] { "[0] M | Materia | Grupo | V | E", "[1] estado : CONFIRMADA - 1 Items",
             "[2] 3 | SIS-301 INGENIERIA DE SOFTWARE I | A | 28 | X", "[3] estado : SIN CONFIRMAR - 2 Items",
             "[4] 1 | SIS-201 PROGRAMACION II | A | 28 | X", "[5] 2 | SIS-202 BASE DE DATOS I | A | 28 | X" },
-            Grid(app).Select(l => string.Join(" | ", l.Split(" | ").Where((c, i) => i != 4))));
-        Assert.All(Grid(app).Where(l => l.Contains(" X")), l => Assert.Contains("2025", l.Split(" | ")[4]));
+            app.Listed("sfGrid").Select(l => string.Join(" | ", l.Split(" | ").Where((c, i) => i != 4))));
+        Assert.All(app.Listed("sfGrid").Where(l => l.Contains(" X")), l => Assert.Contains("2025", l.Split(" | ")[4]));
         app.Host.Run("tap Guardar");
         app.Host.Answer("Guardar");
 
@@ -222,7 +218,7 @@ public class EnrolmentTests
         app.Host.Answer("Mostrar");
 
         Assert.IsType<frmResumen0>(app.Host.TopPage);
-        Assert.Equal(3, Grid(app).Count(l => l.Contains(" | A | 28 | ")));
+        Assert.Equal(3, app.Listed("sfGrid").Count(l => l.Contains(" | A | 28 | ")));
         Assert.DoesNotContain("Guardar", app.Host.Show());
     }
 

@@ -87,7 +87,7 @@ public class SurveyTests
         app.Host.Run("row2 sfGrid 1");
         app.Host.Answer("Aceptar");
         Assert.Contains("label T2118: Autoevaluación 18", app.Host.Show());
-        Responder(app, Selectores(9).Concat(Enumerable.Range(10, 9).Select(n => "R21" + n)), "9");
+        Responder(app, Selectores(18), "9");
 
         Assert.Equal("La encuesta ha sido registrada.", Guardar(app));
         var fila = app.Rows("AutoEvaluacionDocenteV2").Last();
@@ -194,7 +194,7 @@ public class SurveyTests
 
         Assert.Equal("Falta responder la pregunta:18", app.Host.PendingAlert.Message);
         app.Host.Answer("Ok");
-        Responder(app, Enumerable.Range(10, 9).Select(n => "R21" + n), "5");
+        Responder(app, Selectores(18).Skip(9), "5");
         app.Host.Run("tap Guardar");
         Assert.Equal("Falta responder la pregunta:7", app.Host.PendingAlert.Message);
         app.Host.Answer("Ok");
@@ -219,7 +219,7 @@ public class SurveyTests
         var pantalla = app.Host.Show();
         Assert.Contains("label T2117: Autoevaluación 17", pantalla);
         Assert.DoesNotContain("R2118", pantalla);
-        Responder(app, Selectores(9).Concat(Enumerable.Range(10, 8).Select(n => "R21" + n)), "6");
+        Responder(app, Selectores(17), "6");
         Assert.Equal("La encuesta ha sido registrada.", Guardar(app));
         var fila = app.Rows("AutoEvaluacionDocenteV2").Single();
         Assert.Equal((6, 0), ((int)fila["d17"], (int)fila["d18"]));
@@ -232,7 +232,7 @@ public class SurveyTests
         app.Host.Run("menu Autoevaluación docente");
         app.Host.Run("row2 sfGrid 2");
         app.Host.Answer("Aceptar");
-        Responder(app, Selectores(9).Concat(Enumerable.Range(10, 9).Select(n => "R21" + n)), "8");
+        Responder(app, Selectores(18), "8");
 
         Assert.Equal("La encuesta ha sido registrada.", Guardar(app));
         Assert.Equal("2025-1", (string)app.Rows("AutoEvaluacionDocenteV2").Single()["sem_codigo"]);
