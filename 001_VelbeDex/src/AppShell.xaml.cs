@@ -600,8 +600,10 @@ namespace VelbeDex
                                 var qCount = sqlcnd_IncidenciasHD.value.Count();
                                 if (qCount == 0)
                                 {
-                                    // No REGULAR student row was found, so the method returns here
-                                    // and the loading indicator stays on screen.
+                                    // No REGULAR student row was found, so the loading indicator
+                                    // is hidden and the method returns here.
+                                    UserDialogs.Instance.HideHud();
+                                    await base.DisplayAlert("Welnerix", "No se encontró un registro de estudiante regular.", "Ok");
                                     return;
                                 }
 
@@ -618,7 +620,6 @@ namespace VelbeDex
                                     crr_codigo = sqlcnd_IncidenciasHD.value[0].crr_codigo;
 
 
-                                    mat_costo = 1;
                                     if (mat_costo == 0)
                                     {
                                         await base.DisplayAlert("Welnerix", "Estudiante sin costo de materia asignado.", "Ok");
@@ -661,24 +662,29 @@ namespace VelbeDex
                             {
                                 // Any non-success status is reported to the user as a missing
                                 // connection.
+                                UserDialogs.Instance.HideHud();
                                 await base.DisplayAlert("Welnerix", "No tiene conexión a Internet. Intente mas tarde", "Ok");
+                                return;
                             }
                         }
                         catch (System.Net.WebException ex)
                         {
                             var err = ex.Message;
+                            UserDialogs.Instance.HideHud();
                             await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok");
-
+                            return;
                         }
-                        catch (ArgumentNullException) { }
-                        catch (InvalidOperationException) { }
-                        catch (HttpRequestException) { }
-                        catch (TaskCanceledException) { }
+                        catch (ArgumentNullException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                        catch (InvalidOperationException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                        catch (HttpRequestException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                        catch (TaskCanceledException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
                         catch (Exception ex)
                         {
 
                             var err = ex.Message;
+                            UserDialogs.Instance.HideHud();
                             await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok");
+                            return;
                         }
 
 
@@ -686,13 +692,15 @@ namespace VelbeDex
                     }
                     catch (System.Net.WebException)
                     {
+                        UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return;
                     }
-                    catch (ArgumentNullException) { }
-                    catch (InvalidOperationException) { }
-                    catch (HttpRequestException) { }
-                    catch (TaskCanceledException) { }
+                    catch (ArgumentNullException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                    catch (InvalidOperationException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                    catch (HttpRequestException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
+                    catch (TaskCanceledException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
                     catch (Exception)
                     {
+                        UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return;
                     }
 
                     try
@@ -745,11 +753,18 @@ namespace VelbeDex
                             // call always passes 0 for both.
                             await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion((int)nroCuotas, mat_costo, tccp_codigo, descuento, crr_codigo, deudaminima, _semestre));
                         }
+                        else
+                        {
+                            UserDialogs.Instance.HideHud();
+                            await Application.Current.MainPage.DisplayAlert("Inscripción", "No se pudo registrar la inscripción. Intente mas tarde", "Ok");
+                        }
 
                     }
                     catch (Exception ex)
                     {
                         var error = ex.Message;
+                        UserDialogs.Instance.HideHud();
+                        await Application.Current.MainPage.DisplayAlert("Inscripción", "La opción ya no se encuentra disponible", "Ok");
                     }
                 }
                 else
