@@ -141,7 +141,7 @@ namespace VelbeDex
         {
             // Tables are created by hand with no primary key, so Insert never rejects duplicates
             // and repeated syncs add repeated rows.
-            string sqlstring = "CREATE TABLE IF NOT EXISTS Cnd_Documentos (Clave int, idcondominio int, fec_publicacion text, nombrearchivo text,  extension text, descripcion text, carpeta text,carpeta_1 text,carpeta_2 text, descargado int, size int, fec_caducidad text )"; 
+            string sqlstring = "CREATE TABLE IF NOT EXISTS Cnd_Documentos (Clave int, idcondominio int, fec_publicacion text, nombrearchivo text,  extension text, descripcion text, carpeta text,carpeta_1 text,carpeta_2 text, descargado int, size int, fec_caducidad text, item int, estado int )"; 
             _sqlconnection.Execute(sqlstring);
             sqlstring = "CREATE TABLE IF NOT EXISTS Cnd_Directorios (Clave int, idcondominio int, codigo text, descripcion text,  codpadre text, nivel text, codsub text, estado int )";
             _sqlconnection.Execute(sqlstring);
