@@ -43,9 +43,9 @@ namespace VelbeDex
         {
             // Duplicates are rows of this community sharing idcondo, idcont, idincidencia and
             // idincidenciaidcont; only the one with the lowest rowid is kept. The subquery is
-            // limited to this community, but the outer delete is not, so rows of every other
-            // community have a rowid outside the kept set and are deleted as well.
-            string sql = "delete from cnd_IncidenciasDT where rowid not in (select min(rowid) from cnd_IncidenciasDT where idcondo=" + idcondo + " group by idcondo, idcont, idincidencia, idincidenciaidcont)";
+            // limited to this community, and so is the outer delete, so rows of other
+            // communities are left untouched.
+            string sql = "delete from cnd_IncidenciasDT where idcondo=" + idcondo + " and rowid not in (select min(rowid) from cnd_IncidenciasDT where idcondo=" + idcondo + " group by idcondo, idcont, idincidencia, idincidenciaidcont)";
 
             _sqlconnection.Execute(sql);
         }
@@ -201,12 +201,10 @@ namespace VelbeDex
                         {
 
                             // The subquery picks the lowest follow-up number for each responder
-                            // across the whole table, so the result holds one opening row per
-                            // responder. It is filtered only by incident and has no idcondo
-                            // filter. Only the first of the two arguments is bound, because the
-                            // SQL has a single placeholder.
+                            // within this incident and community, so the result holds one opening
+                            // row per responder.
                             var cnd_listaIncidencias_1 =
-                                _sqlconnection.Query<Cnd_IncidenciasDT>("SELECT a.* FROM Cnd_IncidenciasDT a INNER JOIN  (SELECT idRespon, MIN(idIncidenciaidCont) as idIncidenciaidCont  FROM Cnd_IncidenciasDT  GROUP BY idRespon) AS b   ON a.idRespon = b.idRespon AND a.idIncidenciaidCont = b.idIncidenciaidCont  and a.idincidencia = ? order by b.idIncidenciaidCont ", new object[] { id, idcont });
+                                _sqlconnection.Query<Cnd_IncidenciasDT>("SELECT a.* FROM Cnd_IncidenciasDT a INNER JOIN  (SELECT idRespon, MIN(idIncidenciaidCont) as idIncidenciaidCont  FROM Cnd_IncidenciasDT WHERE idincidencia = ? and idcondo = ? GROUP BY idRespon) AS b   ON a.idRespon = b.idRespon AND a.idIncidenciaidCont = b.idIncidenciaidCont  and a.idincidencia = ? and a.idcondo = ? order by b.idIncidenciaidCont ", new object[] { id, idcondo, id, idcondo });
 
                             return cnd_listaIncidencias_1;
                         }
@@ -235,10 +233,10 @@ namespace VelbeDex
                             else
                             { 
                             // The arguments are bound in order. The second placeholder is compared
-                            // with idtipo but receives idcont, and the third is compared with
-                            // idcont but receives the admin type.
+                            // with idtipo and receives the admin type, and the third is compared
+                            // with idcont and receives idcont.
                             var cnd_listaIncidencias_3 =
-                            _sqlconnection.Query<Cnd_IncidenciasDT>("select * from Cnd_IncidenciasDT where ((idincidenciaidcont > 0 and idincidencia=? and idtipo=? and idcont=?) and (idrespon=? or idrespon=0 or idrespon is null)) and idcondo=? order by idincidenciaidCont ", new object[] { id, idcont, Variables.idtipoADMIN, idrespon, idcondo });
+                            _sqlconnection.Query<Cnd_IncidenciasDT>("select * from Cnd_IncidenciasDT where ((idincidenciaidcont > 0 and idincidencia=? and idtipo=? and idcont=?) and (idrespon=? or idrespon=0 or idrespon is null)) and idcondo=? order by idincidenciaidCont ", new object[] { id, Variables.idtipoADMIN, idcont, idrespon, idcondo });
 
                             return cnd_listaIncidencias_3; 
                             }
@@ -583,8 +581,7 @@ namespace VelbeDex
                             + " ( token <> 'SVR' and idincidenciaidcont > 1 "
                             + " and idcont =" + idcont 
                             + " and idcondo =" + idcondo + 
-                            " and strftime('%Y', Fecha) >= '" + s_anho + "' "+
-                            " and strftime('%m', Fecha) >='" + s_mes + "' and strftime('%d', Fecha) >='" + s_dia + "' " 
+                            " and strftime('%Y-%m-%d', Fecha) >= '" + s_anho + "-" + s_mes + "-" + s_dia + "' " 
                             + " ) or " 
                             + "(idincidenciaidCont > 1 and idcondo =" + idcondo + " and publico != 'V' )";
 
@@ -594,8 +591,7 @@ namespace VelbeDex
                              + " ( token <> 'SVR' and idincidenciaidcont > 1 "
                              + " and idcont =" + idcont 
                              + " and idcondo =" + idcondo 
-                            + " and strftime('%Y', Fecha) >= '" + s_anho + "' " 
-                            + " and strftime('%m', Fecha) >='" + s_mes + "' and strftime('%d', Fecha) >='" + s_dia + "' " 
+                            + " and strftime('%Y-%m-%d', Fecha) >= '" + s_anho + "-" + s_mes + "-" + s_dia + "' " 
                              + " ) or " 
                               + "(idincidenciaidCont > 1 and idcondo =" + idcondo + " and publico != 'V' )";
 
@@ -605,8 +601,7 @@ namespace VelbeDex
                             + " ( token <> 'SVR' and idincidenciaidcont > 1 " 
                             + " and idcont =" + idcont 
                             + " and idcondo =" + idcondo 
-                            + " and strftime('%Y', Fecha) >= '" + s_anho + "' " 
-                            + " and strftime('%m', Fecha) >='" + s_mes + "' and strftime('%d', Fecha) >='" + s_dia + "' " 
+                            + " and strftime('%Y-%m-%d', Fecha) >= '" + s_anho + "-" + s_mes + "-" + s_dia + "' " 
                              + " ) or " 
                              + "(idincidenciaidCont > 1 and idcondo =" + idcondo + " and publico != 'V' )";
                         break;
@@ -614,8 +609,7 @@ namespace VelbeDex
                         sql = "select * from Cnd_IncidenciasDT where " 
                             + " idincidenciaidcont > 1  "
                             + " and idcondo =" + idcondo + " " 
-                            + " and strftime('%Y', Fecha) >= '" + s_anho + "' "
-                            + " and strftime('%m', Fecha) >='" + s_mes + "' and strftime('%d', Fecha) >='" + s_dia + "' ";
+                            + " and strftime('%Y-%m-%d', Fecha) >= '" + s_anho + "-" + s_mes + "-" + s_dia + "' ";
 
 
 
