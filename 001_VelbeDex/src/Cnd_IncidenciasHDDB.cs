@@ -71,22 +71,21 @@ namespace VelbeDex
                 switch (Variables.g_tipoPerso)
                 {
                     case 1:
-                        // Each date part is compared on its own, not as one date. With a filter of
-                        // 2024-03-15, a row dated 2024-04-01 is excluded because '01' < '15'. AND
+                        // The date is compared as one 'yyyy-mm-dd' text. AND
                         // binds tighter than OR, so any row of the condo with publico other than
                         // 'V' is returned whatever its cndclave, idcont or date.
-                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y', Fecha) >= '" + sanho + "' and strftime('%m', Fecha) >='" + smes + "' and strftime('%d', Fecha) >='" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
+                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y-%m-%d', Fecha) >= '" + sanho + "-" + smes + "-" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
                         break;
                     case 2:
-                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y', Fecha) >= '" + sanho + "' and strftime('%m', Fecha) >='" + smes + "' and strftime('%d', Fecha) >='" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
+                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y-%m-%d', Fecha) >= '" + sanho + "-" + smes + "-" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
                         break;
                     case 3:
-                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y', Fecha) >= '" + sanho + "' and strftime('%m', Fecha) >='" + smes + "' and strftime('%d', Fecha) >='" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
+                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcont =" + idcont.ToString() + " and idcondo =" + idcondo.ToString() + " and strftime('%Y-%m-%d', Fecha) >= '" + sanho + "-" + smes + "-" + sdia + "' or (idCondo = " + idcondo.ToString() + " and publico <> 'V')";
                         break;
                     case 8:
-                        // Type 8 has no OR branch, so only rows passing every date part are
+                        // Type 8 has no OR branch, so only rows passing the date filter are
                         // returned.
-                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcondo =" + idcondo.ToString() + " and strftime('%Y', Fecha) >= '" + sanho + "' and strftime('%m', Fecha) >='" + smes + "' and strftime('%d', Fecha) >='" + sdia + "'";
+                        isql = "select * from Cnd_IncidenciasHD where cndclave > 0  and idcondo =" + idcondo.ToString() + " and strftime('%Y-%m-%d', Fecha) >= '" + sanho + "-" + smes + "-" + sdia + "'";
                         break;
                 }
             }
@@ -251,9 +250,8 @@ namespace VelbeDex
         public IEnumerable<Cnd_IncidenciasHDView> GetCnd_IncidenciasHD_OtrasIncs(int idcont, int idcondo)
         {
             string isql = "";
-            // This compares idcont with Variables.g_tipouser, not with the idcont argument, which
-            // is not used.
-            isql = "select * from Cnd_IncidenciasHD where idcondo=" + idcondo.ToString() + " and idcont !=" + Variables.g_tipouser.ToString() + " and idtipo <" + 905.ToString();
+            // This leaves out the rows of the idcont argument.
+            isql = "select * from Cnd_IncidenciasHD where idcondo=" + idcondo.ToString() + " and idcont !=" + idcont.ToString() + " and idtipo <" + 905.ToString();
             return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql);
         }
 
@@ -338,6 +336,10 @@ namespace VelbeDex
                         {
                             var valor = resultado.GetType().GetProperties()[0].GetValue(resultado);
                             cantidad = Convert.ToInt32(valor);
+                        }
+                        else
+                        {
+                            cantidad = _sqlconnection.Table<Cnd_IncidenciasHD>().Count();
                         }
                     }
                     catch
@@ -492,12 +494,12 @@ namespace VelbeDex
 
         /// <summary>
         /// Within idcondo, this keeps the lowest rowid of each (idcondo, idcont, idincidencia,
-        /// idincidenciaidcont) group and deletes the other copies. The subquery lists rowids of
-        /// this condo only, so rows of every other condo are not in it and are deleted too.
+        /// idincidenciaidcont) group and deletes the other copies. Rows of other condos are not
+        /// touched.
         /// </summary>
         public void BorrarFilasDuplicadasHD(int idcondo)
         {
-            string isql = "delete from cnd_IncidenciasHD where rowid not in (select min(rowid) from cnd_IncidenciasHD where idcondo="
+            string isql = "delete from cnd_IncidenciasHD where idcondo=" + idcondo.ToString() + " and rowid not in (select min(rowid) from cnd_IncidenciasHD where idcondo="
                 + idcondo.ToString() + " group by idcondo, idcont, idincidencia, idincidenciaidcont)";
             _sqlconnection.Execute(isql);
         }
