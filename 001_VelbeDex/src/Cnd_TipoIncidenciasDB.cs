@@ -43,9 +43,9 @@ namespace VelbeDex
         public void ActualizarTipos()
         {
             string comando = "";
-            // Throws NullReferenceException when the current site has no type 903. This reads the
+            // Does nothing when the current site has no type 903. This reads the
             // current site's row, but the updates that follow only change rows with idcondo 999.
-            if (GetCnd_NombreTipoIncidencias(903).Descrip_Tipo == "Sugerencia")
+            if (GetCnd_NombreTipoIncidencias(903)?.Descrip_Tipo == "Sugerencia")
             {
                 // This sets Descrip_Tipo for every idcondo 999, idtipo 903 row, and the next
                 // statement then renames only the subtype 1 row.
