@@ -166,9 +166,8 @@ namespace VelbeDex
             {
                 DebugLog.Escribir("DB. ERROR GENERAL: " + ex.GetType().Name + " - " + ex.Message);
                 DebugLog.Escribir("DB. StackTrace: " + ex.StackTrace);
-                // The path is set even after a failure. Readers such as ListarTablasYUbicacion
-                // therefore check File.Exists before using it.
-                Variables.g_pathMaster = DatabasePath;
+                // The path is not published after a failure, and the error reaches the caller.
+                throw;
             }
         }
 
