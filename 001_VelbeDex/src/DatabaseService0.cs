@@ -33,8 +33,8 @@ namespace VelbeDex
             // Si ya existe en el almacenamiento de la app, no hacer nada
             if (File.Exists(DatabasePath))
             {
-                // The path is published only when the file already exists. The copy branch below
-                // does not set it.
+                // The path is published here when the file already exists. The copy branch below
+                // sets it after writing the file.
                 Variables.g_pathMaster = DatabasePath;
                 Console.WriteLine("Database already exists.");
                 return;
@@ -48,22 +48,23 @@ namespace VelbeDex
                 stream.CopyTo(memoryStream); // Copia el contenido de la base de datos al MemoryStream
                 // WriteAllBytes creates the file, or replaces it if one is already there.
                 File.WriteAllBytes(DatabasePath, memoryStream.ToArray()); // Guarda el contenido en el almacenamiento interno
+                Variables.g_pathMaster = DatabasePath;
             }
         }
 
         /// <summary>
-        /// Runs all the CREATE TABLE statements through a single ExecuteAsync call. Column names
+        /// Runs each CREATE TABLE statement through its own ExecuteAsync call. Column names
         /// must match the property names of the models below for SQLite-net mapping.
         /// </summary>
         private async Task CreateTablesAsync(SQLiteAsyncConnection connection)
         {
-            await connection.ExecuteAsync(@"
+            var script = @"
                 CREATE TABLE IF NOT EXISTS 'Cnd_Condominios' (
                     'Clave' INTEGER,'idCondominio' INTEGER,
                     'NombreCondominio' TEXT,'idTorre' INTEGER,
                     'NombreTorre' TEXT,'Estado' INTEGER
                 );
-                CREATE TABLE 'Temporal' (
+                CREATE TABLE IF NOT EXISTS 'Temporal' (
 	'idCont' INTEGER,'Email' TEXT,'Nombre' TEXT,'Ingreso' INTEGER,'idCondominio' INTEGER,
 	'Tipo' INTEGER,'TPerso' INTEGER,'idTorre' INTEGER,'Piso' INTEGER,'Depto' INTEGER,
 	'NombreCondominio' TEXT,'NombreTorre' TEXT,'idRegistro' TEXT,'Password' TEXT,
@@ -180,7 +181,12 @@ CREATE TABLE IF NOT EXISTS 'adorgani' (
                     'int_aux4' INTEGER,
                     'int_aux5' INTEGER
                 );
-            ");
+            ";
+            foreach (var statement in script.Split(';'))
+            {
+                if (!string.IsNullOrWhiteSpace(statement))
+                    await connection.ExecuteAsync(statement);
+            }
         }
     }
 }
