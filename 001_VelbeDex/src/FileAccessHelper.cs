@@ -150,7 +150,7 @@ public class FileAccessHelper
                 {
                     // A file already on disk is kept, and the connection opens whatever is at this
                     // path.
-                    CopyDatabase(dbPath, "Master.db3");
+                    Task.Run(() => CopyDatabase(dbPath, "Master.db3")).Wait();
                 }
 
                 // Abrimos la conexión SOLO si es necesario
@@ -203,9 +203,9 @@ public class FileAccessHelper
             // Checks a second time, so a direct call never overwrites an existing file.
             if (!System.IO.File.Exists(dbPath))
             {
-                // The package file is looked up under the "Resources/Raw/" prefix, while
-                // CheckAndCopyDatabaseAsync passes the bare name.
-                using (var assetStream = await FileSystem.OpenAppPackageFileAsync("Resources/Raw/" + archivo))
+                // The package file is looked up by its bare logical name, as in
+                // CheckAndCopyDatabaseAsync.
+                using (var assetStream = await FileSystem.OpenAppPackageFileAsync(archivo))
                 using (var br = new System.IO.BinaryReader(assetStream))
                 using (var fs = new System.IO.FileStream(dbPath, FileMode.Create))
                 {
