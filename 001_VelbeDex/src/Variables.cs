@@ -31,7 +31,7 @@ namespace VelbeDex
         public const string _ANDROID_filePathDownload = "storage/emulated/0/Android/data/com.companyname.CondoApp/files/Download/";
         public static string DirIp = "";
         
-        public const string IP = "https//10.15.14.138/RestApi/Api/";
+        public const string IP = "https://10.15.14.138/RestApi/Api/";
         public const string IPOdataWelnerix = "http://www.university.example/RestApi/oData/";
         public const string IPDataWelnerix = "http://www.university.example/RestApi/Api/";
         public const string IPOdataWelnerixGestionAcademica = "http://www.university.example/RestApiGestionAcademica/oData/";
