@@ -55,7 +55,23 @@ namespace VelbeDex.ViewModel
             // output list is also sorted by teacher name.
             URL = "vt_docentes_jefes_semestreOData?$orderby=docente asc";
 
-            var response = await returnInvDocTotal.GetAsync(URL);
+            HttpResponseMessage response;
+            try
+            {
+                response = await returnInvDocTotal.GetAsync(URL);
+            }
+            catch (HttpRequestException)
+            {
+                return;
+            }
+            catch (TaskCanceledException)
+            {
+                return;
+            }
+            if (!response.IsSuccessStatusCode)
+            {
+                return;
+            }
             var jsonShiftDayJo = response.Content.ReadAsStringAsync().Result;
 
 
@@ -64,12 +80,10 @@ namespace VelbeDex.ViewModel
             if (jsonShiftDayJo != "")
             {
                 ODataEncuestasAlDocenteTodosLosDocentes shiftDayJotoday = JsonConvert.DeserializeObject<ODataEncuestasAlDocenteTodosLosDocentes>(jsonShiftDayJo);
+                shiftDayJotoday.value = shiftDayJotoday.value.Where(d => d.sem_codigo == _semestre).ToList();
                 // The number of teachers bounds the outer loop of every branch below.
                 int CantidadServerHD = shiftDayJotoday.value.Count();
 
-
-                //array dos
-                ObservableCollection<vt_docentes_jefes_semestre> cnd_incidenciascb = new ObservableCollection<vt_docentes_jefes_semestre>();
 
                 // Evaluation records are read from Variables.IPOdata, a different base address
                 // from the one used for the teacher list.
@@ -149,13 +163,7 @@ namespace VelbeDex.ViewModel
                             if (flag == true)
                             {
                                 // Only the four identifying fields of the teacher row are copied.
-                                cnd_incidenciascb.Add(new vt_docentes_jefes_semestre()
-                                {
-                                    agd_jefe = shiftDayJotoday.value[i].agd_jefe,
-                                    agd_docente = shiftDayJotoday.value[i].agd_docente,
-                                    sem_codigo = shiftDayJotoday.value[i].sem_codigo,
-                                    docente = shiftDayJotoday.value[i].docente
-                                });
+                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
                             }
                         }
                         break;
@@ -186,13 +194,7 @@ namespace VelbeDex.ViewModel
                             }
                             if (flag == true)
                             {
-                                cnd_incidenciascb.Add(new vt_docentes_jefes_semestre()
-                                {
-                                    agd_jefe = shiftDayJotoday.value[i].agd_jefe,
-                                    agd_docente = shiftDayJotoday.value[i].agd_docente,
-                                    sem_codigo = shiftDayJotoday.value[i].sem_codigo,
-                                    docente = shiftDayJotoday.value[i].docente
-                                });
+                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
                             }
                         }
                         break;
@@ -220,6 +222,10 @@ namespace VelbeDex.ViewModel
                             else
                             {
                                 flag = true;
+                            }
+                            if (flag == true)
+                            {
+                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
                             }
                         }
                         break;
