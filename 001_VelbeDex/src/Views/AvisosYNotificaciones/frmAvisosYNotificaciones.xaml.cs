@@ -25,9 +25,17 @@ namespace VelbeDex.Views.AvisosYNotificaciones
             // Blocks the constructor until the fetch finishes, so the page shows only after the
             // semester settings are stored. Task.Run moves the work off the UI thread, and any
             // exception from the fetch arrives here wrapped in an AggregateException.
-            t.Wait();
-
-            var mensaje = t.Result;
+            string mensaje;
+            try
+            {
+                t.Wait();
+                mensaje = t.Result;
+            }
+            catch (AggregateException)
+            {
+                mensaje = "0";
+                UserDialogs.Instance.Alert("No se pudo obtener la información. Intente mas tarde");
+            }
             
         }
 
@@ -51,14 +59,17 @@ namespace VelbeDex.Views.AvisosYNotificaciones
                 string request = "app_semestreOData";
 
                 HttpResponseMessage response = await cliente.GetAsync(request);
-                // Runs only after GetAsync has completed. The status code is never checked, so an
-                // error body still reaches the deserializer.
+                // Runs only after GetAsync has completed. An error status stops here, so an
+                // error body never reaches the deserializer.
+                if (!response.IsSuccessStatusCode)
+                    return "0";
                 var json = response.Content.ReadAsStringAsync().Result;
                 var ODataObject = JsonConvert.DeserializeObject<ODataSemestre>(json);
-                
+                if (ODataObject?.value == null || ODataObject.value.Count == 0)
+                    return "0";
 
-                // Only the first row of the OData "value" list is used. An empty list throws, and
-                // a null body or missing "value" gives a null reference.
+                // Only the first row of the OData "value" list is used. A null body, missing
+                // "value" or empty list returns "0" above.
                 Variables.paramSemestre.deriva = ODataObject.value[0].deriva;
                 Variables.paramSemestre.deuda= ODataObject.value[0].deuda;
                 Variables.paramSemestre.inscrito= ODataObject.value[0].inscrito;
@@ -73,7 +84,7 @@ namespace VelbeDex.Views.AvisosYNotificaciones
                 Variables.DirIp = ODataObject.value[0].ipapp;
 
                 // An empty string means the settings were loaded, and "0" means no connection was
-                // found. The constructor stores this result but does not read it.
+                // found or the server gave no usable data. The constructor stores this result but does not read it.
                 return "";
             }
             else
