@@ -369,6 +369,8 @@ public partial class frmCarreras : ContentPage
 
 		// This list query uses the level code "03"; the diploma and master's menus use "04" and
 		// "05". Only careers whose plan is the current one are listed.
+		try
+		{
 		subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '03' and pns_codigo eq crr_pensumactual";
 		string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 		var httpClient1 = new System.Net.Http.HttpClient
@@ -401,6 +403,12 @@ public partial class frmCarreras : ContentPage
 			Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
 			PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
 
+		}
+
+		}
+		catch (Exception)
+		{
+			return;
 		}
 
 		QuitarManejadoresPicker();
@@ -454,6 +462,8 @@ public partial class frmCarreras : ContentPage
 		
 			var trx_carrera = new trx_Carreras();
 
+			try
+			{
 			subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '04' and pns_codigo eq crr_pensumactual";
 			string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 			var httpClient1 = new System.Net.Http.HttpClient
@@ -481,6 +491,12 @@ public partial class frmCarreras : ContentPage
 				Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
 				PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
 
+			}
+
+			}
+			catch (Exception)
+			{
+				return;
 			}
 
 			QuitarManejadoresPicker();
@@ -517,6 +533,8 @@ public partial class frmCarreras : ContentPage
 
 			var trx_carrera = new trx_Carreras();
 
+			try
+			{
 			subConsulta = "vt_carreras_unicoOData?$filter=Nva_codigo eq '05' and pns_codigo eq crr_pensumactual";
 			string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
 			var httpClient1 = new System.Net.Http.HttpClient
@@ -547,6 +565,12 @@ public partial class frmCarreras : ContentPage
 				Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
 				PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
 
+			}
+
+			}
+			catch (Exception)
+			{
+				return;
 			}
 
 			QuitarManejadoresPicker();
