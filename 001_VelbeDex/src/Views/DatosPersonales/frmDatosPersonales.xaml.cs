@@ -66,12 +66,28 @@ namespace VelbeDex.Views.DatosPersonales
                                     "&$orderby=fecha desc" +
                                     "&$top=1";
 
-                HttpResponseMessage responseTipoInc = await httpClientI.GetAsync(TipoInc);
-                string resultTipoInc = responseTipoInc.Content.ReadAsStringAsync().Result;
-
-                Tareas.ODataCnd_MonitorTrx dataTipoInc = JsonConvert.DeserializeObject<Tareas.ODataCnd_MonitorTrx>(resultTipoInc);
+                Tareas.ODataCnd_MonitorTrx dataTipoInc = null;
+                try
+                {
+                    HttpResponseMessage responseTipoInc = await httpClientI.GetAsync(TipoInc);
+                    if (responseTipoInc.IsSuccessStatusCode)
+                    {
+                        string resultTipoInc = await responseTipoInc.Content.ReadAsStringAsync();
+                        dataTipoInc = JsonConvert.DeserializeObject<Tareas.ODataCnd_MonitorTrx>(resultTipoInc);
+                    }
+                }
+                catch (Exception)
+                {
+                    dataTipoInc = null;
+                }
 
                 UserDialogs.Instance.HideHud();
+
+                if (dataTipoInc == null || dataTipoInc.value == null)
+                {
+                    await DisplayAlert("Mensaje", "Error en la conexión.", "Ok");
+                    return;
+                }
 
                 if (dataTipoInc.value.Count() == 0)
                 {
@@ -81,10 +97,23 @@ namespace VelbeDex.Views.DatosPersonales
 
                     HttpClient httpClientI2 = new HttpClient();
                     httpClientI2.BaseAddress = new System.Uri(apiBaseUrlI2);
-                    HttpResponseMessage responseTipoInc2 = await httpClientI2.GetAsync(TipoInc);
-                    string resultTipoInc2 = responseTipoInc2.Content.ReadAsStringAsync().Result;
+                    Tareas.ODataCnd_MonitorTrx dataTipoInc2 = null;
+                    try
+                    {
+                        HttpResponseMessage responseTipoInc2 = await httpClientI2.GetAsync(TipoInc);
+                        string resultTipoInc2 = await responseTipoInc2.Content.ReadAsStringAsync();
+                        dataTipoInc2 = JsonConvert.DeserializeObject<Tareas.ODataCnd_MonitorTrx>(resultTipoInc2);
+                    }
+                    catch (Exception)
+                    {
+                        dataTipoInc2 = null;
+                    }
 
-                    Tareas.ODataCnd_MonitorTrx dataTipoInc2 = JsonConvert.DeserializeObject<Tareas.ODataCnd_MonitorTrx>(resultTipoInc2);
+                    if (dataTipoInc2 == null || dataTipoInc2.value == null)
+                    {
+                        await DisplayAlert("Mensaje", "Error en la conexión.", "Ok");
+                        return;
+                    }
 
                     if (dataTipoInc2.value.FirstOrDefault()?.Descripcion == "IngresoApp")
                     {
