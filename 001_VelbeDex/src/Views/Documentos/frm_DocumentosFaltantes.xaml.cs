@@ -16,6 +16,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
         public int Age { get; set; }
     }
     public static ODataHD sqlcnd_IncidenciasHD;
+    private bool errorCarga;
     /// <summary>
     /// Shape of the OData reply holding the missing-document rows under "value".
     /// </summary>
@@ -80,18 +81,14 @@ public partial class frm_DocumentosFaltantes : ContentPage
         await Navigation.PopModalAsync();
     }
     /// <summary>
-    /// Blocks the UI thread until the load finishes, then closes the page with a notice when the
-    /// count is 0. A count of 0 also results from an empty reply or any caught error.
+    /// Awaits the load, then closes the page with a notice when the count is 0. A count of 0 also
+    /// results from an empty reply; a caught error shows its own message instead.
     /// </summary>
     private async void _frmDocumentosPendientes()
     {
-        var task = Task<int>.Run(() =>
-        {
-            return CargarDocumentosFaltantes();
-        });
+        int resultado = await CargarDocumentosFaltantes();
 
-        task.Wait();
-        if (task.Result == 0)
+        if (resultado == 0 && !errorCarga)
         {
             await DisplayAlert("Welnerix", "No tiene Documentos Pendientes", "Ok");
             await Navigation.PopModalAsync();
@@ -179,7 +176,8 @@ public partial class frm_DocumentosFaltantes : ContentPage
         }
         catch (Exception ex)
         {
-
+            errorCarga = true;
+            await DisplayAlert("Welnerix", "Error al cargar los documentos: " + ex.Message, "Ok");
         }
         return CantidadServerHD;
     }
