@@ -412,10 +412,12 @@ public partial class frmAsisteCapacitaciones : ContentPage
             if (accesoInternet.internetActive())
             {
                 UserDialogs.Instance.ShowLoading("Guardando encuesta...");
+                try
+                {
                 var Encuesta = new Datos.Tablas.clsAsisteCapacitaciones();
                 Encuesta.estado = 0;
-                // int.Parse throws if _agd_docente is not a whole number. The exception escapes
-                // this async void method.
+                // int.Parse throws if _agd_docente is not a whole number. The exception is caught
+                // below.
                 Encuesta.agd_docente = int.Parse(_agd_docente);
                 Encuesta.crr_codigo = Variables.g_crr_codigo;
                 Encuesta.fecha = DateTime.Now;
@@ -468,8 +470,15 @@ public partial class frmAsisteCapacitaciones : ContentPage
                     await Navigation.PopModalAsync();
                 }
                 // The loading overlay is hidden only after the modal has been popped. If PostAsync
-                // throws, this line is never reached and the overlay stays up.
+                // throws, the catch below hides it.
                 UserDialogs.Instance.HideHud();
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideHud();
+                    Guardar.IsEnabled = true;
+                    await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
+                }
 
             }
 
