@@ -68,18 +68,11 @@ public partial class frmAsisteCapacitaciones : ContentPage
 		// The name is trimmed for the title only. Dim211 shows the name as it was passed in.
 		TIT.Text = "Capacitaciones (" + docente.Trim() + ")";
 
-		// The loading dialog stays up until HideHud at the end of the constructor, which covers
-		// both the question load and the setup of the indicators.
+		// The loading dialog stays up until the question load ends, whether or not it succeeds.
 		UserDialogs.Instance.ShowLoading("Cargando preguntas...");
-		// The page is not finished until the question load ends, so the controls are set before
-		// the page is displayed.
-		Task<int> task = Task.Run<int>(() =>
-		{
-			return CargarEncuestaCalidad();
-		});
-
-		task.Wait();
-		var resultado = task.Result;
+		// The question load runs on the UI thread without blocking it, and the controls are set
+		// when the response arrives.
+		CargarEncuestaConIndicador();
 
 		// Every answer control uses the same highlight color for the selected option. A new answer
 		// control needs its own block here, or it keeps the default color.
@@ -201,8 +194,21 @@ public partial class frmAsisteCapacitaciones : ContentPage
 		{
 			TextColor = Color.FromArgb("#cf0a2c"),
 		};
+	}
 
-		UserDialogs.Instance.HideHud();
+	private async void CargarEncuestaConIndicador()
+	{
+		try
+		{
+			await CargarEncuestaCalidad();
+		}
+		catch (Exception)
+		{
+		}
+		finally
+		{
+			UserDialogs.Instance.HideHud();
+		}
 	}
 
 	/// <summary>
