@@ -591,10 +591,21 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
                 StreamReader sr = new StreamReader(ms1);
                 HttpContent content = new StringContent(sr.ReadToEnd(), Encoding.UTF8, "application/json");
 
-                // A failing connection makes PostAsync throw. In that case the overlay is not
-                // hidden, because HideHud below is never reached.
-                var result = await myHttpClient.PostAsync(baseAddress, content);
-                var outgoingQueueString = result.Content.ReadAsStringAsync().Result;
+                // A failing connection makes PostAsync throw. In that case the overlay is hidden,
+                // an alert is shown and the page stays open.
+                HttpResponseMessage result;
+                string outgoingQueueString;
+                try
+                {
+                    result = await myHttpClient.PostAsync(baseAddress, content);
+                    outgoingQueueString = result.Content.ReadAsStringAsync().Result;
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideHud();
+                    await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
+                    return;
+                }
 
                 // The overlay is hidden before either alert so it does not cover it. Both outcomes
                 // pass through this line.
