@@ -456,10 +456,20 @@ public partial class frmAutoEvaluacionDocenteV3 : ContentPage
 
             StreamReader sr = new StreamReader(ms);
             var httpContent = new StringContent(sr.ReadToEnd(), System.Text.Encoding.UTF8, "application/json");
-            HttpResponseMessage response = await client.PostAsync(RequestUri, httpContent);
-            // The response body is read but never used. Only the status code decides which message
-            // is shown.
-            string enviado = response.Content.ReadAsStringAsync().Result;
+            HttpResponseMessage response;
+            try
+            {
+                response = await client.PostAsync(RequestUri, httpContent);
+                // The response body is read but never used. Only the status code decides which message
+                // is shown.
+                string enviado = response.Content.ReadAsStringAsync().Result;
+            }
+            catch (Exception)
+            {
+                UserDialogs.Instance.HideHud();
+                await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
+                return;
+            }
             // The loading indicator is hidden before either outcome message, so it never covers
             // the alert.
             UserDialogs.Instance.HideHud();
