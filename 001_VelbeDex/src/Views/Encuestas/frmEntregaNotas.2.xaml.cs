@@ -413,7 +413,8 @@ public partial class frmEntregaNotas : ContentPage
         {
 
             UserDialogs.Instance.Loading("Guardando encuesta... ", null, true);
-
+            try
+            {
             clsEntregaNotas _Datos = new clsEntregaNotas();
             _Datos.estado = 0;
             // int.Parse throws if _agd_docente is null or not a whole number. This happens before
@@ -478,6 +479,13 @@ public partial class frmEntregaNotas : ContentPage
                 await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
                 Variables.g_salir = true;
                 await Navigation.PopModalAsync();
+            }
+            }
+            catch (Exception)
+            {
+                UserDialogs.Instance.HideHud();
+                Guardar.IsEnabled = true;
+                await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
             }
         }
     }
