@@ -62,9 +62,19 @@ public partial class frmEntregaNotas : ContentPage
         {
             return CargarEncuestaCalidad();
         });
-        cargar.Wait();
-        var procesar = cargar.Result;
-        UserDialogs.Instance.HideHud();
+        int procesar = 0;
+        try
+        {
+            cargar.Wait();
+            procesar = cargar.Result;
+        }
+        catch (AggregateException)
+        {
+        }
+        finally
+        {
+            UserDialogs.Instance.HideHud();
+        }
         // The selection colour is set only after loading has finished, and it is the same for
         // every selector on the page.
         R3_1_2.SelectionIndicatorSettings = new SelectionIndicatorSettings { TextColor = Color.FromHex("cf0a2c") };
