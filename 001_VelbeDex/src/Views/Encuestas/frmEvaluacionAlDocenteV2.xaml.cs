@@ -409,13 +409,15 @@ public partial class frmEvaluacionAlDocenteV2 : ContentPage
             if (new Tareas().internetActive())
             {
                 UserDialogs.Instance.Loading("Guardando encuestas... ");
+                try
+                {
                 var encuesta = new EncuestasAlDocenteV2();
 
                 //paso los datos a la tabla de encuestas estados
                 
                 encuesta.estado = 0;
                 // Int32.Parse throws on a non-numeric or null _agd_docente. If that happens, the
-                // loading dialog shown above stays on screen.
+                // loading dialog is hidden and the error message is shown.
                 encuesta.agd_docente = Int32.Parse(_agd_docente);
                 encuesta.crr_codigo = Variables.g_crr_codigo;
                 encuesta.fecha = System.DateTime.Now;
@@ -475,6 +477,14 @@ public partial class frmEvaluacionAlDocenteV2 : ContentPage
                 }
                 else
                 {
+                    await this.DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
+                    Variables.g_salir = true;
+                    await Navigation!.PopModalAsync(true);
+                }
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideHud();
                     await this.DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
                     Variables.g_salir = true;
                     await Navigation!.PopModalAsync(true);
