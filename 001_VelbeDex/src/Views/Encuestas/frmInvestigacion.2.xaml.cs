@@ -131,11 +131,11 @@ public partial class frmInvestigacion : ContentPage
         if (R241.IsVisible)
         {
             // Whitespace-only text counts as empty, and the stored answer is the trimmed text.
-            if (R241.Text.Trim().Length > 0) { r241 = R241.Text.Trim(); } else { continuar = false; }
+            if ((R241.Text ?? "").Trim().Length > 0) { r241 = R241.Text.Trim(); } else { continuar = false; }
         }
         if (R242.IsVisible)
         {
-            if (R242.Text.Trim().Length > 0) { r242 = R242.Text.Trim(); } else { continuar = false; }
+            if ((R242.Text ?? "").Trim().Length > 0) { r242 = R242.Text.Trim(); } else { continuar = false; }
         }
         // Compares only whole hours, so a start and end in the same hour always pass. This check
         // runs even when R231 or R238 is hidden, using whatever Time those controls hold.
@@ -199,11 +199,22 @@ public partial class frmInvestigacion : ContentPage
                 ms.Position = 0;
                 StreamReader sr = new StreamReader(ms);
                 var webrequestcontent = new StringContent(sr.ReadToEnd(), System.Text.Encoding.UTF8, "application/json");
-                HttpResponseMessage response = await client.PostAsync(uri, webrequestcontent);
-                // This blocks on the response body. The body is read but never used.
-                string result = response.Content.ReadAsStringAsync().Result;
-                // The loading indicator is hidden only after a response arrives. An exception from
-                // PostAsync skips this line and leaves the indicator showing.
+                HttpResponseMessage response;
+                string result;
+                try
+                {
+                    response = await client.PostAsync(uri, webrequestcontent);
+                    // This blocks on the response body. The body is read but never used.
+                    result = response.Content.ReadAsStringAsync().Result;
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideHud();
+                    await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
+                    return;
+                }
+                // The loading indicator is hidden here after a response arrives. An exception from
+                // PostAsync hides it in the catch above and keeps the form open.
                 UserDialogs.Instance.HideHud();
                 if (response.IsSuccessStatusCode)
                 {
