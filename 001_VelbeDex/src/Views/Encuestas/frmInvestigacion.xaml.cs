@@ -74,8 +74,14 @@ public partial class frmInvestigacion : ContentPage
         {
             return CargarEncuestaCalidad();
         });
-        tarea.Wait();
-        var resultado = tarea.Result;
+        try
+        {
+            tarea.Wait();
+        }
+        catch (AggregateException)
+        {
+        }
+        var resultado = tarea.IsCompletedSuccessfully ? tarea.Result : 0;
         Controls.UserDialogs.Maui.UserDialogs.Instance.HideHud();
         // The selectors are coloured after the load, whether or not their questions were returned.
         // Hidden selectors keep the colour in case they become visible.
@@ -129,7 +135,11 @@ public partial class frmInvestigacion : ContentPage
                 {
                     // Datos is set only when both the topic and the count are non-blank.
                     if (result1.Trim().Length != 0)
+                    {
+                        _tema = result;
+                        _cantidad = result1;
                         Datos = true;
+                    }
                 }
             }
             else
