@@ -50,13 +50,22 @@ namespace VelbeDex.Views.Encuestas
             // The teacher's name goes into two controls. Only the title copy is trimmed.
             TIT.Text = docente.Trim();
             UserDialogs.Instance.Loading("Cargando preguntas... ");
-            // The constructor blocks until the questions have loaded, so the page is already
-            // filled in when it appears. The loading HUD covers that wait. The returned value is
+            // The questions load on the UI thread without blocking the constructor. The loading HUD
+            // covers that wait and is hidden when loading ends or fails. The returned value is
             // always 1, so it carries no status.
-            var task = Task.Run(() => CargarEncuestaCalidad());
-            task.Wait();
-            var resutl = task.Result;
-            UserDialogs.Instance.HideHud();
+            MainThread.BeginInvokeOnMainThread(async () =>
+            {
+                try
+                {
+                    var resutl = await CargarEncuestaCalidad();
+                    UserDialogs.Instance.HideHud();
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideHud();
+                    await DisplayAlert("Welnerix", "No se pudieron cargar las preguntas.", "Salir");
+                }
+            });
 
             // Every rating control receives the same selected-text color. R3_4_19 appears twice,
             // and setting it again just overwrites the same value. Any new rating control needs
@@ -135,8 +144,8 @@ namespace VelbeDex.Views.Encuestas
             var requestUri = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
             var cliente1 = new HttpClient();
             cliente1.BaseAddress = new Uri(requestUri);
-            // The timeout is 20 seconds. Because the constructor waits on this call, the page can
-            // take up to that long to open when the service does not answer.
+            // The timeout is 20 seconds. The questions can take up to that long to appear when
+            // the service does not answer.
             cliente1.Timeout = TimeSpan.FromSeconds(20);
             cliente1.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             var url3 = sURL.Trim();
