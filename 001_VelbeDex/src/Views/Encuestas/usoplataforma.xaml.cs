@@ -296,6 +296,8 @@ public partial class frmUsoPlataforma : ContentPage
         if (answer == true && new Tareas().internetActive())
         {
             UserDialogs.Instance.Loading("Guardando encuesta... ");
+            try
+            {
             var lista = new UsoPlataforma();
             lista.estado = 0;
             // int.Parse throws if _agd_docente is not numeric, which happens before any request is
@@ -351,6 +353,13 @@ public partial class frmUsoPlataforma : ContentPage
                 await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
                 Variables.g_salir = true;
                 await Navigation.PopModalAsync();
+            }
+            }
+            catch (Exception)
+            {
+                UserDialogs.Instance.HideHud();
+                Guardar.IsEnabled = true;
+                await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
             }
         }
     }
