@@ -274,9 +274,11 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         // without sorting here.
         string urlparameters = "Cnd_TipoIncidenciasOData?$orderby=Descrip_Tipo asc ";
         HttpResponseMessage response1 = await _Cnd_TipoIncidenciasCls.GetAsync(urlparameters);
+        if (!response1.IsSuccessStatusCode) return;
         string contenido1 = response1.Content.ReadAsStringAsync().Result;
         // The JSON is expected in OData form, with the rows in a "value" array.
         var svdtc = JsonConvert.DeserializeObject<ODataTipoIncidencias>(contenido1);
+        if (svdtc == null || svdtc.value == null) return;
         List<Cnd_TipoIncidenciasCls> _listaTipo = new List<Cnd_TipoIncidenciasCls>();
         for (int i = 0; i < svdtc.value.Count; i++)
         {
