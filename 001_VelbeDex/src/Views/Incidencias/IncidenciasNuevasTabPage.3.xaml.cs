@@ -138,8 +138,15 @@ namespace VelbeDex.Views.Incidencias
                 // thread until the content is available.
                 sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(followers.Content.ReadAsStringAsync().Result);
 
-                // Only a null value list is checked. An empty list would still make value[0]
-                // throw.
+                // A missing or empty value list ends the save with a message before value[0] is
+                // read.
+                if (sqlcnd_IncidenciasHD.value == null || !sqlcnd_IncidenciasHD.value.Any())
+                {
+                    UserDialogs.Instance.HideHud();
+                    await DisplayAlert("Sistema", "No se encontró el registro en el servidor", "Ok");
+                    Grabar.IsEnabled = true;
+                    return;
+                }
                 if (sqlcnd_IncidenciasHD.value != null)
                 {
                     //Se cargan todas las variables necesarias para hacer el Upd
@@ -415,9 +422,9 @@ namespace VelbeDex.Views.Incidencias
                     {
                         if (Variables.r_esNuevo)          //Inserta nueva incidencia
                         {
-                            // The POST gives up after 15 seconds. Only a TimeoutException leads to
-                            // the connectivity message. Other exceptions fall into the outer catch
-                            // and leave the page open with its inputs locked.
+                            // The POST gives up after 15 seconds. A timeout leads to the
+                            // connectivity message. Other exceptions fall into the outer catch,
+                            // which shows the error and re-enables Grabar.
                             clienteOdata.Timeout = new TimeSpan(TimeSpan.TicksPerSecond * 15);
                             int nogrModOperaciones = 0;
                             try
@@ -520,7 +527,7 @@ namespace VelbeDex.Views.Incidencias
                                     }
                                 }
                             }
-                            catch (TimeoutException) { nogrModOperaciones = 1; }
+                            catch (Exception e) when (e is TimeoutException || e is TaskCanceledException) { nogrModOperaciones = 1; }
                             if (nogrModOperaciones == 1)
                             {
                                 await DisplayAlert("Error de Conectividad", "Internet no disponible. Intente más adelante", "Ok");
@@ -624,6 +631,10 @@ namespace VelbeDex.Views.Incidencias
                         var mmm = ex.InnerException;
                         var mmmm = ex.Source;
                         var mmmmm = ex.HelpLink;
+                        UserDialogs.Instance.HideHud();
+                        await DisplayAlert("Sistema", mm, "Ok");
+                        Grabar.IsEnabled = true;
+                        return;
                     }
                     UserDialogs.Instance.HideHud();
                     //Fin POST
@@ -716,14 +727,15 @@ namespace VelbeDex.Views.Incidencias
                         theUri = new Uri(Variables.IPApi + "Cnd_IncidenciasHD/" + LaClave.ToString());
                         try
                         {
-                            // .Result blocks the UI thread during the PUT. Without a timeout set,
+                            // The PUT is awaited. Without a timeout set,
                             // a hang lasts as long as HttpClient's default limit.
-                            HttpResponseMessage httpResponsePutAsync = clienteOdata.PutAsync(theUri, httpContentp1).Result;
+                            HttpResponseMessage httpResponsePutAsync = await clienteOdata.PutAsync(theUri, httpContentp1);
                             if (httpResponsePutAsync.IsSuccessStatusCode) //transmisión correcta
                             {
                                 // After a successful PUT the local row is updated and the method
                                 // returns before the final image-slot clearing.
                                 cnd_IncidenciasHDcrud.UpdCnd_IncidenciasHD(Cabeza);
+                                UserDialogs.Instance.HideHud();
                                 await DisplayAlert("Sistema", "Actualización registrada", "Ok");
                                 await Navigation.PopAsync();
                                 UserDialogs.Instance.HideHud();
@@ -741,7 +753,7 @@ namespace VelbeDex.Views.Incidencias
                                 await Navigation.PopAsync(); //incidencias principal
                             }
                         }
-                        catch (TimeoutException)
+                        catch (Exception e) when (e is TimeoutException || e is TaskCanceledException || e is HttpRequestException)
                         {
                             //Internet por suministrador no disponible
                             await DisplayAlert("Error de Conectividad", "Internet no disponible. Intente más adelante", "Ok");
@@ -753,6 +765,8 @@ namespace VelbeDex.Views.Incidencias
                 }
                 else // No hay internet
                 {
+                    Cabeza.Token = "STAND";
+                    cnd_IncidenciasHDcrud.UpdCnd_IncidenciasHD(Cabeza);
                     // Error de conectividad
                     await DisplayAlert("Error de Conectividad", "Los datos se registraron en el móvil y seran enviados " +
                         "al restablecerse la conexion a Internet", "Ok");
