@@ -88,7 +88,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         {
             // Only a WebException carries an error response body to read. Other exceptions are
             // swallowed without any action.
-            if (ex is WebException)
+            if (ex is WebException && ((WebException)ex).Response != null)
             {
                 using (var streamReader = new StreamReader(((WebException)ex).Response.GetResponseStream()))
                 {
@@ -305,7 +305,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
             if (idCont == 0)
                 strFiltros = "Cnd_IncidenciasHDOdata?$orderby=idIncidencia desc &$top=1 ";
             else
-                strFiltros = "Cnd_IncidenciasHDOdata?filter=idCont eq " + idCont.ToString() + " &$orderby=idIncidenciaIdCont desc &$top=1";
+                strFiltros = "Cnd_IncidenciasHDOdata?$filter=idCont eq " + idCont.ToString() + " &$orderby=idIncidenciaIdCont desc &$top=1";
 
             try
             {
