@@ -90,8 +90,10 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     {
         v_Glb_Adorganicrud = new Glb_AdOrganiCRUD();
         var EncargadosResultado = v_Glb_Adorganicrud.Get_Empleados(Variables.g_condo);
-        // Empleados holds at most 100 rows; more than 100 employees would throw and, inside the
-        // constructor, be caught silently.
+        // Empleados is enlarged when there are more employees than it has rows, so every
+        // employee gets a row.
+        if (EncargadosResultado.Count() > Empleados.GetLength(0))
+            Empleados = new string[EncargadosResultado.Count(), Empleados.GetLength(1)];
         for (int FilaEN = 0; FilaEN < EncargadosResultado.Count(); FilaEN++)
         {
             Empleados[FilaEN, 0] = EncargadosResultado.ElementAt(FilaEN).IDcont.ToString();
@@ -213,13 +215,13 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                         Variables.TipoIncidencias[xcc, 1] = "Todas las carreras";
                                         PckCarreras.Items.Add("Todas las carreras");
                                         int b = 0;
-                                        // The loop starts at 1, so the query's first career is
-                                        // never added; picker index i maps to result row i, e.g.
-                                        // picking position 3 reads the code of result row 3.
-                                        for (int i = 1; i < Carreras1.Count(); i++)
+                                        // The loop covers every career of the query; result row i
+                                        // fills picker position i + 1, e.g. picking position 3
+                                        // reads the code of result row 2.
+                                        for (int i = 0; i < Carreras1.Count(); i++)
                                         {
-                                            Variables.TipoIncidencias[i, 0] = Carreras1.ElementAt(i).crr_codigo;
-                                            Variables.TipoIncidencias[i, 1] = Carreras1.ElementAt(i).crr_descripcion;
+                                            Variables.TipoIncidencias[i + 1, 0] = Carreras1.ElementAt(i).crr_codigo;
+                                            Variables.TipoIncidencias[i + 1, 1] = Carreras1.ElementAt(i).crr_descripcion;
                                             PckCarreras.Items.Add(Carreras1.ElementAt(i).crr_descripcion);
                                             // If the user's career is found, its position is
                                             // preselected and area takes its code; otherwise
@@ -227,7 +229,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                             // the docente or empty value.
                                             if (Variables.g_crr_codigo == Carreras1.ElementAt(i).crr_codigo)
                                             {
-                                                b = i;
+                                                b = i + 1;
                                                 area = Carreras1.ElementAt(i).crr_codigo;
                                             }
 
@@ -313,13 +315,12 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                     Variables.TipoIncidencias[0, 0] = "999";
                                     Variables.TipoIncidencias[0, 1] = "Todas las carreras";
                                     PckCarreras.Items.Add("Todas las carreras");
-                                    // Same mapping as the subtype branch: result row 0 is skipped
-                                    // and row i fills both picker position i and TipoIncidencias
-                                    // row i.
-                                    for (int i = 1; i < Carreras1.Count(); i++)
+                                    // Same mapping as the subtype branch: result row i fills both
+                                    // picker position i + 1 and TipoIncidencias row i + 1.
+                                    for (int i = 0; i < Carreras1.Count(); i++)
                                     {
-                                        Variables.TipoIncidencias[i, 0] = Carreras1.ElementAt(i).crr_codigo;
-                                        Variables.TipoIncidencias[i, 1] = Carreras1.ElementAt(i).crr_descripcion;
+                                        Variables.TipoIncidencias[i + 1, 0] = Carreras1.ElementAt(i).crr_codigo;
+                                        Variables.TipoIncidencias[i + 1, 1] = Carreras1.ElementAt(i).crr_descripcion;
                                         PckCarreras.Items.Add(Carreras1.ElementAt(i).crr_descripcion);
                                     }
                                     // Avisos always start on "Todas las carreras"; area is only
@@ -406,9 +407,9 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                     Remitente.Text = items.ElementAt(0).str_aux2;
                     
                     
-                        // Detail data is used only when more than one detail row exists; with one
-                        // row the date resets to now and no assignee is selected.
-                        if (items2.Count() > 1)
+                        // Detail data is used when at least one detail row exists; with none the
+                        // date resets to now and no assignee is selected.
+                        if (items2.Count() > 0)
                         {
                             // FechaFin is stored as text and parsed with the current culture; an
                             // unparsable value throws into the catch.
