@@ -91,12 +91,17 @@ public partial class frmAvanceAcad : ContentPage
             // results 8 to 12 change any step.
             int PruebaDividido = CantidadMaterias / 6;
 
-            // The history load runs on a worker thread and the constructor thread blocks on Wait
-            // until it ends, because the counters it fills must be complete before any label below
-            // reads them.
-            var myTask = Task.Run(() => this.CargarHistorialAlfabetico());
-            myTask.Wait();
-            var Vri = myTask.Result;
+            // The history load is awaited, because the counters it fills must be complete before
+            // any label below reads them.
+            int Vri;
+            try
+            {
+                Vri = await this.CargarHistorialAlfabetico();
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             // Passed subjects divided by 6 gives the active step index. For example, 20 passed
             // gives 3, which marks cuatro. Only 0 to 9 are handled, and any other value leaves the
@@ -231,11 +236,11 @@ public partial class frmAvanceAcad : ContentPage
 
         //se hace que se lea los datos entregados por la dirección:
         HttpResponseMessage response0 = await client.GetAsync(RestMetodo0);
-        string ODataJson0 = response0.Content.ReadAsStringAsync().Result;
+        string ODataJson0 = await response0.Content.ReadAsStringAsync();
 
 
         //se deserializa el json
-        if (ODataJson0 != "")
+        if (response0.IsSuccessStatusCode && ODataJson0 != "")
         {
             // A non-empty body is expected to be an OData JSON object whose "value" array holds
             // the grade records.
