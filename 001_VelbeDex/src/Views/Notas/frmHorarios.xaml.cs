@@ -74,9 +74,7 @@ public partial class frmHorarios : ContentPage
             }
         }
         Title = "Horarios (" + Variables.g_alm_registro + ")";
-        Task<int> TaskLoadMasterCboTpo = Task.Run(() => CargarMateriaAula());
-        TaskLoadMasterCboTpo.Wait();
-        int respTaskLoadMaestroTpo = TaskLoadMasterCboTpo.Result;
+        Task<int> TaskLoadMasterCboTpo = CargarMateriaAula();
 
         MostrarMensaje();
     }
@@ -121,8 +119,8 @@ public partial class frmHorarios : ContentPage
         string rutaOdata = "vt_alumnos_materias_docentesOData?$filter=alm_registro eq '" + alm_registro + "'"
             + "&$orderby=mdu_codigo asc";
         System.Net.Http.HttpResponseMessage responseOdata = await client.GetAsync(rutaOdata);
-        string mensaOdata = responseOdata.Content.ReadAsStringAsync().Result;
-        if (mensaOdata != "")
+        string mensaOdata = await responseOdata.Content.ReadAsStringAsync();
+        if (responseOdata.IsSuccessStatusCode && mensaOdata != "")
         {
             // create text column.
             DataGridTextColumn MateriaDUColumn = new DataGridTextColumn();
