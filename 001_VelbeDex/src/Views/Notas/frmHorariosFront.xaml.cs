@@ -75,16 +75,26 @@ public partial class frmHorariosFront : ContentPage
             }
         }
         Title = "Mis Horarios " ;
-        // The constructor blocks until the load finishes. CargarMateriaAula runs on a thread-pool
-        // thread, so its await continuations do not need the UI thread that Wait is holding.
-        Task<int> task = Task.Run(() => this.CargarMateriaAula());
-        task.Wait();
-		var t=task.Result;
-        MostrarMensaje();
+        // The load starts here without blocking the constructor. CargarMateriaAula starts on the UI
+        // thread, and its await continuations return there to fill the grid.
+        CargarInicio();
         
     }
 
     private async void ComprobarEstudiante() { await Navigation.PushModalAsync(new NavigationPage(new frmAvisosYNotificaciones())); }
+
+    private async void CargarInicio()
+    {
+        try
+        {
+            await this.CargarMateriaAula();
+        }
+        catch (Exception ex)
+        {
+            await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Error", ex.Message, "Ok");
+        }
+        MostrarMensaje();
+    }
 
     private async void CerrarIndicador()
 	{
@@ -140,11 +150,11 @@ public partial class frmHorariosFront : ContentPage
         string registro = Uri.EscapeDataString(Variables.g_alm_registro.PadLeft(10, '0').Replace("'", "''"));
         string urlToken = $"vt_alumnos_materias_docentesOData?$filter=alm_registro eq '{registro}'&$orderby=mdu_codigo asc";
         HttpResponseMessage response = await client.GetAsync(urlToken);
-        string responseValue = response.Content.ReadAsStringAsync().Result;
+        string responseValue = await response.Content.ReadAsStringAsync();
 
-        // An empty body skips all grid setup, and the method still returns 1. The caller never
-        // looks at the result anyway.
-        if (responseValue != "")
+        // An error status or an empty body skips all grid setup, and the method still returns 1.
+        // The caller never looks at the result anyway.
+        if (response.IsSuccessStatusCode && responseValue != "")
         {
             //Codigo Materia.
             DataGridTextColumn materiaAula1 = new DataGridTextColumn();
