@@ -141,7 +141,23 @@ namespace VelbeDex.Views.Notas
             // OData string literal, and the result is URL-escaped. The rows come back sorted by
             // subject, then by grade.
             string url = "vt_alumnos_historialOData?$filter=alm_registro eq '" + Uri.EscapeDataString(Variables.g_alm_registro.PadLeft(10, '0').Replace("'", "''")) + "'&$orderby=mat_descripcion asc, not_nota asc";
-            HttpResponseMessage response = await client.GetAsync(url);
+            HttpResponseMessage response;
+            try
+            {
+                response = await client.GetAsync(url);
+            }
+            catch (HttpRequestException)
+            {
+                return 0;
+            }
+            catch (TaskCanceledException)
+            {
+                return 0;
+            }
+            if (!response.IsSuccessStatusCode)
+            {
+                return 0;
+            }
             string jsonObjeto = response.Content.ReadAsStringAsync().Result;
             // With an empty response body, no columns, rows or summary are added and the grid
             // stays blank. The method returns 1 either way.
