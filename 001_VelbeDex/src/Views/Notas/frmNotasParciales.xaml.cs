@@ -53,10 +53,11 @@ public partial class frmNotasParciales : ContentPage
         }
 
         this.Title = "Notas ("+ Variables.g_alm_registro + ")";
-        Task<int> task = Task.Run(() => CargarNotasParciales());
-        task.Wait();
-        int j = task.Result;
-        CerrarIndicador();
+        Dispatcher.Dispatch(async () =>
+        {
+            int j = await CargarNotasParciales();
+            CerrarIndicador();
+        });
     }
 
     private async Task ClosePage()
@@ -96,9 +97,9 @@ public partial class frmNotasParciales : ContentPage
             string Apiurl = @"vt_alumnos_parcialesOData?$filter=alm_registro eq '" + Uri.EscapeDataString(Variables.g_alm_registro.PadLeft(10, '0').Replace("'", "''")) + "'&$orderby=mdu_codigo asc ";
             HttpResponseMessage response = await httpClient.GetAsync(Apiurl);
 
-            string json = response.Content.ReadAsStringAsync().Result;
+            string json = await response.Content.ReadAsStringAsync();
 
-            if (json != "")
+            if (response.IsSuccessStatusCode && json != "")
             {
                 DataGridTextColumn Materia = new DataGridTextColumn()
                 {
