@@ -45,9 +45,9 @@ public partial class frmProgramacion : ContentPage
 
                     bool PuedeProgramar = false;
                     bool Materia_es_Bimod = false;
-                    // Only the exact text "SI", in any letter case, marks the row as bimodular
-                    // here. A null Bimodular throws, and the catch below skips the row.
-                    if (lstAnteriores.ElementAt(i).Bimodular.ToUpper() == "SI")
+                    // The text "SI", in any letter case, or the marker "(Bi)" marks the row as
+                    // bimodular here. A null Bimodular throws, and the catch below skips the row.
+                    if (lstAnteriores.ElementAt(i).Bimodular.ToUpper() == "SI" || lstAnteriores.ElementAt(i).Bimodular == "(Bi)")
                     {
                         /*Siempre tienen que ir juntas*/
                         Materia_es_Bimod = true;
@@ -57,9 +57,8 @@ public partial class frmProgramacion : ContentPage
                     // so the counts describe the courses accepted so far.
                     ContarMateriasxModulo();
                     // The limit is checked against courses already accepted, not including this
-                    // one. With matsAProgramar = 6, a seventh row is still checked normally.
-                    // Loading stops only once TotalMaterias reaches 7.
-                    if (TotalMaterias > matsAProgramar)
+                    // one. With matsAProgramar = 6, loading stops once TotalMaterias reaches 6.
+                    if (TotalMaterias >= matsAProgramar)
                     {
                         Mensaje("No puede programar más de " + matsAProgramar.ToString() + " materias. Para mayor información, favor dirigirse a SAE");
                         return;
