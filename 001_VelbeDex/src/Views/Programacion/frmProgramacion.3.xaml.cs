@@ -116,6 +116,7 @@ public partial class frmProgramacion : ContentPage
                     cnd_incidenciascb.Add(new fa_Cartelera()
                     {
                         mdu_codigo = de.value[i].mdu_codigo,
+                        mdl_codigo = de.value[i].mdl_codigo,
                         Row_ = i,
                         sem_codigo = de.value[i].sem_codigo,
                         alm_registro = de.value[i].alm_registro,
@@ -162,9 +163,9 @@ public partial class frmProgramacion : ContentPage
                             mdu_fchInicio = de.value[i].mdu_fchinicio.ToString(),
                             mdu_fchFinal = de.value[i].mdu_fchfinal.ToString()
                         });
-                        // Tag is called with an empty mark, so the grid row's mat_anclada is set
-                        // to "". It is not set to the "X" stored in the elg copy.
-                        Tag(de.value[i].sem_codigo, de.value[i].mdu_codigo, de.value[i].mat_codigo, de.value[i].grp_grupo, de.value[i].tur_horario, de.value[i].mdl_codigo, "");
+                        // Tag is called with the "X" mark, so the grid row's mat_anclada matches
+                        // the "X" stored in the elg copy.
+                        Tag(de.value[i].sem_codigo, de.value[i].mdu_codigo, de.value[i].mat_codigo, de.value[i].grp_grupo, de.value[i].tur_horario, de.value[i].mdl_codigo, "X");
                         matYaConfirmada++;
                         // Only the first confirmed or unconfirmed row resets the badge to "0".
                         // Later rows add to it, so the badge counts only this load.
@@ -205,7 +206,7 @@ public partial class frmProgramacion : ContentPage
                             mdu_fchInicio = de.value[i].mdu_fchinicio.ToString(),
                             mdu_fchFinal = de.value[i].mdu_fchfinal.ToString()
                         });
-                        Tag(de.value[i].sem_codigo, de.value[i].mdu_codigo, de.value[i].mat_codigo, de.value[i].grp_grupo, de.value[i].tur_horario, de.value[i].mdl_codigo, "");
+                        Tag(de.value[i].sem_codigo, de.value[i].mdu_codigo, de.value[i].mat_codigo, de.value[i].grp_grupo, de.value[i].tur_horario, de.value[i].mdl_codigo, "X");
                         matYaConfirmada++;
                         if (matYaConfirmada == 1)
                         {
@@ -549,7 +550,7 @@ public partial class frmProgramacion : ContentPage
         {
             if(oblg[i]==cod)
             {
-                break;
+                return true;
             }
         }
         return false;
