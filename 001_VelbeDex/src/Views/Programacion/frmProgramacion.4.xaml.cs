@@ -229,8 +229,10 @@ public partial class frmProgramacion : ContentPage
                         int _registros = sqlcnd_IncidenciasHD.value.Count();
                         if (_registros == 0)
                         {
-                            // When no student rows come back, the method returns with the loading
-                            // dialog still shown.
+                            // When no student rows come back, the loading dialog is hidden and the
+                            // user is told before the method returns.
+                            UserDialogs.Instance.HideHud();
+                            await DisplayAlert("Welnerix", "No se encontraron datos del estudiante.", "Ok");
                             return;
                         }
                         else
@@ -244,9 +246,6 @@ public partial class frmProgramacion : ContentPage
                                 mat_costo = sqlcnd_IncidenciasHD.value[0].mat_costo;
                                 descuento = sqlcnd_IncidenciasHD.value[0].desc_recargo;
                                 crr_codigo = sqlcnd_IncidenciasHD.value[0].crr_codigo;
-                                // mat_costo is always forced to 1 after being read, so the
-                                // zero-cost check below never triggers.
-                                mat_costo = 1;
 
                                 if (mat_costo == 0)
                                 {
@@ -311,18 +310,30 @@ public partial class frmProgramacion : ContentPage
                 catch (ArgumentNullException Internetex)
                 {
                     String exstring = Internetex.Message;
+                    UserDialogs.Instance.HideHud();
+                    await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
+                    return;
                 }
                 catch (InvalidOperationException ex1)
                 {
                     String exstring = ex1.Message;
+                    UserDialogs.Instance.HideHud();
+                    await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
+                    return;
                 }
                 catch (HttpRequestException re)
                 {
                     String exstring = re.Message;
+                    UserDialogs.Instance.HideHud();
+                    await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
+                    return;
                 }
                 catch (TaskCanceledException te)
                 {
                     String exstring = te.Message;
+                    UserDialogs.Instance.HideHud();
+                    await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -410,11 +421,18 @@ public partial class frmProgramacion : ContentPage
                         await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion(nroCuotas, mat_costo, tccp_codigo, 
                             descuento, crr_codigo, deudaminima, _semestre));
                     }
+                    else
+                    {
+                        UserDialogs.Instance.HideHud();
+                        await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Inscripción", "No se pudo registrar la solicitud. Intente mas tarde", "Ok");
+                    }
                 }
             }
             catch (Exception exSol)
             {
                 String exstring = exSol.Message;
+                UserDialogs.Instance.HideHud();
+                await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
             }
             #endregion
         }
