@@ -100,7 +100,7 @@ public partial class frmProgramacion : ContentPage
                                 this.Materias.BadgeText = (int.Parse(this.Materias.BadgeText) + suma).ToString();
                                 bgConfirmadas.Text = Materias.BadgeText;
                                 int Nro = Convert.ToInt32(dia.Row_);
-                                Tag(dia.sem_codigo, dia.mdu_codigo, dia.mat_codigo, dia.grp_grupo, dia.tur_horario, dia.mdl_codigo, "X");
+                                Tag(cnd_incidenciascb.ElementAt(z).sem_codigo, cnd_incidenciascb.ElementAt(z).mdu_codigo, cnd_incidenciascb.ElementAt(z).mat_codigo, cnd_incidenciascb.ElementAt(z).grp_grupo, cnd_incidenciascb.ElementAt(z).tur_horario, cnd_incidenciascb.ElementAt(z).mdl_codigo, "X");
                             }
                         }
                     }
@@ -678,9 +678,7 @@ public partial class frmProgramacion : ContentPage
                                         {
                                             // Elective courses (bloque) are capped by the course's
                                             // own cant_elec. The counter is increased before the
-                                            // capacity check, so if the capacity check then fails,
-                                            // the elective count stays increased even though
-                                            // nothing is added.
+                                            // capacity check and taken back if that check fails.
                                             if (CantidadElectivas + 1 > dia.cant_elec)
                                             {
                                                 Mensaje("No puedes programar más de " + CantidadElectivas + " materia(s) electiva(s). El máximo es:" + dia.cant_elec);
@@ -709,6 +707,8 @@ public partial class frmProgramacion : ContentPage
                                         // is rejected when EspacioxSemestre is 8.
                                         if ((int.Parse(bgConfirmadas.Text) + SinConfirmar + suma) > EspacioxSemestre)
                                         {
+                                            if (dia.bloque)
+                                                CantidadElectivas -= 1;
                                             Mensaje("No puede programar más de " + matsAProgramar + " materias. Para mayor información, favor dirigirse a SAE");
                                             return;
                                         }
