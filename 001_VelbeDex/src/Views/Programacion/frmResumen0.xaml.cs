@@ -189,8 +189,8 @@ public partial class frmResumen0 : ContentPage
         {
             if (resp)
             {
-                // The button is disabled so the save cannot be sent twice. Only a declined prompt
-                // enables it again, so after a failed save it stays disabled.
+                // The button is disabled so the save cannot be sent twice. A declined prompt or a
+                // failed save enables it again.
                 Autorizar.IsEnabled = false;
 
                 bool resp0 = false;
@@ -291,15 +291,24 @@ public partial class frmResumen0 : ContentPage
                     }
                     else
                     {
+                        Autorizar.IsEnabled = true;
                         await DisplayAlert("Welnerix", "Inconveniente al generar", "Ok");
                     }
 
+                }
+                else
+                {
+                    Autorizar.IsEnabled = true;
+                    await DisplayAlert("Welnerix", "Sin conexión a internet", "Ok");
                 }
             }
         }
         catch (Exception ex)
         {
             string mx = ex.Message;
+            global::Controls.UserDialogs.Maui.UserDialogs.Instance.HideHud();
+            Autorizar.IsEnabled = true;
+            await DisplayAlert("Welnerix", "Inconveniente al generar: " + mx, "Ok");
         }
     }
 
