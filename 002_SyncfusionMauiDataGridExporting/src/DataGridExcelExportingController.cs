@@ -418,12 +418,12 @@ namespace Syncfusion.Maui.DataGrid.Exporting
 
             var pagedView = dataGrid.View as PagedCollectionView;
 
-            // Without on-demand paging every record on every page is written and the selection is
-            // not applied. Only the other branch filters by the selected items.
-            if (pagedView != null && !pagedView.UseOnDemandPaging)
+            // Without on-demand paging, and with all pages exported, the selected items are taken
+            // from the records of every page. The other branch filters the records in the view.
+            if (pagedView != null && !pagedView.UseOnDemandPaging && exportOption.CanExportAllPages)
             {
                 exportOption.CanExportGroups = false;
-                var pagedRecords = pagedView.GetInternalList();
+                var pagedRecords = pagedView.GetInternalList().Cast<object>().Where(item => selectedItems.Contains(item)).ToList();
                 this.ExportRecordsToExcel(dataGrid, null, exportOption, pagedRecords);
                 pagedRecords = null;
                 pagedView = null;
@@ -832,8 +832,7 @@ namespace Syncfusion.Maui.DataGrid.Exporting
 
         protected void ExportCellFormat(IRange cellArea, object cellValue, DataGridColumn gridColumn)
         {
-            // Types not listed here, for example decimal or float, are never written, so the cell
-            // stays empty.
+            // Types not listed here are never written, so the cell stays empty.
             if (cellValue is bool)
             {
                 cellArea.Boolean = (bool)cellValue;
@@ -854,6 +853,11 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                 //Added "0.0" as General as UK & US have different General number format values
                 cellArea.NumberFormat = cellArea.NumberFormat = (gridColumn.Format != null ? ExportingHelper.GetExcelNumberFormat(cellValue, gridColumn.Format) : "0.0");
                 cellArea.Number = (int)cellValue;
+            }
+            else if (cellValue is decimal || cellValue is float || cellValue is long)
+            {
+                cellArea.NumberFormat = (gridColumn.Format != null ? ExportingHelper.GetExcelNumberFormat(Convert.ToDouble(cellValue), gridColumn.Format) : "0.0");
+                cellArea.Number = Convert.ToDouble(cellValue);
             }
             else if (cellValue is DateTime)
             {
@@ -1470,13 +1474,13 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                     // so two merged ranges never overlap.
                     childSequence = childSequence.Except(dataGrid.GetIntersectedChildColumn(childSequence, stackedHeaderRow, stackedColumn)).ToList();
 
-                    // The current row index minus one is used as a position in the stacked header
-                    // collection. This guard keeps that position from going below zero.
-                    if (exportOption.ExcelRowIndex - 1 >= 0)
+                    // The position of this stacked row minus one is used as a position in the stacked
+                    // header collection. This guard keeps that position from going below zero.
+                    if (dataGrid.StackedHeaderRows.IndexOf(stackedHeaderRow) - 1 >= 0)
                     {
                         // The row above limits the children to those its stacked columns also
                         // cover, so a child range never crosses a parent boundary.
-                        List<int> parentSequence = dataGrid.CheckChildSequence(childSequence, dataGrid.StackedHeaderRows[exportOption.ExcelRowIndex - 1], stackedColumn);
+                        List<int> parentSequence = dataGrid.CheckChildSequence(childSequence, dataGrid.StackedHeaderRows[dataGrid.StackedHeaderRows.IndexOf(stackedHeaderRow) - 1], stackedColumn);
                         childSequence = parentSequence.Intersect(childSequence).ToList();
                     }
 
