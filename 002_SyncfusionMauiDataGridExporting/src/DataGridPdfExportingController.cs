@@ -309,9 +309,9 @@ namespace Syncfusion.Maui.DataGrid.Exporting
           
             // Initializes columns to PDF grid columns.
             pdfGrid.Columns.Add(canExportGroup && gridHasGrouping ? dataGrid.View.GroupDescriptions.Count + exportOption.Columns.Count() : exportOption.Columns.Count());
-            // The indent count depends on the grouping mode alone. If grouping is not being
-            // exported, the first data columns also get the 12-point indent width.
-            int indentColumnCount = gridHasGrouping ? dataGrid.View.GroupDescriptions.Count : 0;
+            // The indent count matches the indent columns added above, which exist only when
+            // groups are exported in multiple grouping mode.
+            int indentColumnCount = canExportGroup && gridHasGrouping ? dataGrid.View.GroupDescriptions.Count : 0;
             for (int i = 0; i < indentColumnCount; i++)
             {
                 pdfGrid.Columns[i].Width = 12f;
@@ -456,7 +456,7 @@ namespace Syncfusion.Maui.DataGrid.Exporting
 
             //// Initializes columns to PDF grid columns.
             pdfGrid.Columns.Add(canExportGroup && gridHasGrouping ? dataGrid.View.GroupDescriptions.Count + exportOption.Columns.Count() : exportOption.Columns.Count());
-            int indentColumnCount = gridHasGrouping ? dataGrid.View.GroupDescriptions.Count : 0;
+            int indentColumnCount = canExportGroup && gridHasGrouping ? dataGrid.View.GroupDescriptions.Count : 0;
             for (int i = 0; i < indentColumnCount; i++)
             {
                 pdfGrid.Columns[i].Width = 12f;
@@ -489,11 +489,11 @@ namespace Syncfusion.Maui.DataGrid.Exporting
             };
 
             var pagedCollectionView = dataGrid.View as PagedCollectionView;
-            // In this branch the full internal list is exported, not the selected items.
-            if (pagedCollectionView != null && !pagedCollectionView.UseOnDemandPaging)
+            // In this branch the selected items are taken from the full internal list.
+            if (pagedCollectionView != null && !pagedCollectionView.UseOnDemandPaging && exportOption.CanExportAllPages)
             {
                 exportOption.CanExportGroups = false;
-                var tempPagedItem = pagedCollectionView.GetInternalList();
+                var tempPagedItem = pagedCollectionView.GetInternalList().Cast<object>().Where(item => selectedItems.Contains(item)).ToList();
                 this.ExportRecordToPdf(dataGrid, null, pdfGrid, exportOption, pdfDocument, null!, tempPagedItem);
                 tempPagedItem = null;
                 pagedCollectionView = null;
@@ -879,7 +879,7 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                         {
                             DataGridCellPdfExportingEventArgs eventArgs = new DataGridCellPdfExportingEventArgs(pdfGridCell, ExportCellType.StackedHeaderCell, value, stackedcolumn.MappingName);
                             CellExporting.Invoke(dataGrid, eventArgs);
-                            if (eventArgs.Handled && eventArgs.CellValue != null)
+                            if (!eventArgs.Handled && eventArgs.CellValue != null)
                             {
                                 pdfGridCell.Value = eventArgs.CellValue;
                             }
@@ -890,10 +890,6 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                         {
                             pdfGridCell.Value = value.ToString();
                         }
-
-                        // Whatever the event handler set, this line writes the stacked header text
-                        // back as the final value.
-                        pdfGridCell.Value = value != null ? value.ToString() : string.Empty;
                     }
                 }
             }
@@ -1080,7 +1076,7 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                             return;
                         }
 
-                        displayText = eventArgs.CellValue.ToString();
+                        displayText = eventArgs.CellValue?.ToString();
 
                         groupCaptionCell.Value = displayText != null ? displayText : string.Empty;
                     }
@@ -1260,8 +1256,8 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                     //// Retrieve the GroupSummary captionValue from DataGrid 
                     displayText = SummaryCreator.GetSummaryDisplayText(recordEntry, summaryColumn.MappingName, dataGrid.View);
 
-                    // The summary value is placed after this group's indent cells.
-                    groupSummaryCell = groupSummaryRow.Cells[cellIndex2 + indentColumnCount];
+                    // The summary value is placed after all indent columns.
+                    groupSummaryCell = groupSummaryRow.Cells[cellIndex2 + (gridHasGrouping ? dataGrid.View.GroupDescriptions.Count : 0)];
                     groupSummaryCell.StringFormat.Alignment = PdfTextAlignment.Left;
                     groupSummaryCell.StringFormat.LineAlignment = PdfVerticalAlignment.Middle;
                     this.ExportSummaryCellToPdf(dataGrid, groupSummaryCell, ExportCellType.GroupSummaryCell, displayText, summaryColumn.MappingName);
@@ -1497,10 +1493,10 @@ namespace Syncfusion.Maui.DataGrid.Exporting
             int gridCellindex = 0;
             int indent = 0;
             var exportingColumns = exportOption.Columns;
-            // Only a single indent is reserved, however many group levels there are.
-            if (exportOption.CanExportGroups && dataGrid.View.GroupDescriptions.Count > 0)
+            // One indent is reserved for each group level when groups are exported in multiple mode.
+            if (exportOption.CanExportGroups && dataGrid.GroupingMode == GroupingMode.Multiple)
             {
-                indent++;
+                indent = dataGrid.View.GroupDescriptions.Count;
             }
 
             gridCellindex = indent;
@@ -1923,7 +1919,7 @@ namespace Syncfusion.Maui.DataGrid.Exporting
                 this.RowExporting.Invoke(dataGrid, eventArgs);
             }
 
-            int indent = GridIndexResolver.ResolveToStartColumnIndex(dataGrid);
+            int indent = exportOption.CanExportGroups ? GridIndexResolver.ResolveToStartColumnIndex(dataGrid) : 0;
             // Each summary row recomputes the page fit; with overflow allowed, only the first
             // page's column count is used for borders.
             var columnsCount = exportOption.CanFitAllColumnsInOnePage ? this.PdfGrid!.Columns.Count : this.GetNumberOfColumnsInEachPage(exportOption)["Page0"];
