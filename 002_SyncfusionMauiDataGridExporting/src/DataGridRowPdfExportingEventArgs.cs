@@ -40,11 +40,11 @@ namespace Syncfusion.Maui.DataGrid.Exporting
         /// <param name="rowData">The values of the current exported row.</param>
         public DataGridRowPdfExportingEventArgs(RecordEntry record, PdfGridRow pdfRow, PdfGrid pdfGrid, ExportRowType exportRowType, PdfGridCellStyle exportCellStyle, object rowData = null)
         {
-            // Unlike the other constructor, this one leaves PdfRow.Style unchanged, so
-            // exportCellStyle is not applied here.
+            // As in the other constructor, exportCellStyle is applied to the row here.
             this.PdfGrid = pdfGrid;
             this.RowType = exportRowType;
             this.PdfRow = pdfRow;
+            this.PdfRow.Style = exportCellStyle;
             this.Record = record;
             this.RowData = rowData;
         }
