@@ -1638,7 +1638,10 @@ namespace Syncfusion.Maui.ProgressBar
                 var validIndex = stepProgressBar.GetValidActiveStepIndex();
                 // The active value is applied to the connector leading into the active step, which
                 // sits at the valid index minus one.
-                stepProgressBar.stepViews[validIndex - 1].UpdateProgressValue(stepProgressBar.GetActiveStepProgressValue());
+                if (validIndex > 0)
+                {
+                    stepProgressBar.stepViews[validIndex - 1].UpdateProgressValue(stepProgressBar.GetActiveStepProgressValue());
+                }
             }
         }
 
