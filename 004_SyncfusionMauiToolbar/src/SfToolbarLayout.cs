@@ -99,9 +99,7 @@ namespace Syncfusion.Maui.Toolbar
             }
             else if (this.hoverToolbarItem != null && hoverToolbarItem == null)
             {
-                // The Exited event is raised with a null item, because the local hoverToolbarItem
-                // is null in this branch. The field is then cleared again.
-                this.hoverToolbarItem = hoverToolbarItem;
+                // The Exited event is raised with the item that was left. The field is then cleared.
                 pointerAction = ToolbarItemPointerActions.Exited;
                 this.toolbar?.InvokeTouchEvent(this.hoverToolbarItem, pointerAction);
                 this.hoverToolbarItem = null;
@@ -376,7 +374,7 @@ namespace Syncfusion.Maui.Toolbar
                 if (this.HasLeadingOrTrailingItems() | hasMoreItems)
                 {
                     var trailingItems = isLeadingOrCenter
-                        ? this.toolbar?.ToolbarItems?.OfType<BaseToolbarItem>().Concat(this.toolbar?.TrailingItems ?? Enumerable.Empty<BaseToolbarItem>())
+                        ? this.toolbar?.ToolbarItems?.OfType<BaseToolbarItem>().Concat(this.toolbar?.TrailingItems ?? Enumerable.Empty<BaseToolbarItem>()).Except(itemsToAdd)
                         : this.toolbar?.TrailingItems;
 
                     if (trailingItems != null)
