@@ -127,7 +127,7 @@ namespace Syncfusion.Maui.Toolbar
             var text = string.IsNullOrEmpty(this.toolbarItem.Text) ? this.toolbarItem.Name : this.toolbarItem.Text;
             if (!this.toolbarItem.IsEnabled)
             {
-                semanticsNode.Text = "Disabled";
+                semanticsNode.Text = text + " Disabled";
             }
             else
             {
