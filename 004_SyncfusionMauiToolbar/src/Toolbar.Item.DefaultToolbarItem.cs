@@ -287,9 +287,7 @@ namespace Syncfusion.Maui.Toolbar
             var text = string.IsNullOrEmpty(this.toolbarItem.Text) ? this.toolbarItem.Name : this.toolbarItem.Text;
             if (!this.toolbarItem.IsEnabled)
             {
-                // A disabled item is announced only as "Disabled", and its label is dropped. No
-                // click handler is attached.
-                semanticsNode.Text = "Disabled";
+                semanticsNode.Text = text + " Disabled";
             }
             else
             {
