@@ -18,7 +18,7 @@ public class trx_Extra_Aula
     public void BorrarFilasDuplicadasExtraAuls(int idcondo)
     {
         // Eliminar registros duplicados basados en idcondo, alm_regstro, agd_codigo, agd_docente, nro_consulta
-        string sql = "delete from Extra_aula where rowid not in (select min(rowid) from Extra_aula where idcondo=" + idcondo.ToString() + " group by idcondo, alm_registro, agd_codigo, agd_docente,  nro_consulta)";
+        string sql = "delete from Extra_aula where idcondo=" + idcondo.ToString() + " and rowid not in (select min(rowid) from Extra_aula where idcondo=" + idcondo.ToString() + " group by idcondo, alm_registro, agd_codigo, agd_docente,  nro_consulta)";
         _sqlconnection.Execute(sql);
     }
     public IEnumerable<Extra_aula> GetCantidadConsultas(int idcondo)
