@@ -20,7 +20,7 @@ public class trx_CndParqueo
     public void BorrarFilasDuplicadasExtraAuls(int idcondo)
     {
         // Eliminar registros duplicados basados en idcondo, alm_regstro, agd_codigo, agd_docente, nro_consulta
-        string sql = "delete from Extra_aula where rowid not in (select min(rowid) from Extra_aula where idcondo=" + idcondo.ToString() + " group by idcondo, alm_registro, agd_codigo, agd_docente,  nro_consulta)";
+        string sql = "delete from Extra_aula where idcondo=" + idcondo.ToString() + " and rowid not in (select min(rowid) from Extra_aula where idcondo=" + idcondo.ToString() + " group by idcondo, alm_registro, agd_codigo, agd_docente,  nro_consulta)";
         _sqlconnection.Execute(sql);
     }
 
@@ -151,10 +151,8 @@ public class trx_CndParqueo
         string diaString = dia.ToString("D2");
 
 
-        // Each date part is compared separately, so only dates whose year, month and day are each
-        // at least today's match; e.g. on 2024-03-15, 2025-01-10 is left out because 01 < 03 and
-        // 10 < 15.
-        str = "select * from Cnd_Parqueo where alm_registro = ? and movto='IN' and strftime('%Y', Fecha) >= '" + anioString + "' and strftime('%m', Fecha) >='" + mesString + "' and strftime('%d', Fecha) >='" + diaString + "' order by fecha desc ";
+        // The date is compared as one 'yyyy-mm-dd' text, so only dates from today on match.
+        str = "select * from Cnd_Parqueo where alm_registro = ? and movto='IN' and strftime('%Y-%m-%d', Fecha) >= '" + anioString + "-" + mesString + "-" + diaString + "' order by fecha desc ";
 
 
 
