@@ -129,7 +129,7 @@ namespace VelbeDex
             
             // IF NOT EXISTS makes these statements a no-op on a database that already has the
             // tables, so existing columns are never altered here.
-            string sql = "CREATE TABLE IF NOT EXISTS Cnd_Documentos (Clave int, idcondominio int, fec_publicacion text, nombrearchivo text,  extension text, descripcion text, carpeta text,carpeta_1 text,carpeta_2 text, descargado int, size int, fec_caducidad text )";
+            string sql = "CREATE TABLE IF NOT EXISTS Cnd_Documentos (Clave int, idcondominio int, fec_publicacion text, nombrearchivo text,  extension text, descripcion text, carpeta text,carpeta_1 text,carpeta_2 text, descargado int, size int, fec_caducidad text, item int, estado int )";
             _sqlconnection.Execute(sql);
 
             sql = "CREATE TABLE IF NOT EXISTS Cnd_Directorios (Clave int, idcondominio int, codigo text, descripcion text,  codpadre text, nivel text, codsub text, estado int )";
