@@ -96,6 +96,9 @@ public class EnrolmentTests
             "[4] Mód:2  Materias: 2", "[5] 2 | SIS-202 BASE DE DATOS I | A | 28 | 03-04", "[6] 2 | MAT-102 CALCULO II | A | 28 | 03-04",
             "[7] Mód:3  Materias: 1", "[8] 3 | SIS-301 INGENIERIA DE SOFTWARE I | A | 28 | 03-05" }, app.Listed("sfGrid"));
         Assert.Equal("1/1", Badges(app));
+        // the confirmed and the unconfirmed group are marked in the offer
+        Assert.Equal(new[] { "SIS-201 A", "SIS-301 A" }, app.OnUi(() => ((IEnumerable<frmProgramacion.fa_Cartelera>)((Syncfusion.Maui.DataGrid.SfDataGrid)
+            app.Host.TopPage.FindByName("sfGrid")).ItemsSource).Where(f => f.mat_anclada == "X").Select(f => f.mat_codigo + " " + f.grp_grupo).ToArray()));
         var solicitud = Assert.Single(app.Rows("sol_cartelera"));
         Assert.Equal("2025-1", (string)solicitud["sem_codigo"]);
         Assert.Equal(Ana, (string)solicitud["alm_registro"]);
@@ -339,6 +342,23 @@ public class EnrolmentTests
 
         Assert.Equal(mensaje, Alert(app));
         Assert.IsType<Views.Notificaciones.frmListaNotificaciones>(app.Host.TopPage);
+    }
+
+    [Theory]
+    [InlineData("EGRESADO", 350.0, "No se encontró un registro de estudiante regular.")]
+    [InlineData("REGULAR", 0.0, "Estudiante sin costo de materia asignado.")]
+    public void A_student_who_is_not_regular_or_has_no_subject_cost_is_told_so_and_the_screen_is_freed(string estado, double costo, string mensaje)
+    {
+        var data = Oferta();
+        var alumno = JObject.FromObject(data["vt_alumnos"][0]);
+        alumno["tstd_descripcion"] = estado;
+        alumno["mat_costo"] = costo;
+        data["vt_alumnos"][0] = alumno;
+        using var app = Open(data);
+
+        Assert.Equal(mensaje, Alert(app));
+        Assert.DoesNotContain("hud:", app.Host.Show());
+        Assert.Empty(app.Rows("sol_cartelera"));
     }
 
     [Fact]

@@ -82,6 +82,17 @@ public class PersonalDataTests
     }
 
     [Fact]
+    public void A_server_that_cannot_be_reached_is_reported_on_the_page()
+    {
+        using var app = new AppSession(Data()).Login("12345");
+        VelbeDex.Utiles.Variables.rutaServidor = "http://127.0.0.1:1/";
+        app.Host.Run("menu Datos Personales");
+
+        Assert.Equal("Error en la conexión.", app.Host.PendingAlert?.Message);
+        Assert.Empty(app.Host.Errors);
+    }
+
+    [Fact]
     public void Cancel_leaves_the_personal_data_page()
     {
         using var app = new AppSession(Data()).Login("12345");
