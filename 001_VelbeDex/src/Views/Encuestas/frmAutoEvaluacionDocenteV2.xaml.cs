@@ -20,7 +20,13 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
         _sem_codigo = sem_codigo;
         _agd_docente = agd_docente;
         UserDialogs.Instance.ShowLoading("Cargando preguntas...");
-        Task.Run(() => CargarEncuestaCalidad()).Wait();
+        try
+        {
+            Task.Run(() => CargarEncuestaCalidad()).Wait();
+        }
+        catch (AggregateException)
+        {
+        }
         UserDialogs.Instance.HideHud();
     }
 
