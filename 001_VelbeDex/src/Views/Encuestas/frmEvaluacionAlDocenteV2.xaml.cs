@@ -21,7 +21,13 @@ public partial class frmEvaluacionAlDocenteV2 : ContentPage
         _agd_docente = agd_docente;
         _agd_evaluador = agd_evaluador;
         UserDialogs.Instance.ShowLoading("Cargando preguntas...");
-        Task.Run(() => CargarEncuestaCalidad()).Wait();
+        try
+        {
+            Task.Run(() => CargarEncuestaCalidad()).Wait();
+        }
+        catch (AggregateException)
+        {
+        }
         UserDialogs.Instance.HideHud();
     }
 
