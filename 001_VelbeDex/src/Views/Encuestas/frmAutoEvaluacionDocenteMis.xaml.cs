@@ -50,8 +50,15 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
         });
         // Blocking on the task here holds the calling thread until the whole load, including both
         // network calls, has finished.
-        t.Wait();
-        int encontreEncuestas = t.Result;
+        int encontreEncuestas = 0;
+        try
+        {
+            t.Wait();
+            encontreEncuestas = t.Result;
+        }
+        catch (AggregateException)
+        {
+        }
         UserDialogs.Instance.HideHud();
     }
     public async Task<int> CargarMisEncuestas()
