@@ -50,11 +50,9 @@ public partial class frmAutoEvaluacionDocenteMis : ContentPage
         });
         // Blocking on the task here holds the calling thread until the whole load, including both
         // network calls, has finished.
-        int encontreEncuestas = 0;
         try
         {
             t.Wait();
-            encontreEncuestas = t.Result;
         }
         catch (AggregateException)
         {

@@ -57,16 +57,14 @@ public partial class frmEntregaNotas : ContentPage
         // and it is hidden right after.
         UserDialogs.Instance.Loading("Cargando preguntas... ", null, true);
         // The constructor waits on the load task, so every label and visibility flag is set before
-        // the page can appear. The task always yields 1, which procesar holds without using it.
+        // the page can appear. The task always yields 1, which is not used.
         var cargar = Task.Run(() =>
         {
             return CargarEncuestaCalidad();
         });
-        int procesar = 0;
         try
         {
             cargar.Wait();
-            procesar = cargar.Result;
         }
         catch (AggregateException)
         {

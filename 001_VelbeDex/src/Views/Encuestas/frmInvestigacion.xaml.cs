@@ -69,7 +69,7 @@ public partial class frmInvestigacion : ContentPage
 
         // The constructor blocks until the load finishes, so the question blocks are already shown
         // or hidden when the page first appears. The returned value is always 1 and is never read.
-        // A timeout or HTTP failure reaches this point wrapped in an AggregateException.
+        // A timeout or HTTP failure comes back wrapped in an AggregateException and is caught.
         var tarea = Task.Run(() =>
         {
             return CargarEncuestaCalidad();
@@ -81,7 +81,6 @@ public partial class frmInvestigacion : ContentPage
         catch (AggregateException)
         {
         }
-        var resultado = tarea.IsCompletedSuccessfully ? tarea.Result : 0;
         Controls.UserDialogs.Maui.UserDialogs.Instance.HideHud();
         // The selectors are coloured after the load, whether or not their questions were returned.
         // Hidden selectors keep the colour in case they become visible.

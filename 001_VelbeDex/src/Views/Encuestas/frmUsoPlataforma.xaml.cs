@@ -57,7 +57,7 @@ namespace VelbeDex.Views.Encuestas
             {
                 try
                 {
-                    var resutl = await CargarEncuestaCalidad();
+                    await CargarEncuestaCalidad();
                     UserDialogs.Instance.HideHud();
                 }
                 catch (Exception)

@@ -93,10 +93,9 @@ public partial class frmAvanceAcad : ContentPage
 
             // The history load is awaited, because the counters it fills must be complete before
             // any label below reads them.
-            int Vri;
             try
             {
-                Vri = await this.CargarHistorialAlfabetico();
+                await this.CargarHistorialAlfabetico();
             }
             catch (Exception)
             {

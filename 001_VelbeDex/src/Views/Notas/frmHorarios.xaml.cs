@@ -74,7 +74,7 @@ public partial class frmHorarios : ContentPage
             }
         }
         Title = "Horarios (" + Variables.g_alm_registro + ")";
-        Task<int> TaskLoadMasterCboTpo = CargarMateriaAula();
+        _ = CargarMateriaAula();
 
         MostrarMensaje();
     }

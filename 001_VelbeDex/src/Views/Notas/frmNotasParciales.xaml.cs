@@ -55,7 +55,7 @@ public partial class frmNotasParciales : ContentPage
         this.Title = "Notas ("+ Variables.g_alm_registro + ")";
         Dispatcher.Dispatch(async () =>
         {
-            int j = await CargarNotasParciales();
+            await CargarNotasParciales();
             CerrarIndicador();
         });
     }
