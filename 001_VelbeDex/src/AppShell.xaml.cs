@@ -611,7 +611,7 @@ namespace VelbeDex
                                 {
                                     // 999 marks the session as coming from the enrollment lookup;
                                     // only the first returned row is used.
-                                    Variables.g_condo = 999;
+                                    Variables.g_condo = Variables.Universidad;
                                     Variables.g_mdl_codigo = sqlcnd_IncidenciasHD.value[0].mdl_codigo;
                                     tccp_codigo = sqlcnd_IncidenciasHD.value[0].tccp_codigo;
                                     sca_codigo = sqlcnd_IncidenciasHD.value[0].sca_codigo;

@@ -242,7 +242,7 @@ namespace VelbeDex
 
             // Types 905 and above are left out here. They are read through the detail-table joins
             // below.
-            isql = "Select * from Cnd_IncidenciasHD  where idcondo=" + idcondo.ToString() + " and idtipo <" + 905.ToString() + " and idcont =" + idcont.ToString() + "  order by fecha desc";
+            isql = "Select * from Cnd_IncidenciasHD  where idcondo=" + idcondo.ToString() + " and idtipo <" + Variables.r_transacciones.ToString() + " and idcont =" + idcont.ToString() + "  order by fecha desc";
 
             return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql);
         }
@@ -251,7 +251,7 @@ namespace VelbeDex
         {
             string isql = "";
             // This leaves out the rows of the idcont argument.
-            isql = "select * from Cnd_IncidenciasHD where idcondo=" + idcondo.ToString() + " and idcont !=" + idcont.ToString() + " and idtipo <" + 905.ToString();
+            isql = "select * from Cnd_IncidenciasHD where idcondo=" + idcondo.ToString() + " and idcont !=" + idcont.ToString() + " and idtipo <" + Variables.r_transacciones.ToString();
             return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql);
         }
 
@@ -276,7 +276,7 @@ namespace VelbeDex
             isql += "  and  t2.idcont = t1.idcont";
             isql += "  and  t2.idincidencia = t1.idincidencia)";
             isql += " where t2.idcondo=?  and t1.idtipo=? and t1.idcont=?";
-            return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql, idcondo, 905, idcont);
+            return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql, idcondo, Variables.r_transacciones, idcont);
         }
 
         public IEnumerable<Cnd_IncidenciasHDView> GetCnd_IncidenciasHD_SoloxUsuarioCabecerasEstadoTrxOtras(int idcont, int idcondo)
@@ -297,7 +297,7 @@ namespace VelbeDex
             // This is the same as the query above but keeps the 905 headers of other users (idcont
             // != ?).
             isql += " where t2.idcondo=?  and t1.idtipo=? and t1.idcont !=?";
-            return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql, idcondo, 905, idcont);
+            return _sqlconnection.Query<Cnd_IncidenciasHDView>(isql, idcondo, Variables.r_transacciones, idcont);
         }
 
         public IEnumerable<Cnd_IncidenciasHD> Todos()

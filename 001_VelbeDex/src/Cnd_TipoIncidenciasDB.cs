@@ -24,7 +24,7 @@ namespace VelbeDex
         public IEnumerable<VelbeDex.Datos.Tablas.Cnd_TipoIncidencias> GetCnd_TipoIncidencias()
         {
             // Types numbered 905 and up are left out; sorting happens in memory after ToList.
-            return _sqlconnection.Table<VelbeDex.Datos.Tablas.Cnd_TipoIncidencias>().Where(t => t.idTipo < 905).ToList().OrderBy(t=> t.Descrip_Tipo);
+            return _sqlconnection.Table<VelbeDex.Datos.Tablas.Cnd_TipoIncidencias>().Where(t => t.idTipo < Variables.r_transacciones).ToList().OrderBy(t=> t.Descrip_Tipo);
         }
 
         public IEnumerable<Cnd_IncidenciasDT> GetCnd_IncidenciasDT(int idcondo)

@@ -84,12 +84,12 @@ namespace VelbeDex.ViewModel
                             // text, and any other type uses "Descrip_SubTipo:Titulo".
                             case 900:
                                 break;
-                            case 901:
+                            case Variables.r_avisos:
                                 // Convert.ToDateTime throws on an unparsable Fecha. Nothing
                                 // catches it, so it aborts the constructor.
                                 Detallecb.Add(GenerateNotificaciones(descripcion, tickets.ElementAt(i).Imagen2, tickets.ElementAt(i).str_aux1, tickets.ElementAt(i).IdCont, tickets.ElementAt(i).IdIncidencia, Convert.ToDateTime(tickets.ElementAt(i).Fecha), tickets.ElementAt(i).IdCondo, tickets.ElementAt(i).IdTipo, 0, tickets.ElementAt(i).Titulo, tickets.ElementAt(i).IdSubTipo, tickets.ElementAt(i).Descrip_SubTipo, tickets.ElementAt(i).Estado));
                                 break;
-                            case 902:
+                            case Variables.r_objetoperdido:
                                 Detallecb.Add(GenerateNotificaciones(descripcion, tickets.ElementAt(i).Imagen2, tickets.ElementAt(i).str_aux1, tickets.ElementAt(i).IdCont, tickets.ElementAt(i).IdIncidencia, Convert.ToDateTime(tickets.ElementAt(i).Fecha), tickets.ElementAt(i).IdCondo, tickets.ElementAt(i).IdTipo, 0, tickets.ElementAt(i).Titulo, tickets.ElementAt(i).IdSubTipo, tickets.ElementAt(i).Descrip_SubTipo, tickets.ElementAt(i).Estado));
                                 break;
                             case 903:
@@ -106,10 +106,10 @@ namespace VelbeDex.ViewModel
                         {
                             case 900:
                                 break;
-                            case 901:
+                            case Variables.r_avisos:
                                 Detallecb.Add(GenerateNotificaciones(descripcion, tickets.ElementAt(i).Imagen2, tickets.ElementAt(i).str_aux1, tickets.ElementAt(i).IdCont, tickets.ElementAt(i).IdIncidencia, Convert.ToDateTime(tickets.ElementAt(i).Fecha), tickets.ElementAt(i).IdCondo, tickets.ElementAt(i).IdTipo, 1, tickets.ElementAt(i).Titulo, tickets.ElementAt(i).IdSubTipo, tickets.ElementAt(i).Descrip_SubTipo, tickets.ElementAt(i).Estado));
                                 break;
-                            case 902:
+                            case Variables.r_objetoperdido:
                                 Detallecb.Add(GenerateNotificaciones(descripcion, tickets.ElementAt(i).Imagen2, tickets.ElementAt(i).str_aux1, tickets.ElementAt(i).IdCont, tickets.ElementAt(i).IdIncidencia, Convert.ToDateTime(tickets.ElementAt(i).Fecha), tickets.ElementAt(i).IdCondo, tickets.ElementAt(i).IdTipo, 1, tickets.ElementAt(i).Titulo, tickets.ElementAt(i).IdSubTipo, tickets.ElementAt(i).Descrip_SubTipo, tickets.ElementAt(i).Estado));
                                 break;
                             case 903:

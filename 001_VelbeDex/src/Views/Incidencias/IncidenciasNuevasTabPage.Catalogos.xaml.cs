@@ -156,7 +156,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
             {
                 case "incidentes":
                     str_header = "Detalle de Solicitudes";
-                    if (tipoIncidencia.ElementAt(i).idTipo < 905)
+                    if (tipoIncidencia.ElementAt(i).idTipo < Variables.r_transacciones)
                     {
                         Cnd_TipoIncidenciasCls unaTipo = new Cnd_TipoIncidenciasCls
                         {
@@ -169,7 +169,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                     break;
                 case "transacciones":
                     str_header = "Operaciones";
-                    if (tipoIncidencia.ElementAt(i).idTipo >= 905)
+                    if (tipoIncidencia.ElementAt(i).idTipo >= Variables.r_transacciones)
                     {
                         Cnd_TipoIncidenciasCls unaTipo = new Cnd_TipoIncidenciasCls
                         {

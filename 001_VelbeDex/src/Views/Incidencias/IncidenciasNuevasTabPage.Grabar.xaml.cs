@@ -457,12 +457,12 @@ namespace VelbeDex.Views.Incidencias
                                                     // Sub-types 10 and 40 go to the 999 audience, both
                                                     // through OneSignal and through Firebase. The other
                                                     // sub-types use the condo id as the audience.
-                                                    OneSignalPush("Universidad", 999, cnd_IncidenciasHDdb.IdTipo, cnd_IncidenciasHDdb.str_aux4,
+                                                    OneSignalPush("Universidad", Variables.Universidad, cnd_IncidenciasHDdb.IdTipo, cnd_IncidenciasHDdb.str_aux4,
                                                     cnd_IncidenciasHDdb.Descrip_Tipo, cnd_IncidenciasHDdb.Titulo,
                                                     cnd_IncidenciasHDdb.IdCont, cnd_IncidenciasHDdb.str_aux2,
                                                     cnd_IncidenciasHDdb.IdIncidencia, cnd_IncidenciasHDdb.IdIncidenciaIdCont,
                                                     impId, cnd_IncidenciasHDdb.str_aux1, "Postgrado");
-                                                    OneSignalPushFirebase("Universidad", 999, cnd_IncidenciasHDdb.IdTipo, cnd_IncidenciasHDdb.str_aux4,
+                                                    OneSignalPushFirebase("Universidad", Variables.Universidad, cnd_IncidenciasHDdb.IdTipo, cnd_IncidenciasHDdb.str_aux4,
                                                     cnd_IncidenciasHDdb.Descrip_Tipo, cnd_IncidenciasHDdb.Titulo,
                                                     cnd_IncidenciasHDdb.IdCont, cnd_IncidenciasHDdb.str_aux2,
                                                     cnd_IncidenciasHDdb.IdIncidencia, cnd_IncidenciasHDdb.IdIncidenciaIdCont,

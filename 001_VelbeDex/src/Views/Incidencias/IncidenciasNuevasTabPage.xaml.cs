@@ -197,7 +197,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                     area = Variables.g_crr_codigo.Substring(0, 3);
                                     break;
                                 default: // adm, FECS, etc
-                                    if (Variables.g_condo==999)
+                                    if (Variables.g_condo==Variables.Universidad)
                                      { 
                                         PckCarreras.IsVisible = true;    
                                         PckCarreras.IsEnabled = true;
@@ -268,7 +268,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                         Cargar_Privacidad(null, null);
                         Cargar_Tipo_IncidenciasLocalPicker(null, null);
                         break;
-                    case 902: /// OBJETOS PERDIDOS
+                    case Variables.r_objetoperdido: /// OBJETOS PERDIDOS
                         Title = "Objeto Perdido";
                         opcion = "objetoperdido";
                         PckTiposDeIncidencia.IsVisible = false;
@@ -284,7 +284,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                         Cargar_Privacidad(null, null);
                         Cargar_Tipo_IncidenciasLocalPicker(null, null);
                         break;
-                    case 901: /// AVISOS
+                    case Variables.r_avisos: /// AVISOS
                         Title = "Aviso";
                         PckTiposDeIncidencia.IsVisible = false;
                         PckSubTiposDeIncidencia.IsVisible = false;
@@ -303,7 +303,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                             case 2:
                                 break;
                             default://case 3 -> Admin, DAFI y FECS
-                                if (Variables.g_condo == 999)
+                                if (Variables.g_condo == Variables.Universidad)
                                 {
                                     PckCarreras.IsVisible = true;
                                     trx_Carreras d_trx_Carreras = new trx_Carreras();
@@ -331,9 +331,9 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                 break;
                         }
                         break;
-                    case 905: /// TRANSACCIONES
+                    case Variables.r_transacciones: /// TRANSACCIONES
                         opcion = "transacciones";
-                        Mostrar_SubTipoLocal(905, "Transacciones");
+                        Mostrar_SubTipoLocal(Variables.r_transacciones, "Transacciones");
                         break;
                     default:
                         btnTitulo.Text = r_Descrip_SubTipo;
@@ -448,7 +448,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                             break;
                     }
                         titulo.Text = items.ElementAt(0).Titulo;
-                    if (items.ElementAt(0).IdTipo == 902) // objetos perdidos
+                    if (items.ElementAt(0).IdTipo == Variables.r_objetoperdido) // objetos perdidos
                     {
                         dtFinalizacion.IsEnabled = false;
                         Encargados.IsVisible = false;

@@ -239,7 +239,7 @@ public partial class frmProgramacion : ContentPage
                         {
                             if (_registros >= 1)
                             {
-                                Variables.g_condo = 999;
+                                Variables.g_condo = Variables.Universidad;
                                 Variables.g_mdl_codigo = sqlcnd_IncidenciasHD.value[0].mdl_codigo;
                                 tccp_codigo = sqlcnd_IncidenciasHD.value[0].tccp_codigo;
                                 cca_codigo = sqlcnd_IncidenciasHD.value[0].sca_codigo;
