@@ -540,9 +540,9 @@ namespace VelbeDex
                     UserDialogs.Instance.ShowLoading("Cargando materias....");
                     try
                     {
-                        // sqlcnd_IncidenciasHD stays null if the first request fails or returns a
+                        // alumnos stays null if the first request fails or returns a
                         // non-success status.
-                        ODataAlumnos sqlcnd_IncidenciasHD = null;
+                        ODataAlumnos alumnos = null;
                         ODataCuotas sqlcnd_Cuotas = null;
                         var url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
                         var client = new HttpClient();
@@ -584,7 +584,7 @@ namespace VelbeDex
                                 JsonSerializerSettings jsetting = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore, MissingMemberHandling = MissingMemberHandling.Ignore };
                                 try
                                 {
-                                    sqlcnd_IncidenciasHD = Newtonsoft.Json.JsonConvert.DeserializeObject<AppShell.ODataAlumnos>(json_detalle, jsetting);
+                                    alumnos = Newtonsoft.Json.JsonConvert.DeserializeObject<AppShell.ODataAlumnos>(json_detalle, jsetting);
                                 }
                                 catch (Exception ex)
                                 {
@@ -594,10 +594,10 @@ namespace VelbeDex
                                 }
 
 
-                                // If deserialization threw, sqlcnd_IncidenciasHD is still null
+                                // If deserialization threw, alumnos is still null
                                 // here. The resulting NullReferenceException is caught by the
                                 // general handler below.
-                                var qCount = sqlcnd_IncidenciasHD.value.Count();
+                                var qCount = alumnos.value.Count();
                                 if (qCount == 0)
                                 {
                                     // No REGULAR student row was found, so the loading indicator
@@ -612,12 +612,12 @@ namespace VelbeDex
                                     // 999 marks the session as coming from the enrollment lookup;
                                     // only the first returned row is used.
                                     Variables.g_condo = Variables.Universidad;
-                                    Variables.g_mdl_codigo = sqlcnd_IncidenciasHD.value[0].mdl_codigo;
-                                    tccp_codigo = sqlcnd_IncidenciasHD.value[0].tccp_codigo;
-                                    sca_codigo = sqlcnd_IncidenciasHD.value[0].sca_codigo;
-                                    mat_costo = sqlcnd_IncidenciasHD.value[0].mat_costo;
-                                    descuento = sqlcnd_IncidenciasHD.value[0].desc_recargo;
-                                    crr_codigo = sqlcnd_IncidenciasHD.value[0].crr_codigo;
+                                    Variables.g_mdl_codigo = alumnos.value[0].mdl_codigo;
+                                    tccp_codigo = alumnos.value[0].tccp_codigo;
+                                    sca_codigo = alumnos.value[0].sca_codigo;
+                                    mat_costo = alumnos.value[0].mat_costo;
+                                    descuento = alumnos.value[0].desc_recargo;
+                                    crr_codigo = alumnos.value[0].crr_codigo;
 
 
                                     if (mat_costo == 0)

@@ -9,7 +9,7 @@ namespace VelbeDex.Views.CambiarUsuario;
 
 public partial class frmCambiarUsuario : ContentPage
 {
-    public ODataAlumnos sqlcnd_IncidenciasHD;
+    public ODataAlumnos alumnos;
     public frmCambiarUsuario()
 	{
 		InitializeComponent();
@@ -18,7 +18,7 @@ public partial class frmCambiarUsuario : ContentPage
     {
         UserDialogs.Instance.Loading("Recuperando información de " + txtRegistro.Text);
         await Task.Delay(1000);
-        ODataAlumnos sqlcnd_IncidenciasHD = null;
+        ODataAlumnos alumnos = null;
         string url = VelbeDex.Utiles.Variables.rutaServidor + "RestApi/oData/";
         HttpClient _client = new HttpClient();
         _client.BaseAddress = new Uri(url);
@@ -51,7 +51,7 @@ public partial class frmCambiarUsuario : ContentPage
                 settings.MissingMemberHandling = MissingMemberHandling.Ignore;
                 try
                 {
-                    sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataAlumnos>(s, settings);
+                    alumnos = JsonConvert.DeserializeObject<ODataAlumnos>(s, settings);
                 }
                 catch (Exception e)
                 {
@@ -61,7 +61,7 @@ public partial class frmCambiarUsuario : ContentPage
 
                     }
                 }
-                int rows = sqlcnd_IncidenciasHD.value.Count();
+                int rows = alumnos.value.Count();
                 if (rows == 0)
                 {
                     await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Welnerix", "Estudiante no existe", "Ok");
@@ -71,19 +71,19 @@ public partial class frmCambiarUsuario : ContentPage
                 if (rows >= 1)
                 {
                     // Cargar estudiante
-                    Variables.g_agd_codigo = sqlcnd_IncidenciasHD.value[0].agd_codigo;
-                    Variables.g_alm_registro = sqlcnd_IncidenciasHD.value[0].alm_registro;
-                    Variables.g_crr_codigo = sqlcnd_IncidenciasHD.value[0].crr_codigo;
-                    Variables.g_pns_codigo = sqlcnd_IncidenciasHD.value[0].pns_codigo;
-                    Variables.g_mdl_codigo = sqlcnd_IncidenciasHD.value[0].mdl_codigo;
+                    Variables.g_agd_codigo = alumnos.value[0].agd_codigo;
+                    Variables.g_alm_registro = alumnos.value[0].alm_registro;
+                    Variables.g_crr_codigo = alumnos.value[0].crr_codigo;
+                    Variables.g_pns_codigo = alumnos.value[0].pns_codigo;
+                    Variables.g_mdl_codigo = alumnos.value[0].mdl_codigo;
                     txtAgenda.Text = Variables.g_agd_codigo;
-                    txtNombre.Text = sqlcnd_IncidenciasHD.value[0].NOMBRE;
-                    txtCarrera.Text = sqlcnd_IncidenciasHD.value[0].crr_descripcion.Trim();
-                    txtSem.Text = sqlcnd_IncidenciasHD.value[0].sem_primera_materia;
-                    txtEstado.Text = sqlcnd_IncidenciasHD.value[0].tstd_descripcion;
-                    txtDocto.Text = sqlcnd_IncidenciasHD.value[0].agd_docnro;
-                    txtPensum.Text=sqlcnd_IncidenciasHD.value[0].pns_codigo;
-                    txtModalidad.Text=sqlcnd_IncidenciasHD.value[0].mdl_descripcion; 
+                    txtNombre.Text = alumnos.value[0].NOMBRE;
+                    txtCarrera.Text = alumnos.value[0].crr_descripcion.Trim();
+                    txtSem.Text = alumnos.value[0].sem_primera_materia;
+                    txtEstado.Text = alumnos.value[0].tstd_descripcion;
+                    txtDocto.Text = alumnos.value[0].agd_docnro;
+                    txtPensum.Text=alumnos.value[0].pns_codigo;
+                    txtModalidad.Text=alumnos.value[0].mdl_descripcion; 
                     // Mostrar
                     txtSem.IsVisible = true;
                     txtPensum.IsVisible = true;

@@ -643,9 +643,9 @@ public partial class frmProgramacion : ContentPage
 
                                 Tag(lstAnteriores.ElementAt(i).sem_codigo, lstAnteriores.ElementAt(i).mdu_codigo, lstAnteriores.ElementAt(i).mat_codigo, lstAnteriores.ElementAt(i).grp_grupo, lstAnteriores.ElementAt(i).tur_horario, lstAnteriores.ElementAt(i).mdl_codigo, "X");
 
-                                // The grid is bound to cnd_incidenciascb, not to elg, and is
+                                // The grid is bound to oferta, not to elg, and is
                                 // rebound after every accepted row.
-                                sfGrid.ItemsSource = cnd_incidenciascb;
+                                sfGrid.ItemsSource = oferta;
                                 sfGrid.Refresh();
                             }
                             else
@@ -803,7 +803,7 @@ public partial class frmProgramacion : ContentPage
         // The counter that adding and removing work on starts from the recount.
         SinConfirmar = SinConfirm;
 
-        sfGrid.ItemsSource = cnd_incidenciascb;
+        sfGrid.ItemsSource = oferta;
         sfGrid.Refresh();
     }
 

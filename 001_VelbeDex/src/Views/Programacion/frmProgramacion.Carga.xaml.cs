@@ -113,7 +113,7 @@ public partial class frmProgramacion : ContentPage
                     {
                         de.value[i].bimodular = "(E)";
                     }
-                    cnd_incidenciascb.Add(new fa_Cartelera()
+                    oferta.Add(new fa_Cartelera()
                     {
                         mdu_codigo = de.value[i].mdu_codigo,
                         mdl_codigo = de.value[i].mdl_codigo,
@@ -247,7 +247,7 @@ public partial class frmProgramacion : ContentPage
                     Salir();
                 }
                 sfGrid.AutoGenerateColumnsMode = AutoGenerateColumnsMode.None;
-                sfGrid.ItemsSource = cnd_incidenciascb;
+                sfGrid.ItemsSource = oferta;
                 sfGrid.Refresh();
             }
         }
@@ -478,11 +478,11 @@ public partial class frmProgramacion : ContentPage
                         // The whole-subject path goes through every grid row with that subject
                         // code and lowers the unconfirmed count once per row, whatever its
                         // bimodular mark. elg is left as it is.
-                        for (int i1 = 0; i1 < cnd_incidenciascb.Count; i1++)
+                        for (int i1 = 0; i1 < oferta.Count; i1++)
                         {
-                            if (cnd_incidenciascb.ElementAt(i1).mat_codigo == Item.mat_codigo)
+                            if (oferta.ElementAt(i1).mat_codigo == Item.mat_codigo)
                             {
-                                cnd_incidenciascb.ElementAt(i1).mat_anclada = "";
+                                oferta.ElementAt(i1).mat_anclada = "";
                                 if (Materias.BadgeText == "")
                                 {
                                     Materias.BadgeText = "0";
@@ -492,7 +492,7 @@ public partial class frmProgramacion : ContentPage
                             }
                         }
 
-                        sfGrid.ItemsSource = cnd_incidenciascb;
+                        sfGrid.ItemsSource = oferta;
                         sfGrid.Refresh();
 
                     }
@@ -527,7 +527,7 @@ public partial class frmProgramacion : ContentPage
                             elg.ElementAt(i).mat_anclada = "";
                             elg.RemoveAt(i);
                             Tag(Item.sem_codigo, Item.mdu_codigo, Item.mat_codigo, Item.grp_grupo, Item.tur_horario, Item.mdl_codigo, "");
-                            sfGrid.ItemsSource = cnd_incidenciascb;
+                            sfGrid.ItemsSource = oferta;
                             sfGrid.Refresh();
                             if (Materias.BadgeText == "")
                             {
@@ -586,11 +586,11 @@ public partial class frmProgramacion : ContentPage
     /// </summary>
     private void Tag(string semestre,string modulo,string codmat,string grupo,string horario,string mdl,string marca)
     {
-        for(int i=0;i < cnd_incidenciascb.Count;i++)
+        for(int i=0;i < oferta.Count;i++)
         {
-            if (cnd_incidenciascb.ElementAt(i).sem_codigo == semestre && cnd_incidenciascb.ElementAt(i).mdu_codigo == modulo && cnd_incidenciascb.ElementAt(i).grp_grupo == grupo && cnd_incidenciascb.ElementAt(i).tur_horario == horario && cnd_incidenciascb.ElementAt(i).mdl_codigo == mdl && cnd_incidenciascb.ElementAt(i).mat_codigo==codmat)
+            if (oferta.ElementAt(i).sem_codigo == semestre && oferta.ElementAt(i).mdu_codigo == modulo && oferta.ElementAt(i).grp_grupo == grupo && oferta.ElementAt(i).tur_horario == horario && oferta.ElementAt(i).mdl_codigo == mdl && oferta.ElementAt(i).mat_codigo==codmat)
             {
-                cnd_incidenciascb.ElementAt(i).mat_anclada = marca;break;
+                oferta.ElementAt(i).mat_anclada = marca;break;
             }
         }
     }

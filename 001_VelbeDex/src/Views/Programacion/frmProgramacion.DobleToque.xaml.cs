@@ -50,35 +50,35 @@ public partial class frmProgramacion : ContentPage
 
                     // The mat_anclada mark is cleared on every grid row first. This stops marks
                     // from the schedule just discarded from surviving the rebuild.
-                    for (int a = 0; a < cnd_incidenciascb.Count; a++)
+                    for (int a = 0; a < oferta.Count; a++)
                     {
-                        cnd_incidenciascb.ElementAt(a).mat_anclada = "";
+                        oferta.ElementAt(a).mat_anclada = "";
                     }
 
                     // The loop runs over module codes "0" to "5". Module "6" is handled by the
                     // general branch but is never picked up here.
                     for (int i = 0; i < 6; i++) // 0 a 5 son todos los módulos
                     {
-                        for (int z = 0; z < cnd_incidenciascb.Count; z++)
+                        for (int z = 0; z < oferta.Count; z++)
                         {
-                            if (cnd_incidenciascb.ElementAt(z).mat_codigo == dia.mat_codigo && cnd_incidenciascb.ElementAt(z).mdu_codigo == i.ToString() && cnd_incidenciascb.ElementAt(z).tur_descripcion == dia.tur_descripcion)
+                            if (oferta.ElementAt(z).mat_codigo == dia.mat_codigo && oferta.ElementAt(z).mdu_codigo == i.ToString() && oferta.ElementAt(z).tur_descripcion == dia.tur_descripcion)
                             {
                                 elg.Add(new fa_CarteleraBIS
                                 {
-                                    mdu_codigo = cnd_incidenciascb.ElementAt(z).mdu_codigo,
-                                    Row_ = cnd_incidenciascb.ElementAt(z).Row_,
-                                    alm_registro = cnd_incidenciascb.ElementAt(z).alm_registro,
-                                    mat_codigo = cnd_incidenciascb.ElementAt(z).mat_codigo,
-                                    columna1 = cnd_incidenciascb.ElementAt(z).columna1,
-                                    mdu_fchInicio = cnd_incidenciascb.ElementAt(z).mdu_fchInicio.ToString(),
-                                    mdu_fchFinal = cnd_incidenciascb.ElementAt(z).mdu_fchFinal.ToString(),
-                                    sem_codigo = cnd_incidenciascb.ElementAt(z).sem_codigo,
-                                    grp_grupo = cnd_incidenciascb.ElementAt(z).grp_grupo,
-                                    Bimodular = cnd_incidenciascb.ElementAt(z).Bimodular,
-                                    tur_descripcion = cnd_incidenciascb.ElementAt(z).tur_descripcion,
-                                    tur_horario = cnd_incidenciascb.ElementAt(z).tur_horario,
-                                    grp_topeinscritos = cnd_incidenciascb.ElementAt(z).grp_topeinscritos,
-                                    grp_nroinscritos = cnd_incidenciascb.ElementAt(z).grp_nroinscritos
+                                    mdu_codigo = oferta.ElementAt(z).mdu_codigo,
+                                    Row_ = oferta.ElementAt(z).Row_,
+                                    alm_registro = oferta.ElementAt(z).alm_registro,
+                                    mat_codigo = oferta.ElementAt(z).mat_codigo,
+                                    columna1 = oferta.ElementAt(z).columna1,
+                                    mdu_fchInicio = oferta.ElementAt(z).mdu_fchInicio.ToString(),
+                                    mdu_fchFinal = oferta.ElementAt(z).mdu_fchFinal.ToString(),
+                                    sem_codigo = oferta.ElementAt(z).sem_codigo,
+                                    grp_grupo = oferta.ElementAt(z).grp_grupo,
+                                    Bimodular = oferta.ElementAt(z).Bimodular,
+                                    tur_descripcion = oferta.ElementAt(z).tur_descripcion,
+                                    tur_horario = oferta.ElementAt(z).tur_horario,
+                                    grp_topeinscritos = oferta.ElementAt(z).grp_topeinscritos,
+                                    grp_nroinscritos = oferta.ElementAt(z).grp_nroinscritos
                                 });
 
                                 if (this.Materias.BadgeText == "")
@@ -90,7 +90,7 @@ public partial class frmProgramacion : ContentPage
                                 // A two-module course counts as 2 toward the badge and a
                                 // one-module course as 1. For example, three "(Bi)" rows and two
                                 // plain rows give a badge of 8.
-                                if (cnd_incidenciascb.ElementAt(z).Bimodular == "(Bi)")
+                                if (oferta.ElementAt(z).Bimodular == "(Bi)")
                                 {
                                     suma = 2;
                                 }
@@ -100,11 +100,11 @@ public partial class frmProgramacion : ContentPage
                                 this.Materias.BadgeText = (int.Parse(this.Materias.BadgeText) + suma).ToString();
                                 bgConfirmadas.Text = Materias.BadgeText;
                                 int Nro = Convert.ToInt32(dia.Row_);
-                                Tag(cnd_incidenciascb.ElementAt(z).sem_codigo, cnd_incidenciascb.ElementAt(z).mdu_codigo, cnd_incidenciascb.ElementAt(z).mat_codigo, cnd_incidenciascb.ElementAt(z).grp_grupo, cnd_incidenciascb.ElementAt(z).tur_horario, cnd_incidenciascb.ElementAt(z).mdl_codigo, "X");
+                                Tag(oferta.ElementAt(z).sem_codigo, oferta.ElementAt(z).mdu_codigo, oferta.ElementAt(z).mat_codigo, oferta.ElementAt(z).grp_grupo, oferta.ElementAt(z).tur_horario, oferta.ElementAt(z).mdl_codigo, "X");
                             }
                         }
                     }
-                    sfGrid.ItemsSource = cnd_incidenciascb;
+                    sfGrid.ItemsSource = oferta;
                     sfGrid.Refresh();
                 }
             }
@@ -753,7 +753,7 @@ public partial class frmProgramacion : ContentPage
                                             // rebound to the same list and refreshed so the mark
                                             // shows.
                                             Tag(dia.sem_codigo, dia.mdu_codigo, dia.mat_codigo, dia.grp_grupo, dia.tur_horario, dia.mdl_codigo, "X");
-                                            sfGrid.ItemsSource = cnd_incidenciascb;
+                                            sfGrid.ItemsSource = oferta;
                                             sfGrid.Refresh();
                                         }
                                     }

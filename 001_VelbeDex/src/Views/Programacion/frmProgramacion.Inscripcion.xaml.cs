@@ -214,10 +214,10 @@ public partial class frmProgramacion : ContentPage
                         // If deserialization throws, this stays null and the Count call below
                         // throws. The outer handlers then catch that and show the connection
                         // alert.
-                        ODataAlumnos sqlcnd_IncidenciasHD = null!;
+                        ODataAlumnos alumnos = null!;
                         try
                         {
-                            sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataAlumnos>(result, settings);
+                            alumnos = JsonConvert.DeserializeObject<ODataAlumnos>(result, settings);
                         }
                         catch (Exception ex)
                         {
@@ -226,7 +226,7 @@ public partial class frmProgramacion : ContentPage
                                 await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conectividad", "Sin acceso a Internet", "Ok");
                             }
                         }
-                        int _registros = sqlcnd_IncidenciasHD.value.Count();
+                        int _registros = alumnos.value.Count();
                         if (_registros == 0)
                         {
                             // When no student rows come back, the loading dialog is hidden and the
@@ -240,12 +240,12 @@ public partial class frmProgramacion : ContentPage
                             if (_registros >= 1)
                             {
                                 Variables.g_condo = Variables.Universidad;
-                                Variables.g_mdl_codigo = sqlcnd_IncidenciasHD.value[0].mdl_codigo;
-                                tccp_codigo = sqlcnd_IncidenciasHD.value[0].tccp_codigo;
-                                cca_codigo = sqlcnd_IncidenciasHD.value[0].sca_codigo;
-                                mat_costo = sqlcnd_IncidenciasHD.value[0].mat_costo;
-                                descuento = sqlcnd_IncidenciasHD.value[0].desc_recargo;
-                                crr_codigo = sqlcnd_IncidenciasHD.value[0].crr_codigo;
+                                Variables.g_mdl_codigo = alumnos.value[0].mdl_codigo;
+                                tccp_codigo = alumnos.value[0].tccp_codigo;
+                                cca_codigo = alumnos.value[0].sca_codigo;
+                                mat_costo = alumnos.value[0].mat_costo;
+                                descuento = alumnos.value[0].desc_recargo;
+                                crr_codigo = alumnos.value[0].crr_codigo;
 
                                 if (mat_costo == 0)
                                 {

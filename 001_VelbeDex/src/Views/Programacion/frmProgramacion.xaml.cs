@@ -26,7 +26,7 @@ public partial class frmProgramacion : ContentPage
 	private const int EspacioxModulo = 2;
 	private int TotalMaterias=0;
 	
-	ObservableCollection<fa_Cartelera> cnd_incidenciascb = new ObservableCollection<fa_Cartelera>();
+	ObservableCollection<fa_Cartelera> oferta = new ObservableCollection<fa_Cartelera>();
 	ODataAlumnosCartelera de = new ODataAlumnosCartelera();
 
 	private bool m0_0N = false;
@@ -289,7 +289,7 @@ public partial class frmProgramacion : ContentPage
 
 		      // The grid source is reassigned and refreshed on each pass. With no rows, neither
 		      // happens.
-		      sfGrid.ItemsSource = cnd_incidenciascb;
+		      sfGrid.ItemsSource = oferta;
 		      sfGrid.Refresh();
 	      }
     }
