@@ -710,7 +710,6 @@ namespace VelbeDex
                         // read.
                         var task = Task.Run(() => TraerSemestre());
                         task.Wait();
-                        var resultado = task.Result;
                         // _semestre still holds its initial "" when the semester service gave
                         // nothing usable, so enrollment goes no further.
                         if (_semestre == "")
@@ -751,7 +750,7 @@ namespace VelbeDex
                             UserDialogs.Instance.HideHud();
                             // nroCuotas and deudaminima are never changed in this method, so this
                             // call always passes 0 for both.
-                            await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion((int)nroCuotas, mat_costo, tccp_codigo, descuento, crr_codigo, deudaminima, _semestre));
+                            await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion(nroCuotas, mat_costo, tccp_codigo, descuento, crr_codigo, deudaminima, _semestre));
                         }
                         else
                         {

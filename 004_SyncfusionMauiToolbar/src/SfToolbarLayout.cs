@@ -494,7 +494,7 @@ namespace Syncfusion.Maui.Toolbar
             var margin = this.defaultPadding;
             maxWidth = isHorizontal ? maxWidth + margin : maxWidth;
             maxHeight = !isHorizontal ? maxHeight + margin : maxHeight;
-            var gap = this.toolbar?.ItemSpacing >= 0 ? (double)this.toolbar.ItemSpacing : 0;
+            var gap = this.toolbar?.ItemSpacing >= 0 ? this.toolbar.ItemSpacing : 0;
             if (isHorizontal)
             {
                 maxHeight = fullHeight;

@@ -229,7 +229,6 @@ namespace VelbeDex.Views.DatosPersonales
 
             var t2 = Task.Run(() => Xtar.ActualizarCelularServDatos(Variables.g_celular, Variables.g_idcont.ToString(),true));
             t2.Wait();
-            int result2 = t2.Result;
 
             UserDialogs.Instance.HideHud();
 

@@ -356,11 +356,10 @@ namespace VelbeDex.Views.Incidencias
                 Random random = new Random();
                 // The server does not use str_aux5 on POST. It is filled with a random
                 // 15-character coupon so the field carries a unique value.
-                string[] couponList = new string[1] { GenerateCoupon(15, random) };
 
 
                 //Se le asigna una clave inexistente porque en el Post no se utiliza esta variable
-                Inc.str_aux5 = couponList[0];
+                Inc.str_aux5 = GenerateCoupon(15, random);
                 //Se pone el clave mas 1 en el Get y posteriormente como Post
 
                 escalar = cnd_IncidenciasHDcrud.GetCantidadFilas(Variables.g_condo).FirstOrDefault();
@@ -628,9 +627,6 @@ namespace VelbeDex.Views.Incidencias
                     catch (Exception ex)
                     {
                         var mm = ex.Message;
-                        var mmm = ex.InnerException;
-                        var mmmm = ex.Source;
-                        var mmmmm = ex.HelpLink;
                         UserDialogs.Instance.HideHud();
                         await DisplayAlert("Sistema", mm, "Ok");
                         Grabar.IsEnabled = true;

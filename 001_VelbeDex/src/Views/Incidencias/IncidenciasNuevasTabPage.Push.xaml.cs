@@ -510,9 +510,8 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         {
             Galeria();
         }
-        catch (Exception ex)
+        catch (Exception)
         {
-            var sss = ex.InnerException;
         }
     }
 

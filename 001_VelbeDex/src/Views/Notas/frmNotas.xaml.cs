@@ -88,7 +88,6 @@ namespace VelbeDex.Views.Notas
             );
             // The constructor blocks here until the history request and grid setup have finished.
             taskCargaNotas.Wait();
-            int rst= taskCargaNotas.Result;
             this.Title = "Notas (" + Variables.g_alm_registro + ")";
             CerrarIndicador();
         }

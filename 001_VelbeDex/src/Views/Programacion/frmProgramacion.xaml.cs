@@ -151,7 +151,6 @@ public partial class frmProgramacion : ContentPage
 		// loaded data are already set when they are read below.
 		Task<int> cargaProg = Task.Run(() => { return CargarProgramacion(crr); });
 		cargaProg.Wait();
-		int result = cargaProg.Result;
 
 		// When the selection was already submitted through the app, the grid is hidden and
 		// yaProgramadoxApp takes over.
