@@ -72,17 +72,17 @@ namespace VelbeDex.ViewModel
             {
                 return;
             }
-            var jsonShiftDayJo = response.Content.ReadAsStringAsync().Result;
+            var jsonDocentes = response.Content.ReadAsStringAsync().Result;
 
 
             // With an empty response body nothing is parsed and Detallecb0 keeps its current
             // contents.
-            if (jsonShiftDayJo != "")
+            if (jsonDocentes != "")
             {
-                ODataEncuestasAlDocenteTodosLosDocentes shiftDayJotoday = JsonConvert.DeserializeObject<ODataEncuestasAlDocenteTodosLosDocentes>(jsonShiftDayJo);
-                shiftDayJotoday.value = shiftDayJotoday.value.Where(d => d.sem_codigo == _semestre).ToList();
+                ODataEncuestasAlDocenteTodosLosDocentes docentes = JsonConvert.DeserializeObject<ODataEncuestasAlDocenteTodosLosDocentes>(jsonDocentes);
+                docentes.value = docentes.value.Where(d => d.sem_codigo == _semestre).ToList();
                 // The number of teachers bounds the outer loop of every branch below.
-                int CantidadServerHD = shiftDayJotoday.value.Count();
+                int CantidadServerHD = docentes.value.Count();
 
 
                 // Evaluation records are read from Variables.IPOdata, a different base address
@@ -127,15 +127,15 @@ namespace VelbeDex.ViewModel
                 switch (_xTipoDeEncuesta)
                 {
                     case "Investigación":
-                        ODataMisEncuestasInvestigacionRealizadas shiftDayJotodayHorarios = JsonConvert.DeserializeObject<ODataMisEncuestasInvestigacionRealizadas>(jsonInvestigacion);
-                        CantidadServer = shiftDayJotodayHorarios.value.Count();
+                        ODataMisEncuestasInvestigacionRealizadas realizadasInvestigacion = JsonConvert.DeserializeObject<ODataMisEncuestasInvestigacionRealizadas>(jsonInvestigacion);
+                        CantidadServer = realizadasInvestigacion.value.Count();
                         // Each teacher scans every record. For example, 200 teachers and 1,000
                         // records means up to 200,000 comparisons.
                         for (int i = 0; i < CantidadServerHD; i++)
                         {
                             bool flag = true;
                             // When there are no records, every teacher is kept.
-                            if(shiftDayJotodayHorarios.value.Count() > 0)
+                            if(realizadasInvestigacion.value.Count() > 0)
                             { 
                                 for (int g = 0; g < CantidadServer; g++)
                                 {
@@ -143,7 +143,7 @@ namespace VelbeDex.ViewModel
                                     // holds it as an int. Because && short-circuits, int.Parse
                                     // runs only when sem_codigo matches, and it throws
                                     // FormatException on a non-numeric id.
-                                    if (shiftDayJotodayHorarios.value[g].sem_codigo == shiftDayJotoday.value[i].sem_codigo && shiftDayJotodayHorarios.value[g].agd_docente == int.Parse(shiftDayJotoday.value[i].agd_docente))
+                                    if (realizadasInvestigacion.value[g].sem_codigo == docentes.value[i].sem_codigo && realizadasInvestigacion.value[g].agd_docente == int.Parse(docentes.value[i].agd_docente))
                                     {
                                         // A match means this evaluation already exists for the
                                         // teacher, so scanning stops.
@@ -163,21 +163,21 @@ namespace VelbeDex.ViewModel
                             if (flag == true)
                             {
                                 // Only the four identifying fields of the teacher row are copied.
-                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
+                                Detallecb0.Add(GenerateLinea(docentes.value[i].agd_jefe, docentes.value[i].agd_docente, docentes.value[i].sem_codigo, docentes.value[i].docente));
                             }
                         }
                         break;
                     case "Uso de Plataforma":
-                        ODataMisEncuestasUsoDePlataformaRealizadas shiftDayJotodayHorariosPlata = JsonConvert.DeserializeObject<ODataMisEncuestasUsoDePlataformaRealizadas>(jsonInvestigacion);
-                        CantidadServer = shiftDayJotodayHorariosPlata.value.Count();
+                        ODataMisEncuestasUsoDePlataformaRealizadas realizadasUsoPlataforma = JsonConvert.DeserializeObject<ODataMisEncuestasUsoDePlataformaRealizadas>(jsonInvestigacion);
+                        CantidadServer = realizadasUsoPlataforma.value.Count();
                         for (int i = 0; i < CantidadServerHD; i++)
                         {
                             bool flag = true;
-                            if (shiftDayJotodayHorariosPlata.value.Count() > 0)
+                            if (realizadasUsoPlataforma.value.Count() > 0)
                             {
                                 for (int g = 0; g < CantidadServer; g++)
                                 {
-                                    if (shiftDayJotodayHorariosPlata.value[g].sem_codigo == shiftDayJotoday.value[i].sem_codigo && shiftDayJotodayHorariosPlata.value[g].agd_docente == int.Parse(shiftDayJotoday.value[i].agd_docente))
+                                    if (realizadasUsoPlataforma.value[g].sem_codigo == docentes.value[i].sem_codigo && realizadasUsoPlataforma.value[g].agd_docente == int.Parse(docentes.value[i].agd_docente))
                                     {
                                         flag = false;
                                         break;
@@ -194,21 +194,21 @@ namespace VelbeDex.ViewModel
                             }
                             if (flag == true)
                             {
-                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
+                                Detallecb0.Add(GenerateLinea(docentes.value[i].agd_jefe, docentes.value[i].agd_docente, docentes.value[i].sem_codigo, docentes.value[i].docente));
                             }
                         }
                         break;
                     case "Asiste Capacitaciones":
-                        ODataMisEncuestasAsisteCapacitacionesRealizadas shiftDayJotodayHorariosCapa = JsonConvert.DeserializeObject<ODataMisEncuestasAsisteCapacitacionesRealizadas>(jsonInvestigacion);
-                        CantidadServer = shiftDayJotodayHorariosCapa.value.Count();
+                        ODataMisEncuestasAsisteCapacitacionesRealizadas realizadasCapacitaciones = JsonConvert.DeserializeObject<ODataMisEncuestasAsisteCapacitacionesRealizadas>(jsonInvestigacion);
+                        CantidadServer = realizadasCapacitaciones.value.Count();
                         for (int i = 0; i < CantidadServerHD; i++)
                         {
                             bool flag = true;
-                            if (shiftDayJotodayHorariosCapa.value.Count() > 0)
+                            if (realizadasCapacitaciones.value.Count() > 0)
                             {
                                 for (int g = 0; g < CantidadServer; g++)
                                 {
-                                    if (shiftDayJotodayHorariosCapa.value[g].sem_codigo == shiftDayJotoday.value[i].sem_codigo && shiftDayJotodayHorariosCapa.value[g].agd_docente == int.Parse(shiftDayJotoday.value[i].agd_docente))
+                                    if (realizadasCapacitaciones.value[g].sem_codigo == docentes.value[i].sem_codigo && realizadasCapacitaciones.value[g].agd_docente == int.Parse(docentes.value[i].agd_docente))
                                     {
                                         flag = false;
                                         break;
@@ -225,24 +225,24 @@ namespace VelbeDex.ViewModel
                             }
                             if (flag == true)
                             {
-                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
+                                Detallecb0.Add(GenerateLinea(docentes.value[i].agd_jefe, docentes.value[i].agd_docente, docentes.value[i].sem_codigo, docentes.value[i].docente));
                             }
                         }
                         break;
                     case "Entrega de Notas":
-                        ODataMisEncuestasEntregaDeNotasRealizadas shiftDayJotodayHorariosENota = JsonConvert.DeserializeObject<ODataMisEncuestasEntregaDeNotasRealizadas>(jsonInvestigacion);
-                        CantidadServer = shiftDayJotodayHorariosENota.value.Count();
+                        ODataMisEncuestasEntregaDeNotasRealizadas realizadasEntregaNotas = JsonConvert.DeserializeObject<ODataMisEncuestasEntregaDeNotasRealizadas>(jsonInvestigacion);
+                        CantidadServer = realizadasEntregaNotas.value.Count();
                         for (int i = 0; i < CantidadServerHD; i++)
                         {
                             bool flag = true;
-                            if (shiftDayJotodayHorariosENota.value.Count() > 0)
+                            if (realizadasEntregaNotas.value.Count() > 0)
                             {
                                 for (int g = 0; g < CantidadServer; g++)
                                 {
                                     // This branch compares the requested _semestre with the
                                     // teacher's semester, not the record's sem_codigo. The records
                                     // were already filtered by sem_codigo in the URL.
-                                    if (_semestre == shiftDayJotoday.value[i].sem_codigo && shiftDayJotodayHorariosENota.value[g].agd_docente == int.Parse(shiftDayJotoday.value[i].agd_docente))
+                                    if (_semestre == docentes.value[i].sem_codigo && realizadasEntregaNotas.value[g].agd_docente == int.Parse(docentes.value[i].agd_docente))
                                     {
                                         flag = false;
                                         break;
@@ -261,7 +261,7 @@ namespace VelbeDex.ViewModel
                             {
                                 // Rows are appended to Detallecb0 in the teacher-name order of the
                                 // first query.
-                                Detallecb0.Add(GenerateLinea(shiftDayJotoday.value[i].agd_jefe, shiftDayJotoday.value[i].agd_docente, shiftDayJotoday.value[i].sem_codigo, shiftDayJotoday.value[i].docente));
+                                Detallecb0.Add(GenerateLinea(docentes.value[i].agd_jefe, docentes.value[i].agd_docente, docentes.value[i].sem_codigo, docentes.value[i].docente));
                             }
                         }
                         break;

@@ -59,7 +59,7 @@ public partial class frmCarreras : ContentPage
 		public string crr_descripcion { get; set; }
 	}
 
-	public static ODataCarreras sqlcnd_IncidenciasCarreras;
+	public static ODataCarreras listaCarreras;
 
 	/// <summary>
 	/// Relative OData query run by CargarCarreras against the base address. Every menu and picker
@@ -380,7 +380,7 @@ public partial class frmCarreras : ContentPage
 		};
 
 		var getTask1 = await httpClient1.GetAsync(subConsulta);
-		string result_precio = getTask1.Content.ReadAsStringAsync().Result;
+		string jsonCarreras = getTask1.Content.ReadAsStringAsync().Result;
 
 		sfGrid.ItemsSource = null;
 		lblCarreras.IsVisible = true;
@@ -388,20 +388,20 @@ public partial class frmCarreras : ContentPage
 
 
 		var trx_carrera = new trx_Carreras();
-		sqlcnd_IncidenciasCarreras = JsonConvert.DeserializeObject<ODataCarreras>(result_precio);
+		listaCarreras = JsonConvert.DeserializeObject<ODataCarreras>(jsonCarreras);
 
 
 
 		var TipoInci_list = new List<Cls_Carreras>();
 		PckCarreras.Items.Clear();
-		for (int i = 0; i < sqlcnd_IncidenciasCarreras.value.Count(); i++)
+		for (int i = 0; i < listaCarreras.value.Count(); i++)
 		{
 			// Row i of Variables.TipoIncidencias matches picker item i, because both are filled in
 			// the same loop and in the same order. The picker handlers rely on this to turn a
 			// selected index into a career code.
-			Variables.TipoIncidencias[i, 0] = sqlcnd_IncidenciasCarreras.value[i].crr_codigo;
-			Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
-			PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
+			Variables.TipoIncidencias[i, 0] = listaCarreras.value[i].crr_codigo;
+			Variables.TipoIncidencias[i, 1] = listaCarreras.value[i].crr_descripcion;
+			PckCarreras.Items.Add(listaCarreras.value[i].crr_descripcion);
 
 		}
 
@@ -473,23 +473,23 @@ public partial class frmCarreras : ContentPage
 			};
 
 			var getTask1 = await httpClient1.GetAsync(subConsulta);
-			string result_precio = getTask1.Content.ReadAsStringAsync().Result;
+			string jsonCarreras = getTask1.Content.ReadAsStringAsync().Result;
 
 			sfGrid.ItemsSource = null;
 			lblCarreras.IsVisible = true;
 			PckCarreras.IsVisible = true;
 
-			sqlcnd_IncidenciasCarreras = JsonConvert.DeserializeObject<ODataCarreras>(result_precio);
+			listaCarreras = JsonConvert.DeserializeObject<ODataCarreras>(jsonCarreras);
 
 		
 
 			var TipoInci_list = new List<Cls_Carreras>();
 			PckCarreras.Items.Clear();
-			for (int i = 0; i < sqlcnd_IncidenciasCarreras.value.Count(); i++)
+			for (int i = 0; i < listaCarreras.value.Count(); i++)
 			{
-				Variables.TipoIncidencias[i, 0] = sqlcnd_IncidenciasCarreras.value[i].crr_codigo;
-				Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
-				PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
+				Variables.TipoIncidencias[i, 0] = listaCarreras.value[i].crr_codigo;
+				Variables.TipoIncidencias[i, 1] = listaCarreras.value[i].crr_descripcion;
+				PckCarreras.Items.Add(listaCarreras.value[i].crr_descripcion);
 
 			}
 
@@ -544,7 +544,7 @@ public partial class frmCarreras : ContentPage
 			};
 
 			var getTask1 = await httpClient1.GetAsync(subConsulta);
-			string result_precio = getTask1.Content.ReadAsStringAsync().Result;
+			string jsonCarreras = getTask1.Content.ReadAsStringAsync().Result;
 
 			sfGrid.ItemsSource = null;
 			lblCarreras.IsVisible = true;
@@ -552,18 +552,18 @@ public partial class frmCarreras : ContentPage
 
 
 
-			sqlcnd_IncidenciasCarreras = JsonConvert.DeserializeObject<ODataCarreras>(result_precio);
+			listaCarreras = JsonConvert.DeserializeObject<ODataCarreras>(jsonCarreras);
 
 			PckCarreras.Items.Clear();
 
 		
 			var TipoInci_list = new List<Cls_Carreras>();
 			PckCarreras.Items.Clear();
-			for (int i = 0; i < sqlcnd_IncidenciasCarreras.value.Count(); i++)
+			for (int i = 0; i < listaCarreras.value.Count(); i++)
 			{
-				Variables.TipoIncidencias[i, 0] = sqlcnd_IncidenciasCarreras.value[i].crr_codigo;
-				Variables.TipoIncidencias[i, 1] = sqlcnd_IncidenciasCarreras.value[i].crr_descripcion;
-				PckCarreras.Items.Add(sqlcnd_IncidenciasCarreras.value[i].crr_descripcion);
+				Variables.TipoIncidencias[i, 0] = listaCarreras.value[i].crr_codigo;
+				Variables.TipoIncidencias[i, 1] = listaCarreras.value[i].crr_descripcion;
+				PckCarreras.Items.Add(listaCarreras.value[i].crr_descripcion);
 
 			}
 

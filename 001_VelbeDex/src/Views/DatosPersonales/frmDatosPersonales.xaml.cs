@@ -221,13 +221,13 @@ namespace VelbeDex.Views.DatosPersonales
             await Task.Delay(2000); // 2 seconds
 
 
-            Tareas Xtar = new Tareas();
+            Tareas tareas = new Tareas();
 
-            var t1 = Task.Run(() => Xtar.ActualizarCelular(ClaveCndMonitor, Server, true));
+            var t1 = Task.Run(() => tareas.ActualizarCelular(ClaveCndMonitor, Server, true));
             t1.Wait();
             int result = t1.Result;
 
-            var t2 = Task.Run(() => Xtar.ActualizarCelularServDatos(Variables.g_celular, Variables.g_idcont.ToString(),true));
+            var t2 = Task.Run(() => tareas.ActualizarCelularServDatos(Variables.g_celular, Variables.g_idcont.ToString(),true));
             t2.Wait();
 
             UserDialogs.Instance.HideHud();

@@ -15,7 +15,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
         public string Name { get; set; }
         public int Age { get; set; }
     }
-    public static ODataHD sqlcnd_IncidenciasHD;
+    public static ODataHD documentosFaltantes;
     private bool errorCarga;
     /// <summary>
     /// Shape of the OData reply holding the missing-document rows under "value".
@@ -119,11 +119,11 @@ public partial class frm_DocumentosFaltantes : ContentPage
         try
         {
             HttpResponseMessage response = await client.GetAsync(url1);
-            sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(response.Content.ReadAsStringAsync().Result);
+            documentosFaltantes = JsonConvert.DeserializeObject<ODataHD>(response.Content.ReadAsStringAsync().Result);
             // A reply without "value" leaves the count at 0 and the grid empty.
-            if (sqlcnd_IncidenciasHD.value != null)
+            if (documentosFaltantes.value != null)
             {
-                CantidadServerHD = sqlcnd_IncidenciasHD.value.Count();
+                CantidadServerHD = documentosFaltantes.value.Count();
             }
 
 
@@ -138,7 +138,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
                     agd_docnro = "",
                     alm_registro = "",
                     nombre = "",
-                    doc_descripcion = sqlcnd_IncidenciasHD.value[i].doc_descripcion,
+                    doc_descripcion = documentosFaltantes.value[i].doc_descripcion,
                 });
             }
             // Columns are not generated automatically, so the single column added below is the

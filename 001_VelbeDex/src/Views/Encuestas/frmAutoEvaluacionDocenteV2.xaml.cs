@@ -51,8 +51,8 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
         if (Respuestas != "")
         {
             // The response is OData JSON, and the rows come in its "value" array.
-            ODataPreguntaEncuestas actions_list = JsonConvert.DeserializeObject<ODataPreguntaEncuestas>(Respuestas);
-            var items_lists2 = actions_list.value.Count();
+            ODataPreguntaEncuestas listaPreguntas = JsonConvert.DeserializeObject<ODataPreguntaEncuestas>(Respuestas);
+            var items_lists2 = listaPreguntas.value.Count();
 
             // Both buttons become visible as soon as any body arrives, even if no row matches a
             // question below.
@@ -63,10 +63,10 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
             {
                 // The server filter only drops texts that are exactly empty. This trim also skips
                 // texts made only of spaces, and such a question stays hidden.
-                if (actions_list.value[i].Pregunta.Trim() != "")
+                if (listaPreguntas.value[i].Pregunta.Trim() != "")
                 {
                     //Pregunta 1
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1111")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1111")
                     {
                         // Each matched question makes visible the three controls with its suffix.
                         // It also fills the order number, the question number and the text.
@@ -75,181 +75,181 @@ public partial class frmAutoEvaluacionDocenteV2 : ContentPage
                         B211.IsVisible = true;
                         G211.IsVisible = true;
                         R211.IsVisible = true;
-                        O211.Text = actions_list.value[i].Orden.ToString();
-                        P211.Text = actions_list.value[i].nroPregunta.ToString();
-                        T211.Text = actions_list.value[i].Pregunta;
+                        O211.Text = listaPreguntas.value[i].Orden.ToString();
+                        P211.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T211.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 2
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1112")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1112")
                     {
                         B212.IsVisible = true;
                         G212.IsVisible = true;
                         R212.IsVisible = true;
-                        O212.Text = actions_list.value[i].Orden.ToString();
-                        P212.Text = actions_list.value[i].nroPregunta.ToString();
-                        T212.Text = actions_list.value[i].Pregunta;
+                        O212.Text = listaPreguntas.value[i].Orden.ToString();
+                        P212.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T212.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 3
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1113")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1113")
                     {
                         B213.IsVisible = true;
                         G213.IsVisible = true;
                         R213.IsVisible = true;
-                        O213.Text = actions_list.value[i].Orden.ToString();
-                        P213.Text = actions_list.value[i].nroPregunta.ToString();
-                        T213.Text = actions_list.value[i].Pregunta;
+                        O213.Text = listaPreguntas.value[i].Orden.ToString();
+                        P213.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T213.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 4
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1114")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1114")
                     {
                         B214.IsVisible = true;
                         G214.IsVisible = true;
                         R214.IsVisible = true;
-                        O214.Text = actions_list.value[i].Orden.ToString();
-                        P214.Text = actions_list.value[i].nroPregunta.ToString();
-                        T214.Text = actions_list.value[i].Pregunta;
+                        O214.Text = listaPreguntas.value[i].Orden.ToString();
+                        P214.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T214.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 5
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1115")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1115")
                     {
                         B215.IsVisible = true;
                         G215.IsVisible = true;
                         R215.IsVisible = true;
-                        O215.Text = actions_list.value[i].Orden.ToString();
-                        P215.Text = actions_list.value[i].nroPregunta.ToString();
-                        T215.Text = actions_list.value[i].Pregunta;
+                        O215.Text = listaPreguntas.value[i].Orden.ToString();
+                        P215.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T215.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 6
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1116")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1116")
                     {
                         B216.IsVisible = true;
                         G216.IsVisible = true;
                         R216.IsVisible = true;
-                        O216.Text = actions_list.value[i].Orden.ToString();
-                        P216.Text = actions_list.value[i].nroPregunta.ToString();
-                        T216.Text = actions_list.value[i].Pregunta;
+                        O216.Text = listaPreguntas.value[i].Orden.ToString();
+                        P216.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T216.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 7
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1117")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1117")
                     {
                         B217.IsVisible = true;
                         G217.IsVisible = true;
                         R217.IsVisible = true;
-                        O217.Text = actions_list.value[i].Orden.ToString();
-                        P217.Text = actions_list.value[i].nroPregunta.ToString();
-                        T217.Text = actions_list.value[i].Pregunta;
+                        O217.Text = listaPreguntas.value[i].Orden.ToString();
+                        P217.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T217.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 8
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1118")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1118")
                     {
                         B218.IsVisible = true;
                         G218.IsVisible = true;
                         R218.IsVisible = true;
-                        O218.Text = actions_list.value[i].Orden.ToString();
-                        P218.Text = actions_list.value[i].nroPregunta.ToString();
-                        T218.Text = actions_list.value[i].Pregunta;
+                        O218.Text = listaPreguntas.value[i].Orden.ToString();
+                        P218.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T218.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 9
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "1119")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "1119")
                     {
                         B219.IsVisible = true;
                         G219.IsVisible = true;
                         R219.IsVisible = true;
-                        O219.Text = actions_list.value[i].Orden.ToString();
-                        P219.Text = actions_list.value[i].nroPregunta.ToString();
-                        T219.Text = actions_list.value[i].Pregunta;
+                        O219.Text = listaPreguntas.value[i].Orden.ToString();
+                        P219.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T219.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 10
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11110")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11110")
                     {
                         // From question 10 on, the suffix and the key grow by one digit, for
                         // example 2110 and "11110".
                         B2110.IsVisible = true;
                         G2110.IsVisible = true;
                         R2110.IsVisible = true;
-                        O2110.Text = actions_list.value[i].Orden.ToString();
-                        P2110.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2110.Text = actions_list.value[i].Pregunta;
+                        O2110.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2110.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2110.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 11
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11111")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11111")
                     {
                         B2111.IsVisible = true;
                         G2111.IsVisible = true;
                         R2111.IsVisible = true;
-                        O2111.Text = actions_list.value[i].Orden.ToString();
-                        P2111.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2111.Text = actions_list.value[i].Pregunta;
+                        O2111.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2111.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2111.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 12
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11112")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11112")
                     {
                         B2112.IsVisible = true;
                         G2112.IsVisible = true;
                         R2112.IsVisible = true;
-                        O2112.Text = actions_list.value[i].Orden.ToString();
-                        P2112.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2112.Text = actions_list.value[i].Pregunta;
+                        O2112.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2112.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2112.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 13
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11113")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11113")
                     {
                         B2113.IsVisible = true;
                         G2113.IsVisible = true;
                         R2113.IsVisible = true;
-                        O2113.Text = actions_list.value[i].Orden.ToString();
-                        P2113.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2113.Text = actions_list.value[i].Pregunta;
+                        O2113.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2113.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2113.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 14
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11114")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11114")
                     {
                         B2114.IsVisible = true;
                         G2114.IsVisible = true;
                         R2114.IsVisible = true;
-                        O2114.Text = actions_list.value[i].Orden.ToString();
-                        P2114.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2114.Text = actions_list.value[i].Pregunta;
+                        O2114.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2114.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2114.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 15
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11115")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11115")
                     {
                         B2115.IsVisible = true;
                         G2115.IsVisible = true;
                         R2115.IsVisible = true;
-                        O2115.Text = actions_list.value[i].Orden.ToString();
-                        P2115.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2115.Text = actions_list.value[i].Pregunta;
+                        O2115.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2115.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2115.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 16
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11116")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11116")
                     {
                         B2116.IsVisible = true;
                         G2116.IsVisible = true;
                         R2116.IsVisible = true;
-                        O2116.Text = actions_list.value[i].Orden.ToString();
-                        P2116.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2116.Text = actions_list.value[i].Pregunta;
+                        O2116.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2116.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2116.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 17
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11117")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11117")
                     {
                         B2117.IsVisible = true;
                         G2117.IsVisible = true;
                         R2117.IsVisible = true;
-                        O2117.Text = actions_list.value[i].Orden.ToString();
-                        P2117.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2117.Text = actions_list.value[i].Pregunta;
+                        O2117.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2117.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2117.Text = listaPreguntas.value[i].Pregunta;
                     }
                     //Pregunta 18
-                    if (actions_list.value[i].idTipo.ToString() + actions_list.value[i].idDimension.ToString() + actions_list.value[i].nroPregunta.ToString() == "11118")
+                    if (listaPreguntas.value[i].idTipo.ToString() + listaPreguntas.value[i].idDimension.ToString() + listaPreguntas.value[i].nroPregunta.ToString() == "11118")
                     {
                         B2118.IsVisible = true;
                         G2118.IsVisible = true;
                         R2118.IsVisible = true;
-                        O2118.Text = actions_list.value[i].Orden.ToString();
-                        P2118.Text = actions_list.value[i].nroPregunta.ToString();
-                        T2118.Text = actions_list.value[i].Pregunta;
+                        O2118.Text = listaPreguntas.value[i].Orden.ToString();
+                        P2118.Text = listaPreguntas.value[i].nroPregunta.ToString();
+                        T2118.Text = listaPreguntas.value[i].Pregunta;
                     }
                 }
             }

@@ -267,25 +267,25 @@ public partial class IncidenciasNuevasTabPage : ContentPage
     public async void Cargar_Tipo_Incidencias(Object sender, EventArgs args)
     {
         string uri = Variables.IPOdata;
-        var _Cnd_TipoIncidenciasCls = new HttpClient();
-        _Cnd_TipoIncidenciasCls.BaseAddress = new Uri(uri);
-        _Cnd_TipoIncidenciasCls.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+        var clienteTipos = new HttpClient();
+        clienteTipos.BaseAddress = new Uri(uri);
+        clienteTipos.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
         // The service is asked to sort by description, so the list appears in alphabetical order
         // without sorting here.
         string urlparameters = "Cnd_TipoIncidenciasOData?$orderby=Descrip_Tipo asc ";
-        HttpResponseMessage response1 = await _Cnd_TipoIncidenciasCls.GetAsync(urlparameters);
+        HttpResponseMessage response1 = await clienteTipos.GetAsync(urlparameters);
         if (!response1.IsSuccessStatusCode) return;
         string contenido1 = response1.Content.ReadAsStringAsync().Result;
         // The JSON is expected in OData form, with the rows in a "value" array.
-        var svdtc = JsonConvert.DeserializeObject<ODataTipoIncidencias>(contenido1);
-        if (svdtc == null || svdtc.value == null) return;
+        var tiposIncidencia = JsonConvert.DeserializeObject<ODataTipoIncidencias>(contenido1);
+        if (tiposIncidencia == null || tiposIncidencia.value == null) return;
         List<Cnd_TipoIncidenciasCls> _listaTipo = new List<Cnd_TipoIncidenciasCls>();
-        for (int i = 0; i < svdtc.value.Count; i++)
+        for (int i = 0; i < tiposIncidencia.value.Count; i++)
         {
             Cnd_TipoIncidenciasCls unaTipo = new Cnd_TipoIncidenciasCls
             {
-                Descrip_Tipo = svdtc.value[i].Descrip_Tipo,
-                idTipo = svdtc.value[i].idTipo,
+                Descrip_Tipo = tiposIncidencia.value[i].Descrip_Tipo,
+                idTipo = tiposIncidencia.value[i].idTipo,
             };
             _listaTipo.Add(unaTipo);
         }

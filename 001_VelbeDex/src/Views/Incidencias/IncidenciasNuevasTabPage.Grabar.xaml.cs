@@ -132,11 +132,11 @@ namespace VelbeDex.Views.Incidencias
                 // idCont 5, idCondo 2 and idIncidencia 17 it reads "idCont eq 5 and idCondo eq 2
                 // and idIncidencia eq 17".
                 string codigoURL = "Cnd_IncidenciasHDOdata?$filter=idCont eq " + Variables.g_idcont + " and idCondo eq " + Variables.g_condo + " and idIncidencia eq " + Variables.g_idIncidencia;
-                HttpResponseMessage followers = await cliente.GetAsync(codigoURL);
-                String st = followers.Content.ReadAsStringAsync().Result;
+                HttpResponseMessage respuestaCabecera = await cliente.GetAsync(codigoURL);
+                String st = respuestaCabecera.Content.ReadAsStringAsync().Result;
                 // The body is read a second time for deserialization. .Result blocks the calling
                 // thread until the content is available.
-                sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(followers.Content.ReadAsStringAsync().Result);
+                sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(respuestaCabecera.Content.ReadAsStringAsync().Result);
 
                 // A missing or empty value list ends the save with a message before value[0] is
                 // read.

@@ -210,9 +210,9 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                                         // Row 0 is reserved for the "Todas las carreras" entry
                                         // with code 999, so picker positions line up with rows of
                                         // Variables.TipoIncidencias.
-                                        const int xcc = 0;
-                                        Variables.TipoIncidencias[xcc, 0] = "999";
-                                        Variables.TipoIncidencias[xcc, 1] = "Todas las carreras";
+                                        const int filaTodas = 0;
+                                        Variables.TipoIncidencias[filaTodas, 0] = "999";
+                                        Variables.TipoIncidencias[filaTodas, 1] = "Todas las carreras";
                                         PckCarreras.Items.Add("Todas las carreras");
                                         int b = 0;
                                         // The loop covers every career of the query; result row i

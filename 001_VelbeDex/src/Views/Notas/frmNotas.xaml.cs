@@ -222,10 +222,10 @@ namespace VelbeDex.Views.Notas
                 ODataNotasModulo oDataNotasModulo = JsonConvert.DeserializeObject<ODataNotasModulo>(jsonObjeto);
 
                 int vtl = oDataNotasModulo.value.Count();
-                ObservableCollection<fa_NotasModulo> moviesInfo = new ObservableCollection<fa_NotasModulo>();
+                ObservableCollection<fa_NotasModulo> notas = new ObservableCollection<fa_NotasModulo>();
                 for (int l = 0; l < vtl; l++)
                 {
-                    moviesInfo.Add(
+                    notas.Add(
                         new fa_NotasModulo()
                         {
                             gestion = oDataNotasModulo.value[l].gestion,
@@ -243,7 +243,7 @@ namespace VelbeDex.Views.Notas
                 // Auto-generation is off, so only the two columns added above appear, not one
                 // column per property of fa_NotasModulo.
                 sfGrid.AutoGenerateColumnsMode = AutoGenerateColumnsMode.None;
-                sfGrid.ItemsSource = moviesInfo;
+                sfGrid.ItemsSource = notas;
                 // Column widths depend on the rendered grid width, which is only known once the
                 // grid has loaded.
                 sfGrid.DataGridLoaded += sfGrid_GridLoaded;
