@@ -667,17 +667,6 @@ namespace VelbeDex
                                 return;
                             }
                         }
-                        catch (System.Net.WebException ex)
-                        {
-                            var err = ex.Message;
-                            UserDialogs.Instance.HideHud();
-                            await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok");
-                            return;
-                        }
-                        catch (ArgumentNullException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                        catch (InvalidOperationException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                        catch (HttpRequestException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                        catch (TaskCanceledException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
                         catch (Exception ex)
                         {
 
@@ -690,14 +679,6 @@ namespace VelbeDex
 
 
                     }
-                    catch (System.Net.WebException)
-                    {
-                        UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return;
-                    }
-                    catch (ArgumentNullException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                    catch (InvalidOperationException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                    catch (HttpRequestException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
-                    catch (TaskCanceledException) { UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return; }
                     catch (Exception)
                     {
                         UserDialogs.Instance.HideHud(); await Application.Current.MainPage.DisplayAlert("Conexión", @"Existe un problema con la conexión a Internet", @"Ok"); return;
