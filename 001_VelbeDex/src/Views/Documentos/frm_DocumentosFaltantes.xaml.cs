@@ -16,7 +16,6 @@ public partial class frm_DocumentosFaltantes : ContentPage
         public int Age { get; set; }
     }
     public static ODataHD documentosFaltantes;
-    private bool errorCarga;
     /// <summary>
     /// Shape of the OData reply holding the missing-document rows under "value".
     /// </summary>
@@ -88,7 +87,7 @@ public partial class frm_DocumentosFaltantes : ContentPage
     {
         int resultado = await CargarDocumentosFaltantes();
 
-        if (resultado == 0 && !errorCarga)
+        if (resultado == 0)
         {
             await DisplayAlert("Welnerix", "No tiene Documentos Pendientes", "Ok");
             await Navigation.PopModalAsync();
@@ -100,8 +99,8 @@ public partial class frm_DocumentosFaltantes : ContentPage
 
     }
     /// <summary>
-    /// Returns the number of missing documents received, or 0 when the reply has no "value" or the
-    /// request or parsing fails.
+    /// Returns the number of missing documents received, 0 when the reply has no "value", or -1
+    /// after showing the error when the request or parsing fails.
     /// </summary>
     public async Task<int> CargarDocumentosFaltantes()
     {
@@ -176,8 +175,8 @@ public partial class frm_DocumentosFaltantes : ContentPage
         }
         catch (Exception ex)
         {
-            errorCarga = true;
             await DisplayAlert("Welnerix", "Error al cargar los documentos: " + ex.Message, "Ok");
+            return -1;
         }
         return CantidadServerHD;
     }
