@@ -134,9 +134,7 @@ namespace VelbeDex.Views.Incidencias
                 string codigoURL = "Cnd_IncidenciasHDOdata?$filter=idCont eq " + Variables.g_idcont + " and idCondo eq " + Variables.g_condo + " and idIncidencia eq " + Variables.g_idIncidencia;
                 HttpResponseMessage respuestaCabecera = await cliente.GetAsync(codigoURL);
                 String st = respuestaCabecera.Content.ReadAsStringAsync().Result;
-                // The body is read a second time for deserialization. .Result blocks the calling
-                // thread until the content is available.
-                sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(respuestaCabecera.Content.ReadAsStringAsync().Result);
+                sqlcnd_IncidenciasHD = JsonConvert.DeserializeObject<ODataHD>(st);
 
                 // A missing or empty value list ends the save with a message before value[0] is
                 // read.
