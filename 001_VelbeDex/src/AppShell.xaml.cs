@@ -652,9 +652,8 @@ namespace VelbeDex
                                         {
                                             if (ex is System.Net.WebException) await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conectividad", @"Sin acceso a Internet", @"Ok");
                                         }
-                                        // qCount is reused to hold the count of plans. It is not
-                                        // read after this line.
-                                        qCount = sqlcnd_Cuotas.value.Count();
+                                        // The fee plan has one row per instalment.
+                                        nroCuotas = sqlcnd_Cuotas.value.Count();
                                     }
                                 }
                             }
@@ -729,8 +728,8 @@ namespace VelbeDex
                         if (response.IsSuccessStatusCode)
                         {
                             UserDialogs.Instance.HideHud();
-                            // nroCuotas and deudaminima are never changed in this method, so this
-                            // call always passes 0 for both.
+                            // deudaminima is never changed in this method, so this call always
+                            // passes 0 for it.
                             await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion(nroCuotas, mat_costo, tccp_codigo, descuento, crr_codigo, deudaminima, _semestre));
                         }
                         else

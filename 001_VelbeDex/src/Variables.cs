@@ -41,12 +41,11 @@ namespace VelbeDex
         public static string IPOdata { get { return "http://" + Variables.DirIp + "/RestApi/oData/"; } }
         public static string IPApi { get { return "http://" + Variables.DirIp + "/RestApi/api/"; } }
         /// <summary>
-        /// Unlike IPOdata and IPApi, this and Carpeta_azure are plain fields. They are built once,
-        /// when the class is first used, from whatever DirIp held at that moment. Assigning DirIp
-        /// later does not change them.
+        /// Like IPOdata and IPApi, this and Carpeta_azure are built from DirIp each time they are
+        /// read.
         /// </summary>
-        public static string azure = "http://" + Variables.DirIp + "/RestApi/api/" + "Files/Upload";
-        public static string Carpeta_azure = "http://" + Variables.DirIp + "/RestApi/";
+        public static string azure { get { return "http://" + Variables.DirIp + "/RestApi/api/" + "Files/Upload"; } }
+        public static string Carpeta_azure { get { return "http://" + Variables.DirIp + "/RestApi/"; } }
         
         /// <summary>
         /// The escaped literal is a single backslash character.

@@ -30,6 +30,8 @@ public class EnrolmentTests
     {
         var data = AppSession.SampleData();
         data["cartelera"] = grupos;
+        // the student's fee plan (tccp 01, sca 01, modality 01): three instalments
+        data["vt_planesCuotas"] = Enumerable.Range(1, 3).Select(n => (object)new { tccp_codigo = "01", sca_codigo = "01", mdl_codigo = "01", nro_cuota = n, monto = 700.0 }).ToArray();
         return data;
     }
 
@@ -134,6 +136,8 @@ public class EnrolmentTests
             "[4] 1 | SIS-201 PROGRAMACION II | A | 28 | X", "[5] 2 | SIS-202 BASE DE DATOS I | A | 28 | X" },
             app.Listed("sfGrid").Select(l => string.Join(" | ", l.Split(" | ").Where((c, i) => i != 4))));
         Assert.All(app.Listed("sfGrid").Where(l => l.Contains(" X")), l => Assert.Contains("2025", l.Split(" | ")[4]));
+        // the fee plan's three instalments share the cost of the three subjects (350 each)
+        Assert.Equal(new[] { "350", "350", "350", "1,050" }, app.Listed("sfGridPagos").Skip(1).Select(l => l.Split(" | ").Last()));
         app.Host.Run("tap Guardar");
         app.Host.Answer("Guardar");
 

@@ -127,6 +127,19 @@ public class PersonalDataTests
     }
 
     [Fact]
+    public void A_server_that_cannot_be_reached_frees_the_student_search_and_says_so()
+    {
+        using var app = new AppSession().Login("200");
+        app.Host.Run("menu Cambiar a Estudiante");
+        VelbeDex.Utiles.Variables.rutaServidor = "http://127.0.0.1:1/";
+        app.Host.Run("type txtRegistro 12345");
+        app.Host.Run("tap Buscar");
+
+        Assert.Equal("Existe un problema con la conexión a Internet", app.Host.PendingAlert?.Message);
+        Assert.DoesNotContain("hud:", app.Host.Show());
+    }
+
+    [Fact]
     public void An_unknown_registration_says_the_student_does_not_exist()
     {
         using var app = new AppSession().Login("200");

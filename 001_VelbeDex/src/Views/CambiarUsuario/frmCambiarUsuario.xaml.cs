@@ -133,11 +133,13 @@ public partial class frmCambiarUsuario : ContentPage
         }
         catch (HttpRequestException httpReqEx)
         {
-           
+            UserDialogs.Instance.HideHud();
+            await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
         }
         catch (TaskCanceledException tcex)
         {
-           
+            UserDialogs.Instance.HideHud();
+            await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conexión", "Existe un problema con la conexión a Internet", "Ok");
         }
         catch (Exception ex)
         {

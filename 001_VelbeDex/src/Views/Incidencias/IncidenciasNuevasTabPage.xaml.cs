@@ -127,7 +127,7 @@ public partial class IncidenciasNuevasTabPage : ContentPage
         model = new Model();
         InitializeComponent();
         
-        // Any exception during setup is swallowed, so a failed lookup leaves the page partly
+        // Any exception during setup is reported, and a failed lookup leaves the page partly
         // configured rather than stopping navigation.
         try
         {
@@ -522,8 +522,9 @@ public partial class IncidenciasNuevasTabPage : ContentPage
                 }
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            Dispatcher.Dispatch(async () => await DisplayAlert("Sistema", ex.Message, "Ok"));
         }
     }
 

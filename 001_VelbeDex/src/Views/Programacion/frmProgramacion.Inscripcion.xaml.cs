@@ -112,9 +112,10 @@ public partial class frmProgramacion : ContentPage
                 tmp.tur_horario = elg.ElementAt(i).tur_horario;
                 tmpc.Add_ProgramacionTmp(tmp);
             }
-            // Materias.BadgeText must hold an integer, or int.Parse throws here after the rows
+            // The subjects paid for are the confirmed and unconfirmed counts shown under the grid.
+            // bgConfirmadas.Text must hold an integer, or int.Parse throws here after the rows
             // have already been written.
-            await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmResumen0(elg.ElementAt(0).sem_codigo, Cuotas, Costo, int.Parse(Materias.BadgeText), Descuento, Tccp_Codigo, 0));
+            await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmResumen0(elg.ElementAt(0).sem_codigo, Cuotas, Costo, int.Parse(bgConfirmadas.Text) + SinConfirmar, Descuento, Tccp_Codigo, 0));
             
         }
         else
@@ -263,7 +264,7 @@ public partial class frmProgramacion : ContentPage
                                 cadenaurl = "";
                                 // The fee plan query is filtered by plan type, sca_codigo and
                                 // mdl_codigo, all taken from the first student row. Of the
-                                // response, only its row count is read.
+                                // response, only its row count is read: one row per instalment.
                                 cadenaurl = "vt_planesCuotasOData?$filter=tccp_codigo eq '" + EscaparValorOData(tccp_codigo) + "' " +
                                 " and sca_codigo eq '" + EscaparValorOData(cca_codigo) + "' and mdl_codigo eq '" + EscaparValorOData(Variables.g_mdl_codigo) + "'";
                                 response = await client.GetAsync(cadenaurl);
@@ -287,7 +288,7 @@ public partial class frmProgramacion : ContentPage
                                             await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Conectividad", "Sin acceso a Internet", "Ok");
                                         }
                                     }
-                                    _registros = sqlcnd_Cuotas.value.Count();
+                                    nroCuotas = sqlcnd_Cuotas.value.Count();
                                 }
                                 #endregion
                             }
@@ -415,9 +416,9 @@ public partial class frmProgramacion : ContentPage
                     if (responseSol.IsSuccessStatusCode)
                     {
                         UserDialogs.Instance.HideHud();
-                        // The new page receives nroCuotas and deudaminima still at 0, because
-                        // nothing in this method assigns them. The other arguments come from the
-                        // first student row, or from their initial values if that request failed.
+                        // The new page receives deudaminima still at 0, because nothing in this
+                        // method assigns it. The other arguments come from the first student row
+                        // and its fee plan, or from their initial values if that request failed.
                         await Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PushModalAsync(new frmProgramacion(nroCuotas, mat_costo, tccp_codigo, 
                             descuento, crr_codigo, deudaminima, _semestre));
                     }

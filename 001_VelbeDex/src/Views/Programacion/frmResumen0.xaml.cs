@@ -39,8 +39,9 @@ public partial class frmResumen0 : ContentPage
 
         sfGrid.ItemsSource = Variables.elge;
         expPlanPagos.IsVisible = false;
-        // The payment plan is built only when MostrarPAgos is true at this point in construction.
-        // When it is not, the plan section stays hidden and pagos stays empty.
+        // The payment plan is built only when the fee plan has instalments. When it has none, the
+        // plan section stays hidden and pagos stays empty.
+        MostrarPAgos = Cuotas > 0;
         if (MostrarPAgos)
         {
             expPlanPagos.IsVisible = true;
@@ -59,8 +60,7 @@ public partial class frmResumen0 : ContentPage
                 Total = CantMaterias * Costo;
 
             DescuentoTotal = Desc;
-            // Cuotas must be positive, because decimal division by zero throws. Each instalment
-            // gets the same per-instalment amount, and the amount is not rounded.
+            // Each instalment gets the same per-instalment amount, and the amount is not rounded.
             Costo = Total / Cuotas;
             DateTime fecha = DateTime.Now;
             for (int i = 0; i < Cuotas; i++)
